@@ -1,0 +1,19 @@
+using UnityEngine;
+using Assets.Scripts.R2Core;
+
+/// <summary>
+/// Row of the guild shop; only sets the shop type used for buying.
+/// </summary>
+public class GuildShopItem : ShopItem
+{
+    public override void UpdateInfo(LanveTo.INFO_SHOP_ITEM shopItem, short index)
+    {
+        base.UpdateInfo(shopItem, index);
+        _shopType = ShopType.Guild;
+    }
+
+    public override void OnBtnClick(GameObject obj) 
+    {
+        base.OnBtnClick(obj);
+    }
+}

@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Puts the child renderers' render queues just above panel.startingRenderQueue + startOffset so
+/// they draw over the panel. panel must be set before Start.
+/// </summary>
+public class UIRenderQueueCtrl : MonoBase
+{
+    public UIPanel panel;
+
+    public int startOffset;
+
+    private int startQueue;
+
+    private List<Renderer> rendererList = new List<Renderer>();
+
+    private void FixedUpdate()
+    {
+        // Reapplies only when the panel's starting queue has risen; a lower value is not
+        // reapplied.
+        if (startQueue < panel.startingRenderQueue)
+        {
+            updateRenderQueue();
+        }
+    }
+
+    public void init(UIPanel panel, int startOffset)
+    {
+        this.panel = panel;
+        this.startOffset = startOffset;
+    }
+
+    private void Start()
+    {
+        // The list is taken once, so renderers added later are not reordered.
+        rendererList.AddRange(GetComponentsInChildren<Renderer>());
+        rendererList.Sort(new RenderQueueCompare());
+        updateRenderQueue();
+    }
+
+    public void updateRenderQueue()
+    {
+        startQueue = panel.startingRenderQueue;
+        int num = 1;
+        // Walks from the end, so the last renderer gets the lowest queue. Neighbours with equal
+        // old queues share a value; each difference adds 1. Old queues [3000, 3000, 3100], with
+        // start 3000 and offset 0, become [3002, 3002, 3001].
+        for (int num2 = rendererList.Count - 1; num2 >= 0; num2--)
+        {
+            int num3 = num2 - 1;
+            if (num3 >= 0)
+            {
+                if (rendererList[num2].material.renderQueue != rendererList[num3].material.renderQueue)
+                {
+                    rendererList[num2].material.renderQueue = startQueue + startOffset + num;
+                    num++;
+                }
+                else
+                {
+                    rendererList[num2].material.renderQueue = startQueue + startOffset + num;
+                }
+            }
+            else
+            {
+                rendererList[num2].material.renderQueue = startQueue + startOffset + num;
+            }
+        }
+    }
+}
