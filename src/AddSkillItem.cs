@@ -54,8 +54,8 @@ public class AddSkillItem : MonoBehaviour
 
 	void UpdateSkillGridHandel(params object[] par)
 	{
-		// The event payload must be a boxed byte; a boxed SkillGridType or int makes this unbox
-		// fail.
+		// The event payload must be a boxed SkillGridType or byte (its underlying type); a boxed
+		// int makes this unbox fail.
 		SkillGridType type = (SkillGridType)(byte)par[0];
 		
 		switch (type) 

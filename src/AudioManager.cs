@@ -17,6 +17,7 @@ public class AudioManager : MonoBase
     private bool isAudioOpen;
     private float musicVolume = 0.8f;
     private int lastMusicId = 0;
+    public enum SOUND_ENUM { KNAPSACK = 6, EQUIP = 2 } // ids of the AudioConfig table
 
     void Awake()
     {

@@ -55,7 +55,7 @@ public class GameLogic : Singleton<GameLogic>
     /// </summary>
     /// <param name="id"></param>
     /// <returns>存在待开启的Prompt</returns>
-    public static bool ShowFuncEnableTip(int id,bool ableSign)
+    public static bool ShowFuncEnableTip(int id,bool ableSign = false)
     {
         // The config lookup result is used without a null check, so the id must exist in the
         // config.

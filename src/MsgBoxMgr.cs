@@ -11,6 +11,7 @@ public enum ConfirmBoxID
     HeroPubExpOverfow,      //酒馆经验溢出
     HeroStages,             //英雄崁位系统
     GemUp,  //宝石升级合成总开关
+    CommonPopUp, DeftNums1, DeftNums2, EquipDetail, Smelt, SoulActiveUp1, SoulActiveUp2, SoulReset, Transform1, Transform2,
 }
 
 /// <summary>
@@ -227,7 +228,7 @@ public class MsgBoxMgr : Singleton<MsgBoxMgr>
     /// <param name="tips"></param>
     /// <param name="bSelect"></param>
     /// <param name="style"></param>
-    public void ShowIconBox(string title, string content, Action<bool> closehandler, string icon, string tips, bool bSelect, BoxStyle style = BoxStyle.Normal)
+    public void ShowIconBox(string title, string content, Action<bool> closehandler, string icon, string tips, bool bSelect = false, BoxStyle style = BoxStyle.Normal)
     {
         this.m_msgQueue.Enqueue(new ConfirmBoxMessage()
         {

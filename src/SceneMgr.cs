@@ -339,7 +339,7 @@ public class SceneMgr
 
             if (isNew)
             {
-                if (BattleLogic.Instance.CurrentStatus == BattleStatus.MapUI)
+                if (BattleLogic.Instance.CurrentStatus == BattleStateStatus.MapUI)
                 {
                     mercActor.SetAction("run", true);
                 }

@@ -28,7 +28,7 @@ public class SysLogin: Singleton<SysLogin>
         packet = Network.Instance.GetMsgReciever().RecvMsg<G2C_CREATE_RESP>(bytes);
         if (packet.result != 1)
         {
-            TipsManager.Instance.ShowTips(LanguageRead.TextById("err" + packet.result) + "!", OBRANOR.R2Color.red);
+            TipsManager.Instance.ShowTips(LanguageRead.TextById("err" + packet.result) + "!", R2Color.red);
         }
     }
 

@@ -1,5 +1,6 @@
 using LanveTo;
 using System.Collections.Generic;
+using OBRANOR.Config;
 
 /// <summary>
 /// 任务数据

@@ -43,7 +43,7 @@ public class UIManager : Singleton<UIManager>
         ChatWindow,
         EliteWindow,
         ActivityWindow,
-        WorldShopWindow
+        WorldShopWindow, AutoBattleWnd
     }
 
     public const int UILAYER = 8;

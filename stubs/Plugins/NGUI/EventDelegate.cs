@@ -1,0 +1,90 @@
+// Stand-in for the NGUI plug-in: EventDelegate, the callback lists of buttons, toggles, inputs and
+// tweens. Not NGUI's code.
+using System.Collections.Generic;
+
+public class EventDelegate
+{
+    public delegate void Callback();
+
+    private Callback mCallback;
+
+    public EventDelegate(Callback call)
+    {
+        mCallback = call;
+    }
+
+    public bool Execute()
+    {
+        if (mCallback == null)
+        {
+            return false;
+        }
+        mCallback();
+        return true;
+    }
+
+    /// <summary>
+    /// Runs every delegate of the list in order. A callback may change the list while it runs:
+    /// whatever then stands at the current place runs next.
+    /// </summary>
+    public static void Execute(List<EventDelegate> list)
+    {
+        if (list == null)
+        {
+            return;
+        }
+        for (int i = 0; i < list.Count; )
+        {
+            EventDelegate del = list[i];
+            if (del != null)
+            {
+                del.Execute();
+            }
+            if (i < list.Count && list[i] == del)
+            {
+                i++;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Adds the callback unless the list already holds it; returns its delegate.
+    /// </summary>
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback)
+    {
+        if (list == null || callback == null)
+        {
+            return null;
+        }
+        foreach (EventDelegate del in list)
+        {
+            if (del != null && del.mCallback == callback)
+            {
+                return del;
+            }
+        }
+        EventDelegate added = new EventDelegate(callback);
+        list.Add(added);
+        return added;
+    }
+
+    public static void Set(List<EventDelegate> list, Callback callback)
+    {
+        if (list == null)
+        {
+            return;
+        }
+        list.Clear();
+        Add(list, callback);
+    }
+
+    public static bool Remove(List<EventDelegate> list, Callback callback)
+    {
+        if (list == null)
+        {
+            return false;
+        }
+        int removed = list.RemoveAll(del => del != null && del.mCallback == callback);
+        return removed > 0;
+    }
+}

@@ -1,0 +1,258 @@
+// Stand-in for the Unity engine (UnityEngine): WWW (HTTP GET/POST in the background, file reads). Not Unity's code.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// An http:// or https:// URL is fetched with HttpClient on a worker thread; yield the WWW in a
+    /// coroutine (it waits while !isDone). Any other URL (file://, or a plain path) is read at once.
+    /// error is null on success, else the failure ("404 Not Found" for a non-2xx answer, whose
+    /// body is still in text/bytes). Reading text, bytes or assetBundle before the download is
+    /// done waits for it.
+    /// </summary>
+    public class WWW : CustomYieldInstruction, IDisposable
+    {
+        private static readonly HttpClient s_client = CreateClient();
+
+        private readonly string m_url;
+        private volatile bool m_done;
+        private byte[] m_bytes;
+        private string m_text;
+        private string m_error;
+        private Dictionary<string, string> m_headers = new Dictionary<string, string>();
+        private Task m_task;
+        private AssetBundle m_assetBundle;
+
+        private static HttpClient CreateClient()
+        {
+            HttpClient client = new HttpClient();
+            client.Timeout = TimeSpan.FromSeconds(30);
+            return client;
+        }
+
+        public WWW(string url) : this(url, null, null)
+        {
+        }
+
+        public WWW(string url, byte[] postData) : this(url, postData, null)
+        {
+        }
+
+        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        {
+            m_url = url ?? "";
+            if (m_url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || m_url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+            {
+                m_task = Task.Run(() => Download(postData, headers));
+            }
+            else
+            {
+                ReadFile();
+            }
+        }
+
+        private void ReadFile()
+        {
+            string path = m_url;
+            if (path.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+            {
+                try
+                {
+                    path = new Uri(path).LocalPath;
+                }
+                catch (UriFormatException)
+                {
+                    path = path.Substring("file://".Length);
+                }
+            }
+            try
+            {
+                m_bytes = File.ReadAllBytes(path);
+            }
+            catch (Exception e)
+            {
+                m_bytes = new byte[0];
+                m_error = "Couldn't open file " + path + ": " + e.Message;
+            }
+            m_done = true;
+        }
+
+        private async Task Download(byte[] postData, Dictionary<string, string> headers)
+        {
+            try
+            {
+                HttpRequestMessage request = new HttpRequestMessage(postData != null ? HttpMethod.Post : HttpMethod.Get, m_url);
+                if (postData != null)
+                {
+                    request.Content = new ByteArrayContent(postData);
+                }
+                if (headers != null)
+                {
+                    foreach (KeyValuePair<string, string> kv in headers)
+                    {
+                        if (!request.Headers.TryAddWithoutValidation(kv.Key, kv.Value) && request.Content != null)
+                        {
+                            request.Content.Headers.TryAddWithoutValidation(kv.Key, kv.Value);
+                        }
+                    }
+                }
+                using (HttpResponseMessage response = await s_client.SendAsync(request).ConfigureAwait(false))
+                {
+                    byte[] body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+                    Dictionary<string, string> received = new Dictionary<string, string>();
+                    received["STATUS"] = "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
+                    foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers)
+                    {
+                        received[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
+                    }
+                    foreach (KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers)
+                    {
+                        received[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
+                    }
+                    m_headers = received;
+                    m_bytes = body;
+                    if (!response.IsSuccessStatusCode)
+                    {
+                        m_error = (int)response.StatusCode + " " + response.ReasonPhrase;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                m_bytes = new byte[0];
+                m_error = e.InnerException != null ? e.Message + " (" + e.InnerException.Message + ")" : e.Message;
+            }
+            finally
+            {
+                m_done = true;
+            }
+        }
+
+        private void WaitDone()
+        {
+            if (!m_done && m_task != null)
+            {
+                m_task.Wait();
+            }
+        }
+
+        public override bool keepWaiting
+        {
+            get { return !m_done; }
+        }
+
+        public string url
+        {
+            get { return m_url; }
+        }
+
+        public bool isDone
+        {
+            get { return m_done; }
+        }
+
+        public float progress
+        {
+            get { return m_done ? 1f : 0f; }
+        }
+
+        public float uploadProgress
+        {
+            get { return m_done ? 1f : 0f; }
+        }
+
+        public string error
+        {
+            get { return m_done ? m_error : null; }
+        }
+
+        public byte[] bytes
+        {
+            get
+            {
+                WaitDone();
+                return m_bytes;
+            }
+        }
+
+        public int bytesDownloaded
+        {
+            get { return m_done && m_bytes != null ? m_bytes.Length : 0; }
+        }
+
+        public string text
+        {
+            get
+            {
+                WaitDone();
+                if (m_text == null)
+                {
+                    m_text = TextAsset.DecodeText(m_bytes);
+                }
+                return m_text;
+            }
+        }
+
+        public Dictionary<string, string> responseHeaders
+        {
+            get { return m_headers; }
+        }
+
+        /// <summary>The downloaded bytes opened as an asset bundle (see AssetBundle); null if they are not one.</summary>
+        public AssetBundle assetBundle
+        {
+            get
+            {
+                WaitDone();
+                if (m_assetBundle == null && m_error == null && m_bytes != null)
+                {
+                    m_assetBundle = AssetBundle.LoadFromMemory(m_bytes);
+                }
+                return m_assetBundle;
+            }
+        }
+
+        public Texture2D texture
+        {
+            get { return new Texture2D(2, 2); }
+        }
+
+        public void Dispose()
+        {
+        }
+
+        public static WWW LoadFromCacheOrDownload(string url, int version)
+        {
+            return new WWW(url);
+        }
+
+        public static WWW LoadFromCacheOrDownload(string url, int version, uint crc)
+        {
+            return new WWW(url);
+        }
+
+        public static WWW LoadFromCacheOrDownload(string url, Hash128 hash)
+        {
+            return new WWW(url);
+        }
+
+        public static WWW LoadFromCacheOrDownload(string url, Hash128 hash, uint crc)
+        {
+            return new WWW(url);
+        }
+
+        public static string EscapeURL(string s)
+        {
+            return Uri.EscapeDataString(s ?? "");
+        }
+
+        public static string UnEscapeURL(string s)
+        {
+            return Uri.UnescapeDataString(s ?? "");
+        }
+    }
+}
