@@ -13,6 +13,7 @@ static class Program
     static int Main(string[] args)
     {
         string serverList = "http://127.0.0.1:9080/servers.json";
+        string localVersion = "0.0.0.0", remoteVersion = "0.0.0.0";
         bool bundles = false, guide = false;
         for (int i = 0; i < args.Length; i++)
         {
@@ -21,8 +22,11 @@ static class Program
                 case "--server-list": serverList = args[++i]; break;
                 case "--prefs": Player.PrefsPath = args[++i]; break;
                 case "--bundles": bundles = true; break;
+                case "--local-version": localVersion = args[++i]; break;
+                case "--remote-version": remoteVersion = args[++i]; break;
+                case "--remote-root": PathUtil.RemoteRoot = args[++i]; break;
                 case "--guide": guide = true; break;
-                default: Console.Error.WriteLine("usage: host [--server-list <url>] [--prefs <file>] [--bundles] [--guide]"); return 2;
+                default: Console.Error.WriteLine("usage: host [--server-list <url>] [--prefs <file>] [--bundles [--local-version <v>] [--remote-version <v>] [--remote-root <url>]] [--guide]"); return 2;
             }
         }
 
@@ -31,6 +35,8 @@ static class Program
         scene.SetActive(false);
         GameManager game = scene.AddComponent<GameManager>();
         game.resourceLoadType = bundles ? (ResourceLoadType)1 : ResourceLoadType.Resources;
+        game.localVersion = localVersion;
+        game.remoteVersion = remoteVersion;
         game.m_isShowGuide = guide;
         game.languageType = LanguageType.LanguageType_en;
         scene.AddComponent<ServerListManager>().serverListUrl = serverList;

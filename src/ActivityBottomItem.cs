@@ -70,7 +70,7 @@ public class ActivityBottomItem : MonoBehaviour
                 // quality sprite.
                 if (kuang.gameObject.activeSelf)
                 {
-                    kuang.spriteName = GameData.Instance.itemQualityPicNames[itemdata.quality];
+                    kuang.spriteName = GameData.Instance.itemQualityPicNames[itemdata.quality - 1];
                 }
             }
             else
@@ -112,7 +112,7 @@ public class ActivityBottomItem : MonoBehaviour
                 icon.spriteName = itemdata.icon;
                 if (kuang.gameObject.activeSelf)
                 {
-                    kuang.spriteName = GameData.Instance.itemQualityPicNames[itemdata.quality];
+                    kuang.spriteName = GameData.Instance.itemQualityPicNames[itemdata.quality - 1];
                 }
             }
             else

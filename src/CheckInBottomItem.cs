@@ -52,7 +52,7 @@ public class CheckInBottomItem : MonoBehaviour
             icon.spriteName = itemdata.icon;
             if (kuang.gameObject.activeSelf)
             {
-                kuang.spriteName = GameData.Instance.itemQualityPicNames[itemdata.quality];
+                kuang.spriteName = GameData.Instance.itemQualityPicNames[itemdata.quality - 1];
             }
         }
 

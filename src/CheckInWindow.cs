@@ -142,7 +142,7 @@ public class CheckInWindow : WindowBase
                 // only then.
                 if (kuang.gameObject.activeSelf)
                 {
-                    kuang.spriteName = Singleton<GameData>.Instance.itemQualityPicNames[item.quality];
+                    kuang.spriteName = Singleton<GameData>.Instance.itemQualityPicNames[item.quality - 1];
                 }
 			}
 			GameObject yilingqu = iconBgs[i].transform.FindChild("Get").gameObject;

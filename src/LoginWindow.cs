@@ -453,6 +453,11 @@ public class ServerListManager : MonoBehaviour {
 	/// </summary>
 	private ServerList serverlist;
 
+	/// <summary>
+	/// The server list's address; the startup scene sets it.
+	/// </summary>
+	public string serverListUrl = "http://203.0.113.10/servers1.json";
+
 	public static ServerListManager Instance
 	{
 		get
@@ -531,7 +536,7 @@ public class ServerListManager : MonoBehaviour {
 	{
 		
 		string downloadPath = string.Empty;
-		downloadPath = "http://203.0.113.10/servers1.json";
+		downloadPath = serverListUrl;
 
 		return downloadPath;
 	}

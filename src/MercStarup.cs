@@ -84,9 +84,8 @@ public class MercStarup : MonoBehaviour
         {
             return false;
         }
-        // Upgrade config key is mercenaryID*100 + 1. The "+1" part does not change with the
-        // current star.
-        OBRANOR.Config.R2CfgMercenaryUpgrade UpgradeData = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgMercenaryUpgrade>.dataMap.Get(m_merc.mercBase.mercenaryID*100 + 1);
+        // Upgrade config key is mercenaryID*100 + the next star, the row MaterialList shows.
+        OBRANOR.Config.R2CfgMercenaryUpgrade UpgradeData = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgMercenaryUpgrade>.dataMap.Get(m_merc.mercBase.mercenaryID*100 + m_merc.curstar + 1);
         // The medal check uses item 10087 and requires strictly more than the configured amount.
         cannot = UpgradeData.medal < Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID(10087);
         if(cannot && UpgradeData.otherRes != null)

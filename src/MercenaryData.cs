@@ -103,7 +103,8 @@ public class MercenaryData
                 LoggerHelper.Error("MercenaryData: unknown mercenary " + info.mercenaryId);
                 continue;
             }
-            MercenaryInfo merc = new MercenaryInfo();
+            // The windows keep the MercenaryInfo they show, so a known mercenary is updated in place.
+            MercenaryInfo merc = MercenaryInfoList.Find(m => m.mercBase.mercenaryID == info.mercenaryId) ?? new MercenaryInfo();
             merc.mercBase = config;
             merc.curstar = info.star;
             merc.SkillList = CreateSkillList(config, info.star, info.skillSeq);
@@ -115,7 +116,15 @@ public class MercenaryData
 
     public void CreatMercSlotInfo(W2C_MERCENARY_SLOT_LIST msg)
     {
-        List<MercenarySlotInfo> slots = CreateEmptySlots();
+        // The slots are emptied and filled in place, as the windows keep the slot they show.
+        List<MercenarySlotInfo> slots = mercSlotInfoList;
+        foreach (MercenarySlotInfo slot in slots)
+        {
+            slot.mercID = 0;
+            slot.iState = 0;
+            slot.btScore = 0;
+            slot.attrs = new List<INFO_ATTR>();
+        }
         foreach (INFO_MERCENARY_SLOT info in msg.slots)
         {
             if (info.career < 1 || info.career > SlotCount)
@@ -128,7 +137,6 @@ public class MercenaryData
             slot.btScore = info.btScore;
             slot.attrs = info.attrs != null ? info.attrs : new List<INFO_ATTR>();
         }
-        mercSlotInfoList = slots;
         Link();
     }
 

@@ -1,12 +1,26 @@
 // Stand-in for the NGUI plug-in: EventDelegate, the callback lists of buttons, toggles, inputs and
-// tweens. Not NGUI's code.
+// tweens. A delegate set in a prefab (as in the editor) names a component and one of its methods
+// without parameters: "(mTarget=path, mMethodName=Name)" in a layout. Not NGUI's code.
+using System;
 using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
 
+[Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
+    [SerializeField]
+    private MonoBehaviour mTarget;
+    [SerializeField]
+    private string mMethodName;
+
     private Callback mCallback;
+
+    private EventDelegate()
+    {
+    }
 
     public EventDelegate(Callback call)
     {
@@ -15,6 +29,10 @@ public class EventDelegate
 
     public bool Execute()
     {
+        if (mCallback == null && mTarget != null)
+        {
+            mCallback = (Callback)Delegate.CreateDelegate(typeof(Callback), mTarget, mTarget.GetType().GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null));
+        }
         if (mCallback == null)
         {
             return false;

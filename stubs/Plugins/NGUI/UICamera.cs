@@ -81,7 +81,8 @@ public class UICamera : MonoBehaviour
 
     /// <summary>
     /// The screen as text: each active object under the roots that hold a UIRoot (all roots if
-    /// none does), depth first, one line each: its path, then what it shows.
+    /// none does), depth first, one line each: its path, then what it shows. An object whose name
+    /// an earlier active sibling has is written "name#2", "name#3"... (Find takes the same paths).
     /// </summary>
     public static string Dump()
     {
@@ -145,10 +146,14 @@ public class UICamera : MonoBehaviour
             return;
         }
         lines.Add(new KeyValuePair<string, GameObject>(path, t.gameObject));
+        Dictionary<string, int> seen = new Dictionary<string, int>();
         for (int i = 0; i < t.childCount; i++)
         {
             Transform child = t.GetChild(i);
-            Collect(child, path + "/" + child.name, lines);
+            int n;
+            seen.TryGetValue(child.name, out n);
+            seen[child.name] = child.gameObject.activeSelf ? ++n : n;
+            Collect(child, path + "/" + child.name + (n > 1 ? "#" + n : ""), lines);
         }
     }
 

@@ -1,0 +1,261 @@
+// Stand-in for the game server: wearing equipment on the hero and on the mercenaries (J20), and
+// working a piece (J24-J26): strengthening, rerolling its attributes, gem sockets, gems in and out,
+// and composing and decomposing gems.
+using System.Collections.Generic;
+using System.Linq;
+using LanveTo;
+using OBRANOR.Config;
+using UnityEngine;
+
+namespace GameServer
+{
+    public partial class Role
+    {
+        /// <summary>Rerolled attributes waiting to be saved or dropped, by piece guid.</summary>
+        public readonly Dictionary<int, List<INFO_ATTR>> RerolledAttrs = new Dictionary<int, List<INFO_ATTR>>();
+
+        /// <summary>Puts a bag piece on the wearer (roleId); returns the piece it replaces on that body part, or null.</summary>
+        public INFO_EQUIP Wear(INFO_EQUIP piece, int roleId)
+        {
+            int part = Part(piece);
+            INFO_EQUIP off = Equips.FirstOrDefault(e => e.roleId == roleId && Part(e) == part);
+            if (off != null)
+            {
+                off.roleId = 0;
+            }
+            piece.roleId = roleId;
+            return off;
+        }
+
+        static int Part(INFO_EQUIP piece)
+        {
+            return R2ConfigBase<int, R2CfgItem>.dataMap[piece.itemId].bodyParts;
+        }
+    }
+
+    public static class Equip
+    {
+        [Request]
+        static void WearOne(Session session, C2W_WEAR_EQUIP request)
+        {
+            Wear(session, request.roleId, request.itemGuid);
+        }
+
+        [Request]
+        static void WearBatch(Session session, C2W_WEAR_EQUIP_BATCH request)
+        {
+            foreach (int guid in request.arrItemGuid)
+            {
+                Wear(session, request.roleId, guid);
+            }
+        }
+
+        static void Wear(Session session, int roleId, int guid)
+        {
+            INFO_EQUIP piece = session.Role.FindEquip(guid);
+            if (piece == null || piece.roleId != 0 || roleId != session.Role.Id)
+            {
+                return;
+            }
+            INFO_EQUIP off = session.Role.Wear(piece, roleId);
+            session.Send(new W2C_WEAR_EQUIP { roleId = roleId, itemGuidOn = guid, itemGuidOff = off == null ? 0 : off.itemGuid });
+        }
+
+        [Request]
+        static void TakeOff(Session session, C2W_TAKEOFF_EQUIP request)
+        {
+            INFO_EQUIP piece = session.Role.FindEquip(request.itemGuid);
+            if (piece != null && piece.roleId == request.roleId)
+            {
+                piece.roleId = 0;
+                session.Send(new W2C_TAKEOFF_EQUIP { roleId = request.roleId, itemGuid = piece.itemGuid });
+            }
+        }
+
+        /// <summary>A mercenary's equipment (career = its slot): op 1 wears the piece, 2 takes it off; the changed pieces come back as a bag update.</summary>
+        [Request]
+        static void MercenarySlot(Session session, C2W_MERCENARY_SLOT_EQUIP request)
+        {
+            INFO_EQUIP piece = session.Role.FindEquip(request.equipUid);
+            if (piece == null || request.career < 1 || request.career > 3)
+            {
+                return;
+            }
+            List<INFO_EQUIP> changed = new List<INFO_EQUIP> { piece };
+            if (request.op == (byte)OperateType.EQUIP && piece.roleId == 0)
+            {
+                changed.Add(session.Role.Wear(piece, request.career));
+            }
+            else if (request.op == 2 && piece.roleId == request.career)
+            {
+                piece.roleId = 0;
+            }
+            session.Send(new W2C_EQUIP_BAG_UPDATE { op = 2, upArray = changed.Where(e => e != null).ToList() });
+        }
+
+        /// <summary>Raises a piece's strengthen level for crystals (item 10001) and gold, at the costs TransformWindow shows.</summary>
+        [Request]
+        static void Strengthen(Session session, C2W_STRENGTHEN_EQUIP request)
+        {
+            Role role = session.Role;
+            INFO_EQUIP piece = role.FindEquip(request.itemGuid);
+            if (piece == null || !R2ConfigBase<int, R2CfgStrengthen>.dataMap.ContainsKey(piece.strenLv + 1))
+            {
+                return;
+            }
+            int lv = R2ConfigBase<int, R2CfgItem>.dataMap[piece.itemId].lv;
+            int crystals = (int)Mathf.Floor(Mathf.Pow(piece.strenLv + 1, 3.2f) + Mathf.Pow(lv / 5f, 1.6f));
+            int gold = (int)Mathf.Floor(Mathf.Pow(piece.strenLv + 1, 2.5f) * lv * 60);
+            if (role.Gold < gold || !role.Take(10001, crystals))
+            {
+                return;
+            }
+            role.AddGold(-gold, 2);
+            piece.strenLv++;
+            session.Send(new W2C_STRENGTHEN_EQUIP { itemGuid = piece.itemGuid, strenLv = piece.strenLv });
+        }
+
+        /// <summary>
+        /// Rerolls the chosen attributes (ids 1-4) round times for gold (level x 1000 a round) or
+        /// diamonds (20 a round) and offers the best roll, to be saved or dropped.
+        /// </summary>
+        [Request]
+        static void RefreshAttr(Session session, C2W_REFRESH_ATTR request)
+        {
+            Role role = session.Role;
+            INFO_EQUIP piece = role.FindEquip(request.itemGuid);
+            if (piece == null || request.round == 0)
+            {
+                return;
+            }
+            R2CfgItem cfg = R2ConfigBase<int, R2CfgItem>.dataMap[piece.itemId];
+            int cost = request.goldOrDiamond == (byte)DefType.DefType_gold ? cfg.lv * 1000 * request.round : 20 * request.round;
+            if (request.goldOrDiamond == (byte)DefType.DefType_gold ? role.Gold < cost : role.Diamond < cost)
+            {
+                return;
+            }
+            if (request.goldOrDiamond == (byte)DefType.DefType_gold)
+            {
+                role.AddGold(-cost, 2);
+            }
+            else
+            {
+                role.AddDiamond(-cost);
+            }
+            List<INFO_ATTR> best = null;
+            for (int round = 0; round < request.round; round++)
+            {
+                List<INFO_ATTR> roll = piece.rdmAttrs.Select(a => new INFO_ATTR { attrId = a.attrId, attrVal = request.attrId.Contains(a.attrId) ? role.RollAttr(cfg) : a.attrVal }).ToList();
+                if (best == null || roll.Sum(a => a.attrVal) > best.Sum(a => a.attrVal))
+                {
+                    best = roll;
+                }
+            }
+            role.RerolledAttrs[piece.itemGuid] = best;
+            session.Send(new W2C_REFRESH_ATTR
+            {
+                itemGuid = piece.itemGuid, beginRound = 0, endRound = request.round, totalRound = request.round,
+                isBetter = (byte)(best.Sum(a => a.attrVal) > piece.rdmAttrs.Sum(a => a.attrVal) ? 1 : 0), rdmAttrs = best
+            });
+        }
+
+        [Request]
+        static void SaveRefreshAttr(Session session, C2W_SAVE_REFRESH_ATTR request)
+        {
+            Role role = session.Role;
+            INFO_EQUIP piece = role.FindEquip(request.itemGuid);
+            List<INFO_ATTR> rolled;
+            if (piece == null || !role.RerolledAttrs.TryGetValue(piece.itemGuid, out rolled))
+            {
+                return;
+            }
+            role.RerolledAttrs.Remove(piece.itemGuid);
+            if (request.save == 1)
+            {
+                piece.rdmAttrs = rolled;
+            }
+            session.Send(new W2C_SAVE_REFRESH_ATTR { equip = piece, isEnd = 1 });
+        }
+
+        /// <summary>Opens the next of 4 sockets: the first for level x 1000 gold, the others for items 10013, 10014, 10015.</summary>
+        [Request]
+        static void OpenHole(Session session, C2W_EQUIP_OPEN_HOLE request)
+        {
+            Role role = session.Role;
+            INFO_EQUIP piece = role.FindEquip(request.itemGuid);
+            if (piece == null || piece.gem.Count >= 4)
+            {
+                return;
+            }
+            if (piece.gem.Count == 0)
+            {
+                int gold = R2ConfigBase<int, R2CfgItem>.dataMap[piece.itemId].lv * 1000;
+                if (role.Gold < gold)
+                {
+                    return;
+                }
+                role.AddGold(-gold, 2);
+            }
+            else if (!role.Take(10012 + piece.gem.Count, 1))
+            {
+                return;
+            }
+            piece.gem.Add(0);
+            session.Send(new W2C_EQUIP_OPEN_HOLE { equip = piece });
+        }
+
+        [Request]
+        static void GemOn(Session session, C2W_GEM_ON request)
+        {
+            INFO_EQUIP piece = session.Role.FindEquip(request.itemGuid);
+            int socket = piece == null ? -1 : piece.gem.IndexOf(0);
+            if (socket >= 0 && session.Role.Take(request.itemId, 1))
+            {
+                piece.gem[socket] = request.itemId;
+                session.Send(new W2C_GEM_ON { equip = piece });
+            }
+        }
+
+        /// <summary>Takes a gem out to the bag; the gems after it move up a socket, so the filled sockets stay first.</summary>
+        [Request]
+        static void GemOff(Session session, C2W_GEM_OFF request)
+        {
+            INFO_EQUIP piece = session.Role.FindEquip(request.itemGuid);
+            if (piece != null && request.itemId != 0 && piece.gem.Remove(request.itemId))
+            {
+                piece.gem.Add(0);
+                session.Role.Give(request.itemId, 1, 2);
+                session.Send(new W2C_GEM_OFF { equip = piece });
+            }
+        }
+
+        /// <summary>Composes R2CfgGem fromNum gems and its gold into the next gem, always with success.</summary>
+        [Request]
+        static void GemCompose(Session session, C2W_GEM_COMPOSE request)
+        {
+            Role role = session.Role;
+            R2CfgGem gem;
+            bool made = R2ConfigBase<int, R2CfgGem>.dataMap.TryGetValue(request.itemId, out gem) && gem.targetID > 0 && role.Gold >= gem.gold
+                && role.Take(gem.fromID, gem.fromNum);
+            if (made)
+            {
+                role.AddGold(-gem.gold, 2);
+                role.Give(gem.targetID, 1);
+            }
+            INFO_ITEM target = role.Items.FirstOrDefault(i => made && i.itemId == gem.targetID);
+            session.Send(new W2C_GEM_COMPOSE { luck = 0, success = (byte)(made ? 1 : 0), targetitemGuid = target == null ? 0 : target.itemGuid });
+        }
+
+        /// <summary>Breaks one gem into R2CfgGem toNum of toID.</summary>
+        [Request]
+        static void GemDecompose(Session session, C2W_GEM_DECOMPOSE request)
+        {
+            R2CfgGem gem;
+            if (R2ConfigBase<int, R2CfgGem>.dataMap.TryGetValue(request.itemId, out gem) && gem.toID > 0 && session.Role.Take(request.itemId, 1))
+            {
+                session.Role.Give(gem.toID, gem.toNum);
+                session.Send(new W2C_GEM_DECOMPOSE { itemId = (short)gem.toID, num = (byte)gem.toNum });
+            }
+        }
+    }
+}

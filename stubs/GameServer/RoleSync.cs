@@ -1,0 +1,100 @@
+// Stand-in for the game server: the role's attributes and its currency and experience changes
+// (job J5). Attributes are simple numbers from the role's career and level; every change of gold,
+// diamonds or experience is kept in the role and pushed to its session if it is logged in.
+using System.Collections.Generic;
+using LanveTo;
+using OBRANOR.Config;
+
+namespace GameServer
+{
+    public partial class Role
+    {
+        /// <summary>Primary stats gained a level (strength, agility, intellect, stamina) by career 1-3.</summary>
+        static readonly int[][] s_growth = { new[] { 3, 1, 1, 2 }, new[] { 1, 3, 1, 2 }, new[] { 1, 1, 3, 2 } };
+
+        /// <summary>The role's attributes (AttrEnum ids) from its career and level.</summary>
+        public List<INFO_ATTR> Attributes()
+        {
+            int[] growth = s_growth[(Career - 1) % 3];
+            int str = 10 + growth[0] * Lv, agi = 10 + growth[1] * Lv, intel = 10 + growth[2] * Lv, sta = 10 + growth[3] * Lv;
+            int main = new[] { str, agi, intel }[(Career - 1) % 3];
+            int maxHp = 100 + sta * 10, maxMp = 100 + intel * 2;
+            int[,] attrs =
+            {
+                { (int)AttrEnum.ATTR_STR, str }, { (int)AttrEnum.ATTR_AGI, agi }, { (int)AttrEnum.ATTR_INT, intel },
+                { (int)AttrEnum.ATTR_STA, sta }, { (int)AttrEnum.ATTR_HP, maxHp }, { (int)AttrEnum.ATTR_MAXHP, maxHp },
+                { (int)AttrEnum.ATTR_MP, maxMp }, { (int)AttrEnum.ATTR_MAXMP, maxMp }, { (int)AttrEnum.ATTR_ATT_MIN, main * 2 },
+                { (int)AttrEnum.ATTR_ATT_MAX, main * 3 }, { (int)AttrEnum.ATTR_ARM, 5 * Lv }, { (int)AttrEnum.ATTR_PR, 5 * Lv },
+                { (int)AttrEnum.ATTR_MR, 5 * Lv }, { (int)AttrEnum.ATTR_HIT, 100 + Lv }, { (int)AttrEnum.ATTR_DOD, 10 + Lv },
+                { (int)AttrEnum.ATTR_CRIT, 10 + Lv },
+            };
+            List<INFO_ATTR> list = new List<INFO_ATTR>();
+            for (int i = 0; i < attrs.GetLength(0); i++)
+            {
+                list.Add(new INFO_ATTR { attrId = (byte)attrs[i, 0], attrVal = attrs[i, 1] });
+            }
+            return list;
+        }
+
+        /// <summary>The battle score: hit points and attack weigh most.</summary>
+        public int BattleScore()
+        {
+            int score = 0;
+            foreach (INFO_ATTR attr in Attributes())
+            {
+                score += attr.attrId == (byte)AttrEnum.ATTR_MAXHP ? attr.attrVal / 2 : attr.attrId == (byte)AttrEnum.ATTR_ATT_MAX ? attr.attrVal * 5 : attr.attrVal;
+            }
+            return score;
+        }
+
+        /// <summary>Gold gained (val &gt; 0) or spent; op is the cause the client gets (2 and 3 show no tip).</summary>
+        public void AddGold(int val, short op)
+        {
+            Gold += val;
+            Push(new W2C_GOLD_UPDATE { balance = Gold, op = op, val = val });
+        }
+
+        public void AddDiamond(int val)
+        {
+            Diamond += val;
+            Push(new W2C_DIAMOND_UPDATE { balance = Diamond, val = val });
+        }
+
+        /// <summary>Experience gained; a level is reached each time the level's R2CfgRoleExp lvexp is filled.</summary>
+        public void AddExp(int val, short op)
+        {
+            short oldLv = Lv;
+            Exp += val;
+            R2CfgRoleExp row;
+            while (R2ConfigBase<int, R2CfgRoleExp>.dataMap.TryGetValue(Lv, out row) && row.lvexp > 0 && Exp >= row.lvexp
+                && R2ConfigBase<int, R2CfgRoleExp>.dataMap.ContainsKey(Lv + 1))
+            {
+                Exp -= row.lvexp;
+                Lv++;
+            }
+            Push(new W2C_EXPR_UPDATE { expr = Exp, lv = Lv, op = op, val = val });
+            if (Lv != oldLv)
+            {
+                Push(new W2C_ROLE_ATTR { btScore = BattleScore(), attrs = Attributes() });
+            }
+        }
+
+        /// <summary>Sends msg to the role's session if it is logged in.</summary>
+        public void Push(IMsgReader msg)
+        {
+            if (Session != null)
+            {
+                Session.Send(msg);
+            }
+        }
+    }
+
+    public static class RoleSync
+    {
+        [Entry(Order = 0)]
+        static void RoleAttrInit(Session session)
+        {
+            session.Send(new W2C_ROLE_ATTR_INIT { btScore = session.Role.BattleScore(), attrs = session.Role.Attributes() });
+        }
+    }
+}
