@@ -42,6 +42,7 @@ static class Program
         scene.AddComponent<ServerListManager>().serverListUrl = serverList;
         new GameObject("AudioSource").AddComponent<AudioSource>();
         new GameObject("AudioManager").AddComponent<AudioManager>();
+        new GameObject("GameRoot");
         scene.SetActive(true);
 
         BlockingCollection<string> lines = new BlockingCollection<string>();

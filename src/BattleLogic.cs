@@ -425,8 +425,8 @@ public class BattleLogic : MonoBehaviour
         {
             Singleton<GameData>.Instance.mapdata.CurMapID = m_lastMapData.CurMapID;
             Singleton<GameData>.Instance.mapdata.LatestMapID = m_lastMapData.LatestMapID;
-            // Turns the stored absolute deadline back into a remaining stay. Example: stored
-            // deadline 1000 at time 940 gives 60 seconds.
+            // Turns the stored start of the stay back into the seconds idled by now. Example:
+            // stored start 940 at time 1000 gives 60 seconds.
             Singleton<GameData>.Instance.mapdata.SetMaxStay((int)(TimeKit.currentTimestamp() - m_lastMapData.TimeStamp));
             m_lastMapData = null;
             m_sceneMgr.UpdateMapData();
@@ -457,9 +457,8 @@ public class BattleLogic : MonoBehaviour
             }
             m_lastMapData.CurMapID = msg.curMapId;
             m_lastMapData.LatestMapID = msg.maxMapId;
-            // Stores an absolute expiry time, so the time spent waiting is counted against
-            // maxStay.
-            m_lastMapData.TimeStamp = msg.maxStay + TimeKit.currentTimestamp();
+            // Stores when the stay began, so the time spent waiting is added to maxStay.
+            m_lastMapData.TimeStamp = TimeKit.currentTimestamp() - msg.maxStay;
         }
     }
 
@@ -567,7 +566,7 @@ public class BattleLogic : MonoBehaviour
         // entering T. m_currentState stays null until that request or its dialog sets a state.
         if (status == BattleStateStatus.Fight && AutoBattle)
         { 
-            Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.BattleStateChanged,status);
+            Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.ChangeBattleState,status);
             ReqBossFight();
             return;
         }
@@ -576,7 +575,7 @@ public class BattleLogic : MonoBehaviour
 
         m_currentState.StateEnter();
 
-        Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.BattleStateChanged,status);
+        Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.ChangeBattleState,status);
     }
 
     float m_lastAspect;

@@ -173,7 +173,6 @@ public class MessageLogic : Singleton<MessageLogic>
                     int jiejiahao = tempMsg.IndexOf('<');
                     int jiejiahao1 = tempMsg.IndexOf('>');
                     string strContent = tempMsg.Substring(jiejiahao + 1, jiejiahao1 - jiejiahao - 1);
-                    strContent = strContent.ToLower();
 
                     sContent.Add(strContent);
                     string strfront1 = tempMsg.Remove(jiejiahao, jiejiahao1 - jiejiahao + 1);

@@ -59,6 +59,7 @@ namespace GameServer
                 }
                 Equips.AddRange(pieces);
                 Push(new W2C_EQUIP_BAG_UPDATE { op = op, upArray = pieces });
+                Notice.Obtained(this, itemId);
                 return;
             }
             INFO_ITEM item = Items.FirstOrDefault(i => i.itemId == itemId);

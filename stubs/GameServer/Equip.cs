@@ -152,7 +152,7 @@ namespace GameServer
                 }
             }
             role.RerolledAttrs[piece.itemGuid] = best;
-            session.Send(new W2C_REFRESH_ATTR
+            session.Send(new RefreshAttrReply
             {
                 itemGuid = piece.itemGuid, beginRound = 0, endRound = request.round, totalRound = request.round,
                 isBetter = (byte)(best.Sum(a => a.attrVal) > piece.rdmAttrs.Sum(a => a.attrVal) ? 1 : 0), rdmAttrs = best
@@ -256,6 +256,37 @@ namespace GameServer
                 session.Role.Give(gem.toID, gem.toNum);
                 session.Send(new W2C_GEM_DECOMPOSE { itemId = (short)gem.toID, num = (byte)gem.toNum });
             }
+        }
+    }
+
+    /// <summary>
+    /// W2C_REFRESH_ATTR in its wire order: the client's class reads the attributes before the
+    /// rounds but declares them last, and Wire writes the declared order.
+    /// </summary>
+    public class RefreshAttrReply : IMsgReader
+    {
+        public int itemGuid;
+        public List<INFO_ATTR> rdmAttrs = new List<INFO_ATTR>();
+        public byte beginRound;
+        public byte endRound;
+        public byte totalRound;
+        public byte isBetter;
+
+        public void Read(ByteArray bytes)
+        {
+            W2C_REFRESH_ATTR reply = new W2C_REFRESH_ATTR();
+            reply.Read(bytes);
+            itemGuid = reply.itemGuid;
+            rdmAttrs = reply.rdmAttrs;
+            beginRound = reply.beginRound;
+            endRound = reply.endRound;
+            totalRound = reply.totalRound;
+            isBetter = reply.isBetter;
+        }
+
+        public short GetProtoID()
+        {
+            return new W2C_REFRESH_ATTR().GetProtoID();
         }
     }
 }

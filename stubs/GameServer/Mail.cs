@@ -1,7 +1,8 @@
 // Stand-in for the game server: mail. A role's system mails (with attachments) and personal mails
 // are kept newest first and sent in pages; claimed attachments go to the role through Rewards.Give;
 // a personal mail is put in the recipient's box and announced to it (W2C_MAIL_NEWMAIL) while it is
-// logged in. Status: 0 unread, 1 read, 2 attachments taken.
+// logged in. Status: 0 unread, 1 read, 2 attachments taken. A system mail's time is the seconds it
+// has left (the client shows days), a personal mail's the time it was sent.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -12,7 +12,7 @@ namespace GameServer
 {
     public partial class Role
     {
-        /// <summary>The stock by ShopType (1 world shop, 2 honor shop).</summary>
+        /// <summary>The stock by ShopType (1 honor shop, 2 world shop).</summary>
         public readonly Dictionary<byte, List<INFO_SHOP_ITEM>> ShopStock = new Dictionary<byte, List<INFO_SHOP_ITEM>>();
         public readonly Dictionary<byte, byte> ShopRefreshes = new Dictionary<byte, byte> { { 1, 0 }, { 2, 0 } };
         public INFO_SHOP_ITEM BuyGold = new INFO_SHOP_ITEM { itemId = 1, num = 10000, money = 20, moneyType = 2, off = 100 };
@@ -24,12 +24,14 @@ namespace GameServer
             Push(new W2C_HONOR_UPDATE { balance = Honor, val = val });
         }
 
-        /// <summary>Spends money of a ShopLogic.MoneyType (1 gold, 2 diamonds, 3 honor); false if the role has too little.</summary>
+        /// <summary>Spends money of a ShopLogic.MoneyType (1 gold, 2 diamonds, 3 honor); false, and the
+        /// client's not-enough tip, if the role has too little.</summary>
         public bool Pay(byte moneyType, int money)
         {
             long has = moneyType == 1 ? Gold : moneyType == 2 ? Diamond : Honor;
             if (has < money)
             {
+                Push(new W2C_SERVER_ERROR { errcode = moneyType == 1 ? 1003 : moneyType == 2 ? 1004 : 1010, etype = 1 });
                 return false;
             }
             switch (moneyType)
@@ -73,22 +75,25 @@ namespace GameServer
             }
         }
 
-        /// <summary>A refresh costs 20 diamonds in the world shop, 50 honor in the honor shop.</summary>
-        static readonly byte[] s_refreshMoneyType = { 2, 3 };
-        static readonly int[] s_refreshMoney = { 20, 50 };
+        const byte Honor = (byte)ShopType.Honor;
+        const byte World = (byte)ShopType.Common;
+
+        /// <summary>A refresh costs 50 honor in the honor shop, 20 diamonds in the world shop.</summary>
+        static readonly byte[] s_refreshMoneyType = { 3, 2 };
+        static readonly int[] s_refreshMoney = { 50, 20 };
 
         [Seed]
         static void Seed(World world, Role role)
         {
-            Draw(role, 1);
-            Draw(role, 2);
+            Draw(role, Honor);
+            Draw(role, World);
         }
 
         /// <summary>Six entries: the world shop sells consumables and green to blue pieces for gold
         /// (diamonds from quality 4 on), the honor shop gems and blue to orange pieces for honor.</summary>
         static void Draw(Role role, byte shop)
         {
-            List<R2CfgItem> pool = R2ConfigBase<int, R2CfgItem>.dataMap.Values.Where(i => shop == 1
+            List<R2CfgItem> pool = R2ConfigBase<int, R2CfgItem>.dataMap.Values.Where(i => shop == World
                 ? i.typeID == 2 && i.subType != 7 || i.typeID == 1 && i.jobType == role.Career && i.quality >= 2 && i.quality <= 3
                 : i.typeID == 2 && i.subType == 3 || i.typeID == 1 && i.jobType == role.Career && i.quality >= 3).ToList();
             List<INFO_SHOP_ITEM> stock = new List<INFO_SHOP_ITEM>();
@@ -96,27 +101,31 @@ namespace GameServer
             {
                 short num = (short)(item.typeID == 1 ? 1 : role.Rng.Next(1, 6));
                 short off = (short)(role.Rng.Next(5) == 0 ? 80 : 100);
-                byte moneyType = (byte)(shop == 2 ? 3 : item.quality >= 4 ? 2 : 1);
-                int money = shop == 2 ? 100 * item.quality : moneyType == 2 ? 10 * item.quality * num : Math.Max(100, item.price * 10) * num;
+                byte moneyType = (byte)(shop == Honor ? 3 : item.quality >= 4 ? 2 : 1);
+                int money = shop == Honor ? 100 * item.quality : moneyType == 2 ? 10 * item.quality * num : Math.Max(100, item.price * 10) * num;
                 stock.Add(new INFO_SHOP_ITEM { itemId = (short)item.itemID, num = num, off = off, money = money * off / 100, moneyType = moneyType, buyTimes = 1 });
             }
             role.ShopStock[shop] = stock;
         }
 
-        /// <summary>The shop as the client shows it; the world shop's list starts with the buy-gold slot,
-        /// its times left renewed each day.</summary>
-        static void Send(Session session, byte shop)
+        /// <summary>The entries as the client counts them: the world shop's start with the buy-gold slot,
+        /// its times renewed each day.</summary>
+        static List<INFO_SHOP_ITEM> Items(Role role, byte shop)
         {
-            Role role = session.Role;
             if (role.BuyGoldDay != DateTime.Today)
             {
                 role.BuyGoldDay = DateTime.Today;
                 role.BuyGold.buyTimes = 5;
             }
-            List<INFO_SHOP_ITEM> items = shop == 1 ? new[] { role.BuyGold }.Concat(role.ShopStock[1]).ToList() : role.ShopStock[shop];
+            return shop == World ? new[] { role.BuyGold }.Concat(role.ShopStock[World]).ToList() : role.ShopStock[shop];
+        }
+
+        static void Send(Session session, byte shop)
+        {
+            Role role = session.Role;
             session.Send(new ShopRefresh
             {
-                ShopType = shop, items = items, refreshTimes = role.ShopRefreshes[shop], moneyType = s_refreshMoneyType[shop - 1],
+                ShopType = shop, items = Items(role, shop), refreshTimes = role.ShopRefreshes[shop], moneyType = s_refreshMoneyType[shop - 1],
                 money = s_refreshMoney[shop - 1], luck = (short)Math.Min(100, 10 * role.ShopRefreshes[shop]),
             });
         }
@@ -155,7 +164,7 @@ namespace GameServer
             {
                 return;
             }
-            List<INFO_SHOP_ITEM> items = shop == 1 ? new[] { role.BuyGold }.Concat(role.ShopStock[1]).ToList() : role.ShopStock[shop];
+            List<INFO_SHOP_ITEM> items = Items(role, shop);
             INFO_SHOP_ITEM entry = request.index >= 1 && request.index <= items.Count ? items[request.index - 1] : null;
             if (entry == null || entry.buyTimes <= 0 || !role.Pay(entry.moneyType, entry.money))
             {

@@ -53,8 +53,8 @@ namespace GameServer
             }
         }
 
-        /// <summary>The career's skills at level 1; the slots hold the first 3, 2, 2 and 1 of them, so
-        /// every grid type has a free slot.</summary>
+        /// <summary>The career's skills at level 1; grid type i+1 holds two of the skills open at the
+        /// role's level, from the i-th on (so each type differs and has a free slot).</summary>
         [Seed]
         static void Seed(World world, Role role)
         {
@@ -67,10 +67,10 @@ namespace GameServer
             {
                 role.SkillLevels[(short)id] = 1;
             }
-            int[] filled = { 3, 2, 2, 1 };
+            List<short> open = role.SkillLevels.Keys.Where(id => R2ConfigBase<int, R2CfgSkill>.dataMap[id].openLv <= role.Lv).ToList();
             for (int i = 0; i < 4; i++)
             {
-                role.SkillGrids[i] = role.SkillLevels.Keys.Take(filled[i]).ToList();
+                role.SkillGrids[i] = open.Skip(i).Take(2).ToList();
             }
         }
 

@@ -172,22 +172,7 @@ namespace UnityEngine
             Type made = type;
             if (type == typeof(Object))
             {
-                if (ext == ".png" || ext == ".jpg" || ext == ".tga")
-                {
-                    made = typeof(Texture2D);
-                }
-                else if (ext == ".mat")
-                {
-                    made = typeof(Material);
-                }
-                else if (ext == ".mp3" || ext == ".wav" || ext == ".ogg")
-                {
-                    made = typeof(AudioClip);
-                }
-                else
-                {
-                    made = typeof(TextAsset);
-                }
+                made = Resources.ArtType(ext, data) ?? typeof(TextAsset);
             }
             if (made == typeof(TextAsset))
             {

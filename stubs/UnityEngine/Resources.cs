@@ -8,8 +8,8 @@ namespace UnityEngine
     /// <summary>
     /// Resources.Load reads Player.ResourcesPath. A path has no extension: "&lt;path&gt;.*" is looked
     /// up (exact name first, then ignoring case). A .prefab file is a text layout (see Layout) that
-    /// becomes a GameObject template, an asset; any other file asked as TextAsset or untyped is a
-    /// TextAsset. Art (any type other than GameObject, TextAsset or plain Object) is a blank
+    /// becomes a GameObject template, an asset; an art file (see ArtType) asked untyped is a blank
+    /// placeholder of its type; any other file asked as TextAsset or untyped is a TextAsset. Art (any type other than GameObject, TextAsset or plain Object) is a blank
     /// placeholder of the asked type, whether or not a file is there; a Component type comes on a
     /// new inactive asset GameObject, or from the layout's root when a .prefab exists. Loaded
     /// objects are cached, so the same path gives back the same object.
@@ -51,6 +51,14 @@ namespace UnityEngine
                     if (prefab == null)
                     {
                         prefab = f;
+                    }
+                }
+                else if (ArtType(Path.GetExtension(f).ToLowerInvariant(), null) != null)
+                {
+                    Type art = ArtType(Path.GetExtension(f).ToLowerInvariant(), File.ReadAllBytes(f));
+                    if (art != null && (type == typeof(Object) || type.IsAssignableFrom(art)))
+                    {
+                        return Placeholder(path, art);
                     }
                 }
                 else if (text == null || TextRank(f) < TextRank(text))
@@ -254,6 +262,24 @@ namespace UnityEngine
                 return "Resources" + file.Substring(root.Length).Replace('\\', '/');
             }
             return file;
+        }
+
+        /// <summary>
+        /// The asset type of an art file, by its extension as Unity's importer would: ".png"/".jpg"/
+        /// ".tga" a Texture2D, ".mat" a Material, ".mp3"/".wav"/".ogg" an AudioClip, ".asset" the
+        /// type its text names (a blank placeholder file holds e.g. "SkeletonDataAsset"); null for
+        /// other files.
+        /// </summary>
+        internal static Type ArtType(string ext, byte[] data)
+        {
+            switch (ext)
+            {
+                case ".png": case ".jpg": case ".tga": return typeof(Texture2D);
+                case ".mat": return typeof(Material);
+                case ".mp3": case ".wav": case ".ogg": return typeof(AudioClip);
+                case ".asset": return data == null ? typeof(ScriptableObject) : Layout.ResolveScriptableType(TextAsset.DecodeText(data).Trim());
+                default: return null;
+            }
         }
 
         /// <summary>A blank object of the asked art type, cached by path and type.</summary>

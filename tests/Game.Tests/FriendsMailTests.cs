@@ -104,7 +104,7 @@ public class FriendsMailTests
             long gold = run.Role.Gold;
             run.Click(Mail + "SystemMailListPanel/GetAllBtn");
             run.WaitFor(SystemList + "Mail2/DeleteBtn");
-            Assert.All(run.Role.SystemMails, m => Assert.Equal(2, m.status));
+            Assert.All(run.Role.SystemMails.Where(m => m.attachments.Count > 0), m => Assert.Equal(2, m.status));
             Assert.Equal(gold + 5000, run.Role.Gold);
 
             // The delete left fewer than nine mails, so the next page came; it shows on reopening.
@@ -132,7 +132,7 @@ public class FriendsMailTests
                 amy.Click(Mail + "PersonalMailPanel/WriteMailBtn");
                 Assert.True(amy.Shows(Write + "NameLable label=\"Choose a friend\""));
                 amy.Click(Write + "ChoseFriend");
-                Assert.True(amy.Shows(Write + "FriendPanel/scroll/grid/prefab(Clone)#4/On/Name label=\"Ben\""));
+                Assert.True(amy.Shows(Write + "FriendPanel/scroll/grid/prefab(Clone)#4/Off/Name_off label=\"Ben\""));
                 amy.Click(Write + "FriendPanel/scroll/grid/prefab(Clone)#4/CheckBox");
                 amy.Click(Write + "FriendPanel/DeterminBtn");
                 Assert.True(amy.Shows(Write + "NameLable label=\"Ben\""));
@@ -176,7 +176,7 @@ public class FriendsMailTests
             run.Click(Write + "SendBtn");
             Assert.Contains("Write a message first", run.Line(Tip));
             Assert.True(run.Shows(Write + "NameLable label=\"Aldric\""));
-            Assert.Empty(run.World.FindRole("Aldric").PersonalMails.Where(m => m.fromName == "Eve"));
+            Assert.DoesNotContain(run.World.FindRole("Aldric").PersonalMails, m => m.fromName == "Eve");
         }
     }
 }

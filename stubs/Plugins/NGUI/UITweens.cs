@@ -1,6 +1,7 @@
 // Stand-in for the NGUI plug-in: UITweener, TweenPosition, TweenScale, TweenAlpha, TypewriterEffect.
-// Nothing is animated: a playing tween or typewriter reaches its end on its next frame and calls
-// back. Not NGUI's code.
+// Nothing is animated: a playing tween holds its value until its delay and duration have passed
+// (game time), then takes its end value and calls back; a typewriter ends on its next frame. Not
+// NGUI's code.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -16,6 +17,7 @@ public abstract class UITweener : MonoBehaviour
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     private bool mForward = true;
+    private float mElapsed;
 
     public void AddOnFinished(EventDelegate.Callback del)
     {
@@ -38,15 +40,22 @@ public abstract class UITweener : MonoBehaviour
     /// </summary>
     public void ResetToBeginning()
     {
+        mElapsed = 0f;
         Sample(mForward ? 0f : 1f);
     }
 
     /// <summary>
-    /// An enabled tween ends on its first frame: it takes its end value, turns itself off and runs
-    /// onFinished.
+    /// An enabled tween ends once delay + duration seconds have passed: it takes its end value,
+    /// turns itself off and runs onFinished.
     /// </summary>
     protected void Update()
     {
+        mElapsed += Time.deltaTime;
+        if (mElapsed < delay + duration)
+        {
+            return;
+        }
+        mElapsed = 0f;
         Sample(mForward ? 1f : 0f);
         enabled = false;
         UITweener before = current;

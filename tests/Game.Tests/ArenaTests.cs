@@ -1,0 +1,172 @@
+using System;
+using System.Linq;
+using GameServer;
+using LanveTo;
+using Xunit;
+
+/// <summary>Jobs J34-J36: the arena, the rankings and another player's profile.</summary>
+public class ArenaTests
+{
+    const string Arena = GameRun.Windows + "ArenaWindow/";
+    const string Rows = Arena + "ChallengerWidget/ChanllengerInfoItem";
+    const string List = GameRun.Windows + "RankingListPanel/";
+    const string Overview = GameRun.Windows + "RankingWindow/grid/prefab(Clone)";
+    const string Profile = GameRun.Windows + "FriendEquipWindow/";
+
+    static int Rank(GameRun run)
+    {
+        int rank = 0;
+        run.InWorld(() => rank = GameServer.Arena.Ladder(run.World).IndexOf(run.Role.Id) + 1);
+        return rank;
+    }
+
+    [Fact]
+    public void J34_TheArenaChallengesAnOpponentThenSellsTheCooldownAndAnAttempt()
+    {
+        using (GameRun run = ShopTests.Town("arna", "DieArena"))
+        {
+            run.WaitFor(Rows + "2/FightLab");
+            Assert.Equal("Challenges left: 5", ShopTests.Label(run, Arena + "ChallengTimes"));
+            Assert.Equal(Rank(run) + "th", ShopTests.Label(run, Arena + "RoleInfoWidget/RoleInfoItem/RankLab"));
+            int weakest = Enumerable.Range(0, 3).OrderBy(i => int.Parse(ShopTests.Label(run, Rows + i + "/FightLab"))).First();
+            string name = ShopTests.Label(run, Rows + weakest + "/NameLab");
+            string rank = ShopTests.Label(run, Rows + weakest + "/RankLab");
+
+            run.Click(Rows + weakest + "/ChallengBtn");
+            run.WaitFor("Victory! Rewards: HonorX50");
+            Assert.Contains(name + "[-] is defeated", run.Screen);
+            Assert.Equal(1050, run.Role.Honor);
+            Assert.Equal(rank, Rank(run) + rank.Substring(rank.Length - 2));
+
+            run.Click(GameRun.Windows + "MainWindow/Common/MainTownBtn");
+            run.Click(GameRun.Town + "DieArena");
+            run.WaitFor(Arena + "ChallengTimes label=\"Next challenge in 09:");
+            run.Click(Arena + "BuyCDBtn");
+            Assert.Equal("X100", ShopTests.Label(run, "ConfirmBox(Clone)/Icon/IconTips"));
+            run.Click(ShopTests.Confirm);
+            run.WaitFor(Arena + "ChallengTimes label=\"Challenges left: 4\"");
+            Assert.Equal(1900, run.Role.Diamond);
+
+            run.Click(Arena + "BuyTimeBtn");
+            Assert.Equal("X50", ShopTests.Label(run, "ConfirmBox(Clone)/Icon/IconTips"));
+            run.Click(ShopTests.Confirm);
+            run.WaitFor(Arena + "ChallengTimes label=\"Challenges left: 5\"");
+            Assert.Equal(1850, run.Role.Diamond);
+            Assert.Equal(1, run.Role.ArenaBuyTimes);
+        }
+    }
+
+    [Fact]
+    public void J34_AChallengeDuringTheCooldownIsRefusedAndOffersToClearIt()
+    {
+        using (GameRun run = ShopTests.Town("arnb", "DieArena", role => role.ArenaCdEnd = DateTime.Now.AddMinutes(5)))
+        {
+            run.WaitFor(Arena + "ChallengTimes label=\"Next challenge in 04:");
+            int rank = Rank(run);
+
+            run.Click(Rows + "0/ChallengBtn");
+
+            run.WaitFor("Challenge is cooling down");
+            Assert.Equal("Clear the challenge cooldown?", ShopTests.Label(run, "ConfirmBox(Clone)/Content"));
+            Assert.False(run.Shows("BattleWindow"));
+            Assert.Equal(5, run.Role.ArenaTimes);
+            Assert.Equal(rank, Rank(run));
+        }
+    }
+
+    [Fact]
+    public void J35_TheRankingsShowTheLeadersEachCategorysListAndTheArenaTab()
+    {
+        using (GameRun run = ShopTests.Town("ranka", "Rank"))
+        {
+            run.WaitFor(Overview + "#6/More");
+            Assert.False(run.Shows(Overview + "#7"));
+            Assert.True(run.Shows(Overview + "#5/RankingTypeSwitch sprite=Rank_Arena"));
+            Assert.Equal("Arena Champion", ShopTests.Label(run, Overview + "#5/Name"));
+            Assert.Equal("LV.10", ShopTests.Label(run, Overview + "#6/LvLabel"));
+
+            run.Click(Overview + "#2/More");
+            run.WaitFor(List + "TitleLable label=\"Warriors\"");
+            Assert.Equal("Your rank: 1", ShopTests.Label(run, List + "MyrankLabel"));
+            Assert.Equal("RANKA", ShopTests.Label(run, List + "scroll/grid/prefab(Clone)/Name"));
+            run.Click(List + "CloseBtn");
+            run.Click(Overview + "#6/More");
+            run.WaitFor(List + "TitleLable label=\"Level\"");
+            Assert.Equal("LV.10", ShopTests.Label(run, List + "scroll/grid/prefab(Clone)/LvLabel"));
+            Assert.Equal("LV.8", ShopTests.Label(run, List + "scroll/grid/prefab(Clone)#2/LvLabel"));
+            run.Click(List + "CloseBtn");
+
+            run.Click(GameRun.Windows + "MainWindow/Common/MainTownBtn");
+            run.Click(GameRun.Town + "DieArena");
+            run.WaitFor(Arena + "TabWidget/RankTab");
+            run.Click(Arena + "TabWidget/RankTab");
+            run.WaitFor(List + "TitleLable label=\"Arena\"");
+            Assert.Equal("Your rank: " + Rank(run), ShopTests.Label(run, List + "MyrankLabel"));
+            Assert.Equal("Arena Champion", ShopTests.Label(run, List + "scroll/grid/prefab(Clone)/Name"));
+            Assert.Equal("NO.4", ShopTests.Label(run, List + "scroll/grid/prefab(Clone)#4/rankLable"));
+        }
+    }
+
+    [Fact]
+    public void J36_AProfileOpensFromAnArenaOpponentAndSendsAFriendRequest()
+    {
+        using (GameRun run = ShopTests.Town("viewa", "DieArena", role => { }))
+        {
+            run.WaitFor(Rows + "0/NameLab");
+            string name = ShopTests.Label(run, Rows + "0/NameLab");
+            Role other = run.World.FindRole(name);
+            Assert.NotNull(other);
+
+            run.Click(Rows + "0/PhotoBtn");
+            run.WaitFor(Profile + "m_OPlayerName label=\"" + name + "\"");
+            Assert.Equal(other.BattleScore().ToString(), ShopTests.Label(run, Profile + "m_OPlayerCombat"));
+            Assert.True(run.Shows(Profile + "MiddleWidget/Equip1/Icon sprite=equip_2" + other.Career + "101"));
+            Assert.False(run.Shows(Profile + "MiddleWidget/Equip2/Icon"));
+
+            run.Click(Profile + "MiddleWidget/Equip1");
+            run.WaitFor(BagTests.Detail + "TopFrame/Instruction label=\"Main Hand\"");
+            run.Click(GameRun.Windows + "EquipDetailWindow/CloseBtn");
+            run.Click(Profile + "MiddleWidget/AddFriendBtn");
+            Stopwatch(() => other.FriendRequests.Contains(run.Role.Id));
+        }
+    }
+
+    [Fact]
+    public void J36_AProfileOpensFromARankingRowAndFromAChatName()
+    {
+        using (GameRun run = new GameRun())
+        {
+            Role ann = run.AddRole("anna", "Ann", 3, 0);
+            run.LoginAs("viewb", "VIEWB");
+            run.Click(GameRun.Town + "Rank");
+            run.WaitFor(Overview + "#4/More");
+            run.Click(Overview + "#4/More");
+            run.WaitFor(List + "TitleLable label=\"Mages\"");
+            string row = run.Screen.Split('\n').First(l => l.EndsWith("/Name label=\"Ann\"")).Split(' ')[0];
+            run.Click(row.Substring(0, row.Length - "/Name".Length));
+            run.WaitFor(Profile + "m_OPlayerName label=\"Ann\"");
+            Assert.Equal("13", ShopTests.Label(run, Profile + "m_oIntelligenceValue"));
+            run.Click(Profile + "CloseBtn");
+            run.Click(List + "CloseBtn");
+
+            run.Push(new W2C_CHAT { accId = ann.Id, ctype = 1, heroId = ann.Career, lv = ann.Lv, msg = "Hello", roleName = ann.Name, sex = ann.Sex });
+            run.Click(GameRun.Windows + "MainWindow/Common/BattleBtn");
+            run.Click(GameRun.Windows + "BattleWindow/Tabs/ChatTab");
+            run.Click(GameRun.Windows + "BattleWindow/ChatPanel/DragPanel");
+            run.WaitFor("ChatPlayerAndEqPanel/playerList/Player/name label=\"Ann\"");
+            run.Click(GameRun.Windows + "BattleWindow/ChatPanel/ChatPlayerAndEqPanel/playerList/Player");
+            run.WaitFor(Profile + "m_OPlayerName label=\"Ann\"");
+        }
+    }
+
+    /// <summary>Waits (up to 10 s) until the server's state satisfies done.</summary>
+    static void Stopwatch(Func<bool> done)
+    {
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!done())
+        {
+            Assert.True(clock.Elapsed.TotalSeconds < 10, "the server never got there");
+            System.Threading.Thread.Sleep(100);
+        }
+    }
+}

@@ -1,0 +1,153 @@
+using System.Linq;
+using GameServer;
+using Xunit;
+
+/// <summary>Jobs J6-J9: main window navigation and red dots, server notices, role info, attribute detail.</summary>
+public class MainWindowTests
+{
+    const string Main = GameRun.Windows + "MainWindow/";
+    const string Bar = Main + "Common/";
+    const string Ticker = Main + "m_OnoticeLabel";
+    const string Card = GameRun.Windows + "RoleInfoWindow/";
+    const string Detail = GameRun.Windows + "AttrDetailWindow/";
+    const string Tip = "UIRoot/Camera/Tips/msgLable";
+
+    static void Opens(GameRun run, string button, string window)
+    {
+        run.Click(button);
+        run.WaitFor(GameRun.Windows + window);
+    }
+
+    static int Opened(GameRun run)
+    {
+        return run.LogText().Split("openWindow:").Length;
+    }
+
+    static int Attr(GameRun run, AttrEnum id)
+    {
+        return run.Role.Attributes().First(a => a.attrId == (byte)id).attrVal;
+    }
+
+    [Fact]
+    public void J6_EveryButtonOpensItsWindowAndTheClosedSmeltGateShowsItsTip()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.LoginAs("ida", "Ida");
+            Assert.True(run.Shows(Bar + "PackBtn/tipsEff"));
+            Assert.True(run.Shows(GameRun.Town + "Bulletln/tipsEff"));
+            Assert.True(run.Shows(GameRun.Town + "Aufgabe/tipsEff"));
+            Assert.True(run.Shows(GameRun.Town + "Mehr/tipsEff"));
+
+            run.Click(GameRun.Town + "DieHolle");
+            Assert.Contains("Smelting unlocks when you reach map 2.", run.Line(Tip));
+            Assert.DoesNotContain("openWindow:SmeltWindow", run.LogText());
+            run.Click(GameRun.Town + "Association");
+            Assert.Contains("Guilds are coming soon", run.Line(Tip));
+            int opened = Opened(run);
+            run.Click(GameRun.Town + "PlayerInfo/GoldBg");
+            run.Click(GameRun.Town + "PlayerInfo/DiamondBg");
+            run.Click(GameRun.Town + "TimeSalesButton");
+            Assert.Equal(opened, Opened(run));
+
+            Opens(run, GameRun.Town + "PlayerInfo/Di3", "RoleInfoWindow");
+            Opens(run, GameRun.Town + "Schmied", "CommonPopWindow");
+            Opens(run, GameRun.Town + "Aufgabe", "TaskWindow");
+            Opens(run, GameRun.Town + "Mehr", "FriendWindow");
+            Opens(run, GameRun.Town + "Activity", "ActivityWindow");
+            foreach (string[] town in new[] { new[] { "PlayerInfo/VipBtn", "VIPWindow" }, new[] { "Shop", "WorldShopWindow" },
+                new[] { "DieArena", "ArenaWindow" }, new[] { "Rank", "RankingWindow" }, new[] { "Bulletln", "MailWindow" } })
+            {
+                Opens(run, GameRun.Town + town[0], town[1]);
+                Opens(run, Bar + "MainTownBtn", "MainTownWindow");
+            }
+            // The town was closed and made again: its red dots keep their state.
+            Assert.True(run.Shows(GameRun.Town + "Bulletln/tipsEff"));
+
+            Opens(run, Bar + "BattleBtn", "BattleWindow");
+            Opens(run, Bar + "EquipBtn", "EquipWindow");
+            Opens(run, Bar + "PackBtn", "PackWindow");
+            Opens(run, Bar + "SkillBtn", "SkillWindow");
+            Opens(run, Bar + "MercBtn", "MercWindow");
+            Assert.False(run.Shows(GameRun.Town));
+        }
+    }
+
+    [Fact]
+    public void J6_TheSmeltGateOpensOnceTheRoleReachesMap2()
+    {
+        using (GameRun run = new GameRun())
+        {
+            Role role = run.AddRole("jon", "Jon");
+            run.InWorld(() => role.MaxMapId = 2);
+            run.LoginAs("jon", "Jon");
+            run.Click(GameRun.Town + "DieHolle");
+            run.WaitFor(GameRun.Windows + "SmeltWindow");
+            Assert.DoesNotContain("Tips: Smelting unlocks", run.LogText());
+        }
+    }
+
+    [Fact]
+    public void J7_AnOrangePieceObtainedScrollsOnTheTicker()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.LoginAs("kim", "Kim");
+            Assert.False(run.Shows(Ticker));
+            run.InWorld(() => run.Role.Give(21201, 1));
+            run.Send("wait 0.5");
+            Assert.False(run.Shows(Ticker));
+            run.InWorld(() => run.Role.Give(21501, 1));
+            run.WaitFor(Ticker + " label=\"[ff0000]Kim[-] obtained [ae4502]Legendary Sword[-]!\"");
+            Assert.True(run.Shows(Main + "m_ONoticeBg"));
+        }
+    }
+
+    [Fact]
+    public void J8_TheRoleCardShowsTheRoleAndSavesTheSignatureButNotACancelledOne()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.LoginAs("lea", "Lea");
+            run.Click(GameRun.Town + "PlayerInfo/Di3");
+            run.WaitFor(Card + "nameLabel label=\"Lea\"");
+            Assert.True(run.Shows(Card + "lvNumLabel label=\"LV.1\""));
+            Assert.True(run.Shows(Card + "roleUIDLabel label=\"" + run.Role.Id + "\""));
+            Assert.True(run.Shows(Card + "goldValue label=\": 100000\""));
+            Assert.True(run.Shows(Card + "honorValue label=\": 1000\""));
+
+            run.Click(Card + "EditeBtn");
+            Assert.True(run.Shows(Card + "editeContain/signInput label=\"This player has not written a signature.\""));
+            run.Type(Card + "editeContain/signInput", "Not this");
+            run.Click(Card + "editeContain/CancleBtn");
+            Assert.False(run.Shows(Card + "editeContain"));
+            Assert.True(run.Shows(Card + "roleName label=\"\""));
+
+            run.Click(Card + "EditeBtn");
+            run.Type(Card + "editeContain/signInput", "Hunting trolls");
+            run.Click(Card + "editeContain/ConfirmBtn");
+            run.WaitFor(Card + "roleName label=\"Hunting trolls\"");
+            Assert.Contains("Signature saved", run.Line(Tip));
+            Assert.Equal("Hunting trolls", run.Role.Sign);
+        }
+    }
+
+    [Fact]
+    public void J9_TheAttributeDetailShowsTheHerosAttributes()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.LoginAs("max", "Max");
+            run.Click(Bar + "EquipBtn");
+            run.Click(GameRun.Windows + "EquipWindow/Attributes/MoreAttributeBtn");
+            run.WaitFor(Detail + "m_oRoleName label=\"Max\"");
+            Assert.True(run.Shows(Detail + "m_oGradeValue label=\"" + run.Role.BattleScore() + "\""));
+            string rows = Detail + "AttrList/gridObject/AttrDetailItem(Clone)";
+            Assert.True(run.Shows(rows + "/m_oTitleLabel label=\"Primary Attributes\""));
+            Assert.True(run.Shows(rows + "#2/m_oText1Label label=\"Strength\""));
+            Assert.True(run.Shows(rows + "#2/m_oValue1Label label=\"" + Attr(run, AttrEnum.ATTR_STR) + "\""));
+            Assert.True(run.Shows(rows + "#11/m_oText1Label label=\"Max HP\""));
+            Assert.True(run.Shows(rows + "#11/m_oValue1Label label=\"" + Attr(run, AttrEnum.ATTR_MAXHP) + "\""));
+        }
+    }
+}
