@@ -425,8 +425,8 @@ public class BattleLogic : MonoBehaviour
         {
             Singleton<GameData>.Instance.mapdata.CurMapID = m_lastMapData.CurMapID;
             Singleton<GameData>.Instance.mapdata.LatestMapID = m_lastMapData.LatestMapID;
-            // Turns the stored start of the stay back into the seconds idled by now. Example:
-            // stored start 940 at time 1000 gives 60 seconds.
+            // Turns the stored absolute deadline back into a remaining stay. Example: stored
+            // deadline 1000 at time 940 gives 60 seconds.
             Singleton<GameData>.Instance.mapdata.SetMaxStay((int)(TimeKit.currentTimestamp() - m_lastMapData.TimeStamp));
             m_lastMapData = null;
             m_sceneMgr.UpdateMapData();
@@ -457,8 +457,9 @@ public class BattleLogic : MonoBehaviour
             }
             m_lastMapData.CurMapID = msg.curMapId;
             m_lastMapData.LatestMapID = msg.maxMapId;
-            // Stores when the stay began, so the time spent waiting is added to maxStay.
-            m_lastMapData.TimeStamp = TimeKit.currentTimestamp() - msg.maxStay;
+            // Stores an absolute expiry time, so the time spent waiting is counted against
+            // maxStay.
+            m_lastMapData.TimeStamp = msg.maxStay + TimeKit.currentTimestamp();
         }
     }
 

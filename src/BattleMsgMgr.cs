@@ -116,9 +116,6 @@ public class BattleMsgMgr : MonoBehaviour
     void Add()
     {
         GetIndex();
-        { string dbg = "DBG add en=" + IsEnablel + " lock=" + IsLock + " clip=" + mpanel.finalClipRegion + " b=" + scrollView.bounds.min.y + ":";
-          foreach (Transform t in wrappanel.transform) dbg += " " + t.name + "@" + t.localPosition.y + (t.gameObject.activeSelf ? "" : "x");
-          Debug.Log(dbg); }
         // While the manager is disabled or the user is dragging, only the index range is updated
         // and nothing scrolls.
         if (IsEnablel && !IsLock)

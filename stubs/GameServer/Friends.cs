@@ -20,7 +20,7 @@ namespace GameServer
     public static class Friends
     {
         /// <summary>The stand-in players every new role knows: name, career, sex.</summary>
-        static readonly (string Name, byte Career, byte Sex)[] s_players = { ("Aldric", 1, 0), ("Brena", 2, 1), ("Corvin", 3, 0) };
+        static readonly (string Name, byte Career, byte Sex)[] s_players = { ("Torvald", 1, 1), ("Brena", 2, 0), ("Corvin", 3, 1) };
 
         static bool s_seeding;
 
@@ -51,7 +51,7 @@ namespace GameServer
             session.Role.FriendLastSeen = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         }
 
-        public static INFO_FRIEND_ITEM Info(Role role)
+        static INFO_FRIEND_ITEM Info(Role role)
         {
             return new INFO_FRIEND_ITEM
             {

@@ -110,8 +110,11 @@ public class ArenaTests
     [Fact]
     public void J36_AProfileOpensFromAnArenaOpponentAndSendsAFriendRequest()
     {
-        using (GameRun run = ShopTests.Town("viewa", "DieArena", role => { }))
+        using (GameRun run = new GameRun())
         {
+            run.AddRole("annb", "Ann");
+            run.LoginAs("viewa", "VIEWA");
+            run.Click(GameRun.Town + "DieArena");
             run.WaitFor(Rows + "0/NameLab");
             string name = ShopTests.Label(run, Rows + "0/NameLab");
             Role other = run.World.FindRole(name);
@@ -127,7 +130,7 @@ public class ArenaTests
             run.WaitFor(BagTests.Detail + "TopFrame/Instruction label=\"Main Hand\"");
             run.Click(GameRun.Windows + "EquipDetailWindow/CloseBtn");
             run.Click(Profile + "MiddleWidget/AddFriendBtn");
-            Stopwatch(() => other.FriendRequests.Contains(run.Role.Id));
+            Until(() => other.FriendRequests.Contains(run.Role.Id));
         }
     }
 
@@ -142,7 +145,7 @@ public class ArenaTests
             run.WaitFor(Overview + "#4/More");
             run.Click(Overview + "#4/More");
             run.WaitFor(List + "TitleLable label=\"Mages\"");
-            string row = run.Screen.Split('\n').First(l => l.EndsWith("/Name label=\"Ann\"")).Split(' ')[0];
+            string row = run.Screen.Split('\n').First(l => l.StartsWith(List) && l.EndsWith("/Name label=\"Ann\"")).Split(' ')[0];
             run.Click(row.Substring(0, row.Length - "/Name".Length));
             run.WaitFor(Profile + "m_OPlayerName label=\"Ann\"");
             Assert.Equal("13", ShopTests.Label(run, Profile + "m_oIntelligenceValue"));
@@ -160,7 +163,7 @@ public class ArenaTests
     }
 
     /// <summary>Waits (up to 10 s) until the server's state satisfies done.</summary>
-    static void Stopwatch(Func<bool> done)
+    static void Until(Func<bool> done)
     {
         System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
         while (!done())

@@ -21,12 +21,12 @@ public class BagTests
         return run;
     }
 
-    /// <summary>Clicks the first object the screen shows with this text (e.g. "sprite=item_10002").</summary>
+    /// <summary>Clicks the first object whose screen line ends with this (e.g. "IconBtn sprite=item_10002").</summary>
     internal static void ClickShowing(GameRun run, string shows)
     {
-        string line = run.Screen.Split('\n').Select(l => l.TrimEnd()).FirstOrDefault(l => l.EndsWith(" " + shows));
+        string line = run.Screen.Split('\n').Select(l => l.TrimEnd()).FirstOrDefault(l => l.EndsWith(shows));
         Assert.True(line != null, "nothing shows " + shows + ":\n" + run.Screen);
-        run.Click(line.Substring(0, line.Length - shows.Length - 1));
+        run.Click(line.Split(' ')[0]);
     }
 
     [Fact]
@@ -61,7 +61,7 @@ public class BagTests
         using (GameRun run = Open("bagb", "PackBtn"))
         {
             run.WaitFor("IconBtn sprite=item_10002");
-            ClickShowing(run, "sprite=item_10002");
+            ClickShowing(run, "IconBtn sprite=item_10002");
             run.WaitFor(Goods + "Center1/IconBg/LabelBg/Num label=\"X2\"");
             run.Click(Goods + "Type4/Type4Use");
             run.WaitFor(Goods + "Center1/IconBg/LabelBg/Num label=\"X1\"");
@@ -69,13 +69,13 @@ public class BagTests
             Assert.Equal(7, run.Role.ItemCount(10004));
 
             run.Click(Goods + "CloseBtn");
-            ClickShowing(run, "sprite=item_10003");
+            ClickShowing(run, "IconBtn sprite=item_10003");
             run.Click(Goods + "Type5/Type5Use");
             run.WaitFor(Goods + "Center1/IconBg/LabelBg/Num label=\"X4\"");
             Assert.Equal(106000, run.Role.Gold);
 
             run.Click(Goods + "CloseBtn");
-            ClickShowing(run, "sprite=item_10006");
+            ClickShowing(run, "IconBtn sprite=item_10006");
             run.Click(Goods + "Type3/Type3Hecheng");
             run.WaitFor(Goods + "Center1/IconBg/LabelBg/Num label=\"X2\"");
             Assert.Equal(8, run.Role.ItemCount(10004));
@@ -150,7 +150,7 @@ public class BagTests
         using (GameRun run = Open("bage", "PackBtn"))
         {
             run.WaitFor("Cover/IconBtn sprite=equip_21501");
-            ClickShowing(run, "sprite=equip_21501");
+            ClickShowing(run, "IconBtn sprite=equip_21501");
             run.WaitFor(Detail + "TopFrame/NameBg/Name label=\"[ae4502]Legendary Sword\"");
             Assert.True(run.Shows(Detail + "TopFrame/Instruction label=\"Main Hand\""));
             Assert.True(run.Shows("m_oValue2Label label=\"[190-285]\""));
@@ -179,7 +179,7 @@ public class BagTests
         using (GameRun run = Open("bagf", "PackBtn"))
         {
             run.WaitFor("Cover/IconBtn sprite=equip_21401");
-            ClickShowing(run, "sprite=equip_21401");
+            ClickShowing(run, "IconBtn sprite=equip_21401");
             run.WaitFor(Detail + "BottomFrame/LockBtn sprite=SuoDing");
             run.Click(Detail + "BottomFrame/LockBtn");
             run.WaitFor(Detail + "TopFrame/Icon/Locked");

@@ -57,9 +57,9 @@ public class FriendsMailTests
             run.Click(Friends + "DeleteConfirm");
             run.WaitFor(Friends + "FriendCountLabel label=\"Friends: 1/50\"");
             Assert.True(run.Shows(Friends + "Tab1Container/Item(Clone)/Offline/Name label=\"Brena\""));
-            Assert.False(run.Shows("label=\"Aldric\""));
-            Assert.DoesNotContain(run.World.FindRole("Aldric").Id, run.Role.Friends);
-            Assert.DoesNotContain(run.Role.Id, run.World.FindRole("Aldric").Friends);
+            Assert.False(run.Shows("label=\"Torvald\""));
+            Assert.DoesNotContain(run.World.FindRole("Torvald").Id, run.Role.Friends);
+            Assert.DoesNotContain(run.Role.Id, run.World.FindRole("Torvald").Friends);
 
             run.Click(Friends + "CleanUp");
             Assert.True(run.Shows(Friends + "RequestCountLabel label=\"Requests: 0\""));
@@ -175,8 +175,8 @@ public class FriendsMailTests
             run.Click(Write + "FriendPanel/DeterminBtn");
             run.Click(Write + "SendBtn");
             Assert.Contains("Write a message first", run.Line(Tip));
-            Assert.True(run.Shows(Write + "NameLable label=\"Aldric\""));
-            Assert.DoesNotContain(run.World.FindRole("Aldric").PersonalMails, m => m.fromName == "Eve");
+            Assert.True(run.Shows(Write + "NameLable label=\"Torvald\""));
+            Assert.DoesNotContain(run.World.FindRole("Torvald").PersonalMails, m => m.fromName == "Eve");
         }
     }
 }

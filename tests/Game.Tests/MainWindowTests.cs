@@ -62,7 +62,7 @@ public class MainWindowTests
                 Opens(run, Bar + "MainTownBtn", "MainTownWindow");
             }
             // The town was closed and made again: its red dots keep their state.
-            Assert.True(run.Shows(GameRun.Town + "Bulletln/tipsEff"));
+            Assert.True(run.Shows(GameRun.Town + "Aufgabe/tipsEff"));
 
             Opens(run, Bar + "BattleBtn", "BattleWindow");
             Opens(run, Bar + "EquipBtn", "EquipWindow");

@@ -12,9 +12,9 @@ public class EventDelegate
     public delegate void Callback();
 
     [SerializeField]
-    private MonoBehaviour mTarget;
+    private MonoBehaviour mTarget = null;
     [SerializeField]
-    private string mMethodName;
+    private string mMethodName = null;
 
     private Callback mCallback;
 
