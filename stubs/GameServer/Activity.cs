@@ -53,7 +53,7 @@ namespace GameServer
             }
             string[] parts = rewards[0].Split(',');
             int id = int.Parse(parts[0]);
-            Rewards.Give(session.Role, id, id < 10000 ? int.Parse(parts[1]) * session.Role.Lv : int.Parse(parts[1]));
+            session.Role.Give(id, id < 10000 ? int.Parse(parts[1]) * session.Role.Lv : int.Parse(parts[1]));
         }
 
         [Request]

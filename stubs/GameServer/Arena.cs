@@ -5,7 +5,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using LanveTo;
 using OBRANOR.Config;
 
@@ -24,23 +23,21 @@ namespace GameServer
         }
     }
 
+    public partial class World
+    {
+        /// <summary>The arena ladder: role ids and robot (monster) ids, best rank first.</summary>
+        public readonly List<int> Ladder = new List<int> { 9005, 9004, 9003, 9002, 9001 };
+    }
+
     public static class Arena
     {
-        static readonly ConditionalWeakTable<World, List<int>> s_ladders = new ConditionalWeakTable<World, List<int>>();
-
-        /// <summary>Role ids and robot (monster) ids, best rank first.</summary>
-        public static List<int> Ladder(World world)
-        {
-            return s_ladders.GetValue(world, w => new List<int> { 9005, 9004, 9003, 9002, 9001 });
-        }
-
         public static R2CfgMonster Robot(int id)
         {
             R2CfgMonster monster;
             return R2ConfigBase<int, R2CfgMonster>.dataMap.TryGetValue(id, out monster) && monster.mType == 3 ? monster : null;
         }
 
-        /// <summary>The battle score of a role or a robot (whose attributes are weighed as Role.BattleScore weighs a role's).</summary>
+        /// <summary>The battle score of a role or a robot.</summary>
         public static int Score(World world, int id)
         {
             R2CfgMonster robot = Robot(id);
@@ -48,19 +45,18 @@ namespace GameServer
             {
                 return world.FindRole(id).BattleScore();
             }
-            return robot.attr.Select(a => a.Split(',').Select(int.Parse).ToArray())
-                .Sum(a => a[0] == (int)AttrEnum.ATTR_MAXHP ? a[1] / 2 : a[0] == (int)AttrEnum.ATTR_ATT_MAX ? a[1] * 5 : a[1]);
+            return Role.BattleScore(robot.attr.Select(a => a.Split(',')).Select(a => new INFO_ATTR { attrId = byte.Parse(a[0]), attrVal = int.Parse(a[1]) }));
         }
 
         [Seed]
         static void Seed(World world, Role role)
         {
-            Ladder(world).Add(role.Id);
+            world.Ladder.Add(role.Id);
         }
 
         static INFO_ENEMY Enemy(World world, int id)
         {
-            short rank = (short)(Ladder(world).IndexOf(id) + 1);
+            short rank = (short)(world.Ladder.IndexOf(id) + 1);
             R2CfgMonster robot = Robot(id);
             if (robot != null)
             {
@@ -81,7 +77,7 @@ namespace GameServer
                 role.ArenaTimes = 5;
                 role.ArenaBuyTimes = 0;
             }
-            List<int> ladder = Ladder(session.World);
+            List<int> ladder = session.World.Ladder;
             int rank = ladder.IndexOf(role.Id) + 1;
             List<int> above = ladder.Take(rank - 1).Reverse().Take(10).ToList();
             List<int> picks = above.Count >= 3
@@ -106,7 +102,7 @@ namespace GameServer
         static void Challenge(Session session, C2W_CHALLENGE request)
         {
             Role role = session.Role;
-            List<int> ladder = Ladder(session.World);
+            List<int> ladder = session.World.Ladder;
             INFO_ARENA before = Info(session);
             if (role.ArenaCd > 0 || role.ArenaTimes <= 0 || !ladder.Contains(request.accId) || request.accId == role.Id)
             {
@@ -128,59 +124,16 @@ namespace GameServer
             role.AddHonor(honor);
         }
 
-        /// <summary>The fight as the battle messages play it (Battle.Fight plays a map's monsters, not a
-        /// role): the role (pos 1) hits the opponent (pos 2), felling it if the role wins, else taking
-        /// its attack off and being felled in turn; the tail shows the honor.</summary>
+        /// <summary>The fight of the role (pos 1) and its opponent (pos 2), played as Battle plays one;
+        /// the tail shows the honor.</summary>
         static void Fight(Session session, int opponent, bool win, int honor)
         {
             R2CfgMonster robot = Robot(opponent);
-            INFO_ENTITY mine = Entity(session.Role, 1), theirs = robot == null ? Entity(session.World.FindRole(opponent), 2) : new INFO_ENTITY
+            List<Battle.Fighter> fighters = new List<Battle.Fighter>
             {
-                objId = opponent, pos = 2, side = 2, oType = 3, lv = (byte)robot.lv, name = "", hp = Stat(robot, AttrEnum.ATTR_MAXHP), mp = Stat(robot, AttrEnum.ATTR_MAXMP),
+                Battle.Hero(session.Role, 1), robot == null ? Battle.Hero(session.World.FindRole(opponent), 2) : Battle.Monster(robot, 2)
             };
-            session.Send(new W2C_BATTLE_HEAD { btype = (byte)BattleType.Arena, objArray = new List<INFO_ENTITY> { mine, theirs } });
-            W2C_BATTLE_ROUND round = new W2C_BATTLE_ROUND { round = 1 };
-            round.actions.Add(Hit(1, 2, win ? theirs.hp : Math.Min(Stat(session.Role, AttrEnum.ATTR_ATT_MAX), theirs.hp - 1)));
-            if (!win)
-            {
-                round.actions.Add(Hit(2, 1, mine.hp));
-            }
-            session.Send(round);
-            session.Send(new W2C_BATTLE_TAIL { isWin = (byte)(win ? 1 : 0), awards = new List<INFO_RESOURCE> { new INFO_RESOURCE { resId = 3, count = honor } } });
-        }
-
-        static INFO_ENTITY Entity(Role role, byte pos)
-        {
-            return new INFO_ENTITY
-            {
-                objId = role.Id, pos = pos, side = pos, oType = 1, career = role.Career, sex = role.Sex, lv = (byte)role.Lv, name = role.Name,
-                hp = Stat(role, AttrEnum.ATTR_MAXHP), mp = Stat(role, AttrEnum.ATTR_MAXMP),
-            };
-        }
-
-        static int Stat(Role role, AttrEnum id)
-        {
-            return role.Attributes().First(a => a.attrId == (byte)id).attrVal;
-        }
-
-        static int Stat(R2CfgMonster robot, AttrEnum id)
-        {
-            string found = robot.attr.FirstOrDefault(a => a.StartsWith((int)id + ","));
-            return found == null ? 0 : int.Parse(found.Split(',')[1]);
-        }
-
-        /// <summary>A basic attack (skill 1, node type 1) taking damage off the target's HP.</summary>
-        static INFO_ACTION Hit(byte pos, byte target, int damage)
-        {
-            INFO_TARGET_HIT hit = new INFO_TARGET_HIT { pos = target };
-            hit.effects.Add(new INFO_EFFECT { etype = 4, val = damage });
-            INFO_ACT_NODE node = new INFO_ACT_NODE { nodeId = 1 };
-            node.targets.Add(hit);
-            INFO_SKILL skill = new INFO_SKILL { skillId = 1, skillLv = 1 };
-            skill.nodes.Add(node);
-            INFO_ACTION action = new INFO_ACTION { pos = pos };
-            action.skills.Add(skill);
-            return action;
+            Battle.Play(session, (byte)BattleType.Arena, 0, fighters, win, new List<INFO_RESOURCE> { new INFO_RESOURCE { resId = 3, count = honor } });
         }
 
         [Request]

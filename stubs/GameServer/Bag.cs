@@ -37,9 +37,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Gives count of an item and pushes what the client reads: gold, diamonds, melt points or
-        /// experience; pieces of equipment; or a consumable stack. op is the cause the client
-        /// gets (2 and 3 show no tip).
+        /// Gives count of an item and pushes what the client reads: gold, diamonds, honor, melt
+        /// points, prestige or experience; pieces of equipment; or a consumable stack. op is the
+        /// cause the client gets (2 and 3 show no tip).
         /// </summary>
         public void Give(int itemId, int count, short op = 1)
         {
@@ -47,7 +47,12 @@ namespace GameServer
             {
                 case 1: AddGold(count, op); return;
                 case 2: AddDiamond(count); return;
+                case 3: AddHonor(count); return;
                 case 4: AddMelt(count); return;
+                case 5:
+                    Prestige += count;
+                    Push(new W2C_PRESTIGE_UPDATE { balance = Prestige, val = count });
+                    return;
                 case 7: AddExp(count, op); return;
             }
             if (R2ConfigBase<int, R2CfgItem>.dataMap[itemId].typeID == 1)
@@ -168,22 +173,26 @@ namespace GameServer
         static void Expand(Session session, C2W_BAG_EXPAND request)
         {
             Role role = session.Role;
-            if (role.Diamond < GameData.bagExpDiamond || role.BagCapacity >= 200)
+            if (role.BagCapacity >= 200 || !role.Pay(2, GameData.bagExpDiamond))
             {
                 return;
             }
-            role.AddDiamond(-GameData.bagExpDiamond);
             role.BagCapacity += 10;
             session.Send(new W2C_BAG_EXPAND { capcity = role.BagCapacity });
         }
 
-        /// <summary>Sells the pieces that are in the bag, unlocked and without gems, for their price.</summary>
+        /// <summary>The pieces of guids that may be sold or smelted: in the bag, unlocked and without gems.</summary>
+        static List<INFO_EQUIP> Loose(Role role, List<int> guids)
+        {
+            return guids.Select(role.FindEquip).Where(e => e != null && e.roleId == 0 && e.locked == 0 && e.gem.All(g => g == 0)).ToList();
+        }
+
+        /// <summary>Sells the loose pieces for their price.</summary>
         [Request]
         static void Sell(Session session, C2W_EQUIP_SELL request)
         {
             Role role = session.Role;
-            List<INFO_EQUIP> sold = request.upArray.Select(role.FindEquip)
-                .Where(e => e != null && e.roleId == 0 && e.locked == 0 && e.gem.All(g => g == 0)).ToList();
+            List<INFO_EQUIP> sold = Loose(role, request.upArray);
             foreach (INFO_EQUIP piece in sold)
             {
                 role.Gold += R2ConfigBase<int, R2CfgItem>.dataMap[piece.itemId].price;
@@ -249,13 +258,12 @@ namespace GameServer
             session.Send(new W2C_COMPOSE { result = (byte)(made ? 1 : 0) });
         }
 
-        /// <summary>Smelts pieces in the bag (unlocked, no gems) into melt points: half their price each.</summary>
+        /// <summary>Smelts the loose pieces into melt points: half their price each.</summary>
         [Request]
         static void Melt(Session session, C2W_MELT_EQUIP request)
         {
             Role role = session.Role;
-            List<INFO_EQUIP> melted = request.upArray.Select(role.FindEquip)
-                .Where(e => e != null && e.roleId == 0 && e.locked == 0 && e.gem.All(g => g == 0)).ToList();
+            List<INFO_EQUIP> melted = Loose(role, request.upArray);
             foreach (INFO_EQUIP piece in melted)
             {
                 role.Melt += R2ConfigBase<int, R2CfgItem>.dataMap[piece.itemId].price / 2;

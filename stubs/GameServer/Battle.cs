@@ -41,13 +41,6 @@ namespace GameServer
         const int DropSeconds = 300;
         const int MaxAwaySeconds = 8 * 3600;
 
-        class Fighter
-        {
-            public INFO_ENTITY Entity;
-            public int AttackMin;
-            public int AttackMax;
-        }
-
         [Seed]
         static void Seed(World world, Role role)
         {
@@ -335,20 +328,13 @@ namespace GameServer
 
         /// <summary>
         /// Plays a battle of the role (the hero, and the mercenary sent to fight) against the map's
-        /// monsters (R2CfgMap.monsters, boss first): the head, the rounds and the tail with the awards
-        /// (item id and count), which are given when the role wins. True if it wins.
+        /// monsters (R2CfgMap.monsters, boss first) with the awards (item id and count), which are
+        /// shown and given when the role wins. True if it wins.
         /// </summary>
         public static bool Fight(Session session, byte btype, R2CfgMap map, List<int[]> awards)
         {
             Role role = session.Role;
-            List<Fighter> fighters = new List<Fighter>();
-            List<INFO_ATTR> attrs = role.Attributes();
-            Func<AttrEnum, int> attr = id => attrs.First(a => a.attrId == (byte)id).attrVal;
-            fighters.Add(new Fighter
-            {
-                Entity = new INFO_ENTITY { objId = role.Id, pos = 1, side = 1, oType = 1, career = role.Career, sex = role.Sex, lv = (byte)role.Lv, name = role.Name, hp = attr(AttrEnum.ATTR_MAXHP), mp = attr(AttrEnum.ATTR_MAXMP) },
-                AttackMin = attr(AttrEnum.ATTR_ATT_MIN), AttackMax = attr(AttrEnum.ATTR_ATT_MAX)
-            });
+            List<Fighter> fighters = new List<Fighter> { Hero(role, 1) };
             for (int slot = 0; slot < role.MercSlots.Length; slot++)
             {
                 R2CfgMercenary merc;
@@ -364,16 +350,56 @@ namespace GameServer
             }
             for (int i = 0; i < map.monsters.Count && i < 3; i++)
             {
-                R2CfgMonster monster = R2ConfigBase<int, R2CfgMonster>.dataMap[map.monsters[i]];
-                fighters.Add(new Fighter
-                {
-                    Entity = new INFO_ENTITY { objId = monster.monsterId, pos = (byte)(2 * i + 2), side = 2, oType = 3, lv = (byte)monster.lv, name = "", hp = Attr(monster.attr, 12), mp = Attr(monster.attr, 15) },
-                    AttackMin = Attr(monster.attr, 17), AttackMax = Attr(monster.attr, 18)
-                });
+                fighters.Add(Monster(R2ConfigBase<int, R2CfgMonster>.dataMap[map.monsters[i]], (byte)(2 * i + 2)));
             }
-            session.Send(new W2C_BATTLE_HEAD { btype = btype, mapId = (short)map.mapId, objArray = fighters.Select(f => f.Entity).ToList() });
-
             bool won = role.BattleScore() >= map.score;
+            Play(session, btype, (short)map.mapId, fighters, won, won ? awards.Select(a => new INFO_RESOURCE { resId = (short)a[0], count = a[1] }).ToList() : new List<INFO_RESOURCE>());
+            if (won)
+            {
+                Give(role, awards);
+            }
+            return won;
+        }
+
+        public class Fighter
+        {
+            public INFO_ENTITY Entity;
+            public int AttackMin;
+            public int AttackMax;
+        }
+
+        /// <summary>A role's hero at pos (odd on the session role's side 1, even on the other side 2).</summary>
+        public static Fighter Hero(Role role, byte pos)
+        {
+            return new Fighter
+            {
+                Entity = new INFO_ENTITY
+                {
+                    objId = role.Id, pos = pos, side = (byte)(2 - pos % 2), oType = 1, career = role.Career, sex = role.Sex, lv = (byte)role.Lv, name = role.Name,
+                    hp = role.Attribute(AttrEnum.ATTR_MAXHP), mp = role.Attribute(AttrEnum.ATTR_MAXMP)
+                },
+                AttackMin = role.Attribute(AttrEnum.ATTR_ATT_MIN), AttackMax = role.Attribute(AttrEnum.ATTR_ATT_MAX)
+            };
+        }
+
+        public static Fighter Monster(R2CfgMonster monster, byte pos)
+        {
+            return new Fighter
+            {
+                Entity = new INFO_ENTITY { objId = monster.monsterId, pos = pos, side = 2, oType = 3, lv = (byte)monster.lv, name = "", hp = Attr(monster.attr, 12), mp = Attr(monster.attr, 15) },
+                AttackMin = Attr(monster.attr, 17), AttackMax = Attr(monster.attr, 18)
+            };
+        }
+
+        /// <summary>
+        /// Sends a battle as the client plays it: the head, the rounds and the tail with the awards
+        /// shown. Each round every standing fighter, in pos order, hits the first standing one of the
+        /// other side: the winning side's hits fell the target, the other side's take their attack off
+        /// and fell no one.
+        /// </summary>
+        public static void Play(Session session, byte btype, short mapId, List<Fighter> fighters, bool won, List<INFO_RESOURCE> awards)
+        {
+            session.Send(new W2C_BATTLE_HEAD { btype = btype, mapId = mapId, objArray = fighters.Select(f => f.Entity).ToList() });
             Dictionary<Fighter, int> hp = fighters.ToDictionary(f => f, f => f.Entity.hp);
             Func<bool, bool> standing = own => fighters.Any(f => (f.Entity.pos % 2 == 1) == own && hp[f] > 0);
             for (short round = 1; standing(true) && standing(false); round++)
@@ -387,24 +413,13 @@ namespace GameServer
                     {
                         continue;
                     }
-                    int damage = own == won ? hp[target] : Math.Min(role.Rng.Next(fighter.AttackMin, fighter.AttackMax + 1), hp[target] - 1);
+                    int damage = own == won ? hp[target] : Math.Min(session.Role.Rng.Next(fighter.AttackMin, fighter.AttackMax + 1), hp[target] - 1);
                     hp[target] -= damage;
                     msg.actions.Add(Hit(fighter.Entity.pos, target.Entity.pos, damage));
                 }
                 session.Send(msg);
             }
-
-            W2C_BATTLE_TAIL tail = new W2C_BATTLE_TAIL { isWin = (byte)(won ? 1 : 0) };
-            if (won)
-            {
-                tail.awards = awards.Select(a => new INFO_RESOURCE { resId = (short)a[0], count = a[1] }).ToList();
-            }
-            session.Send(tail);
-            if (won)
-            {
-                Give(role, awards);
-            }
-            return won;
+            session.Send(new W2C_BATTLE_TAIL { isWin = (byte)(won ? 1 : 0), awards = awards });
         }
 
         /// <summary>A basic attack (skill 1, node type 1) that takes damage off the target's HP.</summary>

@@ -129,18 +129,10 @@ namespace GameServer
                 return;
             }
             R2CfgItem cfg = R2ConfigBase<int, R2CfgItem>.dataMap[piece.itemId];
-            int cost = request.goldOrDiamond == (byte)DefType.DefType_gold ? cfg.lv * 1000 * request.round : 20 * request.round;
-            if (request.goldOrDiamond == (byte)DefType.DefType_gold ? role.Gold < cost : role.Diamond < cost)
+            bool gold = request.goldOrDiamond == (byte)DefType.DefType_gold;
+            if (!role.Pay((byte)(gold ? DefType.DefType_gold : DefType.DefType_diamond), gold ? cfg.lv * 1000 * request.round : 20 * request.round))
             {
                 return;
-            }
-            if (request.goldOrDiamond == (byte)DefType.DefType_gold)
-            {
-                role.AddGold(-cost, 2);
-            }
-            else
-            {
-                role.AddDiamond(-cost);
             }
             List<INFO_ATTR> best = null;
             for (int round = 0; round < request.round; round++)
@@ -152,7 +144,7 @@ namespace GameServer
                 }
             }
             role.RerolledAttrs[piece.itemGuid] = best;
-            session.Send(new RefreshAttrReply
+            session.Send(new W2C_REFRESH_ATTR
             {
                 itemGuid = piece.itemGuid, beginRound = 0, endRound = request.round, totalRound = request.round,
                 isBetter = (byte)(best.Sum(a => a.attrVal) > piece.rdmAttrs.Sum(a => a.attrVal) ? 1 : 0), rdmAttrs = best
@@ -187,16 +179,8 @@ namespace GameServer
             {
                 return;
             }
-            if (piece.gem.Count == 0)
-            {
-                int gold = R2ConfigBase<int, R2CfgItem>.dataMap[piece.itemId].lv * 1000;
-                if (role.Gold < gold)
-                {
-                    return;
-                }
-                role.AddGold(-gold, 2);
-            }
-            else if (!role.Take(10012 + piece.gem.Count, 1))
+            bool paid = piece.gem.Count == 0 ? role.Pay(1, R2ConfigBase<int, R2CfgItem>.dataMap[piece.itemId].lv * 1000) : role.Take(10012 + piece.gem.Count, 1);
+            if (!paid)
             {
                 return;
             }
@@ -256,37 +240,6 @@ namespace GameServer
                 session.Role.Give(gem.toID, gem.toNum);
                 session.Send(new W2C_GEM_DECOMPOSE { itemId = (short)gem.toID, num = (byte)gem.toNum });
             }
-        }
-    }
-
-    /// <summary>
-    /// W2C_REFRESH_ATTR in its wire order: the client's class reads the attributes before the
-    /// rounds but declares them last, and Wire writes the declared order.
-    /// </summary>
-    public class RefreshAttrReply : IMsgReader
-    {
-        public int itemGuid;
-        public List<INFO_ATTR> rdmAttrs = new List<INFO_ATTR>();
-        public byte beginRound;
-        public byte endRound;
-        public byte totalRound;
-        public byte isBetter;
-
-        public void Read(ByteArray bytes)
-        {
-            W2C_REFRESH_ATTR reply = new W2C_REFRESH_ATTR();
-            reply.Read(bytes);
-            itemGuid = reply.itemGuid;
-            rdmAttrs = reply.rdmAttrs;
-            beginRound = reply.beginRound;
-            endRound = reply.endRound;
-            totalRound = reply.totalRound;
-            isBetter = reply.isBetter;
-        }
-
-        public short GetProtoID()
-        {
-            return new W2C_REFRESH_ATTR().GetProtoID();
         }
     }
 }

@@ -38,13 +38,9 @@ namespace GameServer
                 {
                     role.ForgeFreeRefreshes--;
                 }
-                else if (role.ForgeOfferId != 0)
+                else if (role.ForgeOfferId != 0 && !role.Pay(2, RefreshDiamonds))
                 {
-                    if (role.Diamond < RefreshDiamonds)
-                    {
-                        return;
-                    }
-                    role.AddDiamond(-RefreshDiamonds);
+                    return;
                 }
                 NextOffer(role);
             }

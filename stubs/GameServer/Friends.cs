@@ -2,7 +2,6 @@
 // sent it; a request, an accept or a delete is pushed to the other role while it is logged in
 // (W2C_FRIEND_SINGLE_INFO op 1 request, 2 now friends, 3 removed). A new role starts with two
 // stand-in players as friends (each has mailed it) and a request from a third.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using LanveTo;
@@ -14,7 +13,7 @@ namespace GameServer
         public readonly List<int> Friends = new List<int>();
         public readonly List<int> FriendRequests = new List<int>();
         /// <summary>Shown as the last logout while the role is not logged in.</summary>
-        public int FriendLastSeen = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        public int FriendLastSeen = Mail.Now();
     }
 
     public static class Friends
@@ -36,7 +35,7 @@ namespace GameServer
             s_seeding = false;
             foreach (Role player in players)
             {
-                player.FriendLastSeen = (int)DateTimeOffset.UtcNow.AddDays(-2).ToUnixTimeSeconds();
+                player.FriendLastSeen = Mail.Now() - 2 * 86400;
             }
             Link(role, players[0]);
             Link(role, players[1]);
@@ -48,7 +47,7 @@ namespace GameServer
         [Entry(Order = 50)]
         static void Enter(Session session)
         {
-            session.Role.FriendLastSeen = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            session.Role.FriendLastSeen = Mail.Now();
         }
 
         static INFO_FRIEND_ITEM Info(Role role)
@@ -76,10 +75,7 @@ namespace GameServer
 
         static void Push(Role to, Role about, byte op)
         {
-            if (to.Session != null)
-            {
-                to.Session.Send(new W2C_FRIEND_SINGLE_INFO { info = Info(about), op = op });
-            }
+            to.Push(new W2C_FRIEND_SINGLE_INFO { info = Info(about), op = op });
         }
 
         static List<INFO_FRIEND_ITEM> Infos(Session session, List<int> ids)

@@ -7,7 +7,7 @@ namespace GameServer
     public static class Login
     {
         /// <summary>The result code for a name already taken; the client shows the text "err3".</summary>
-        public const int NameTaken = 3;
+        const int NameTaken = 3;
 
         [Request]
         static void PlayerLogin(Session session, C2G_PLAYER_LOGIN request)

@@ -1,5 +1,5 @@
 // Stand-in for the game server: mail. A role's system mails (with attachments) and personal mails
-// are kept newest first and sent in pages; claimed attachments go to the role through Rewards.Give;
+// are kept newest first and sent in pages; claimed attachments go to the role through Role.Give;
 // a personal mail is put in the recipient's box and announced to it (W2C_MAIL_NEWMAIL) while it is
 // logged in. Status: 0 unread, 1 read, 2 attachments taken. A system mail's time is the seconds it
 // has left (the client shows days), a personal mail's the time it was sent.
@@ -18,9 +18,9 @@ namespace GameServer
 
     public static class Mail
     {
-        public const int PageSize = 4;
+        const int PageSize = 4;
         /// <summary>The result code for a mail with nothing to claim; the client shows the text "err" + code.</summary>
-        public const byte NothingToClaim = 6;
+        const byte NothingToClaim = 6;
         const byte Personal = 0;
         const byte System = 1;
 
@@ -143,7 +143,7 @@ namespace GameServer
             }
             foreach (INFO_MAIL_ATTACHMENTS att in mail.attachments)
             {
-                Rewards.Give(session.Role, att.itemId, att.itemCnt);
+                session.Role.Give(att.itemId, att.itemCnt);
             }
             mail.status = 2;
             return true;
@@ -180,10 +180,7 @@ namespace GameServer
                 return;
             }
             Put(session.World, session.Role, to, request.content, Now());
-            if (to.Session != null)
-            {
-                to.Session.Send(new W2C_MAIL_NEWMAIL { nType = (byte)W2C_MAIL_NEWMAIL.Type.NEW_COME, personalCnt = 1 });
-            }
+            to.Push(new W2C_MAIL_NEWMAIL { nType = (byte)W2C_MAIL_NEWMAIL.Type.NEW_COME, personalCnt = 1 });
         }
     }
 }

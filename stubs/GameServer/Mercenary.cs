@@ -102,7 +102,7 @@ namespace GameServer
         }
 
         /// <summary>Pushes the three slots (after a mercenary moves, rests, fights or changes).</summary>
-        public static void SendSlots(Role role)
+        static void SendSlots(Role role)
         {
             List<INFO_MERCENARY_SLOT> slots = new List<INFO_MERCENARY_SLOT>();
             for (int i = 0; i < 3; i++)

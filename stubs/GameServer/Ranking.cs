@@ -26,7 +26,7 @@ namespace GameServer
 
         static List<INFO_RANK_ITEM> List(World world, int category)
         {
-            List<int> ladder = Arena.Ladder(world);
+            List<int> ladder = world.Ladder;
             IEnumerable<int> ids = category == 5 ? ladder
                 : category == 1 ? ladder.OrderByDescending(id => Arena.Score(world, id))
                 : category == 6 ? ladder.OrderByDescending(id => Item(world, id, 6).lv).ThenByDescending(id => Arena.Score(world, id))

@@ -2,6 +2,7 @@
 // (job J5). Attributes are simple numbers from the role's career and level; every change of gold,
 // diamonds or experience is kept in the role and pushed to its session if it is logged in.
 using System.Collections.Generic;
+using System.Linq;
 using LanveTo;
 using OBRANOR.Config;
 
@@ -36,15 +37,20 @@ namespace GameServer
             return list;
         }
 
-        /// <summary>The battle score: hit points and attack weigh most.</summary>
+        public int Attribute(AttrEnum id)
+        {
+            return Attributes().First(a => a.attrId == (byte)id).attrVal;
+        }
+
         public int BattleScore()
         {
-            int score = 0;
-            foreach (INFO_ATTR attr in Attributes())
-            {
-                score += attr.attrId == (byte)AttrEnum.ATTR_MAXHP ? attr.attrVal / 2 : attr.attrId == (byte)AttrEnum.ATTR_ATT_MAX ? attr.attrVal * 5 : attr.attrVal;
-            }
-            return score;
+            return BattleScore(Attributes());
+        }
+
+        /// <summary>The battle score of attributes (a role's, or a robot's): hit points and attack weigh most.</summary>
+        public static int BattleScore(IEnumerable<INFO_ATTR> attrs)
+        {
+            return attrs.Sum(a => a.attrId == (byte)AttrEnum.ATTR_MAXHP ? a.attrVal / 2 : a.attrId == (byte)AttrEnum.ATTR_ATT_MAX ? a.attrVal * 5 : a.attrVal);
         }
 
         /// <summary>Gold gained (val &gt; 0) or spent; op is the cause the client gets (2 and 3 show no tip).</summary>

@@ -46,35 +46,6 @@ namespace GameServer
 
     public static class Shop
     {
-        /// <summary>W2C_SHOP_REFRESH with its fields in the order its Read reads them (the item list
-        /// comes second on the wire).</summary>
-        class ShopRefresh : IMsgReader
-        {
-            public byte ShopType;
-            public List<INFO_SHOP_ITEM> items = new List<INFO_SHOP_ITEM>();
-            public byte refreshTimes;
-            public byte moneyType;
-            public int money;
-            public short luck;
-
-            public void Read(ByteArray bytes)
-            {
-                W2C_SHOP_REFRESH msg = new W2C_SHOP_REFRESH();
-                msg.Read(bytes);
-                ShopType = msg.ShopType;
-                items = msg.items;
-                refreshTimes = msg.refreshTimes;
-                moneyType = msg.moneyType;
-                money = msg.money;
-                luck = msg.luck;
-            }
-
-            public short GetProtoID()
-            {
-                return new W2C_SHOP_REFRESH().GetProtoID();
-            }
-        }
-
         const byte Honor = (byte)ShopType.Honor;
         const byte World = (byte)ShopType.Common;
 
@@ -123,7 +94,7 @@ namespace GameServer
         static void Send(Session session, byte shop)
         {
             Role role = session.Role;
-            session.Send(new ShopRefresh
+            session.Send(new W2C_SHOP_REFRESH
             {
                 ShopType = shop, items = Items(role, shop), refreshTimes = role.ShopRefreshes[shop], moneyType = s_refreshMoneyType[shop - 1],
                 money = s_refreshMoney[shop - 1], luck = (short)Math.Min(100, 10 * role.ShopRefreshes[shop]),

@@ -25,34 +25,6 @@ namespace GameServer
 
     public static class Skills
     {
-        /// <summary>W2C_SKILL_INFO with its fields in the order its Read reads them (the two shorts
-        /// it declares first come last on the wire).</summary>
-        class SkillInfo : IMsgReader
-        {
-            public List<INFO_SKILL_ITEM> skills = new List<INFO_SKILL_ITEM>();
-            public List<short> pve, pvpAtt, pvpDef, gBattle;
-            public short skillSpecLv;
-            public short slotCnt;
-
-            public void Read(ByteArray bytes)
-            {
-                W2C_SKILL_INFO msg = new W2C_SKILL_INFO();
-                msg.Read(bytes);
-                skills = msg.skills;
-                pve = msg.pve;
-                pvpAtt = msg.pvpAtt;
-                pvpDef = msg.pvpDef;
-                gBattle = msg.gBattle;
-                skillSpecLv = msg.skillSpecLv;
-                slotCnt = msg.slotCnt;
-            }
-
-            public short GetProtoID()
-            {
-                return new W2C_SKILL_INFO().GetProtoID();
-            }
-        }
-
         /// <summary>The career's skills at level 1; grid type i+1 holds two of the skills open at the
         /// role's level, from the i-th on (so each type differs and has a free slot).</summary>
         [Seed]
@@ -78,7 +50,7 @@ namespace GameServer
         static void Info(Session session, C2W_SKILL_INFO request)
         {
             Role role = session.Role;
-            session.Send(new SkillInfo
+            session.Send(new W2C_SKILL_INFO
             {
                 skills = role.SkillLevels.Select(s => new INFO_SKILL_ITEM { skillId = s.Key, skillLv = s.Value }).ToList(),
                 pve = role.SkillGrids[0], pvpAtt = role.SkillGrids[1], pvpDef = role.SkillGrids[2], gBattle = role.SkillGrids[3],

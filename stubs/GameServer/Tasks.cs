@@ -1,7 +1,7 @@
 // Stand-in for the game server: tasks. Daily tasks (R2CfgTaskDaily) with their progress, the
 // liveness they add up to and its chests (R2CfgTaskLiveness), and growth tasks (R2CfgTaskGrowth,
 // keyed task * 100 + step) whose finished steps pay their reward and move on to the next step.
-// Rewards are "id,num" strings paid through Rewards.Give.
+// Rewards are "id,num" strings given with Role.Give.
 using System.Collections.Generic;
 using System.Linq;
 using LanveTo;
@@ -48,6 +48,16 @@ namespace GameServer
             }
         }
 
+        /// <summary>Gives "id,num" rewards.</summary>
+        static void Give(Role role, List<string> rewards)
+        {
+            foreach (string reward in rewards ?? new List<string>())
+            {
+                string[] parts = reward.Split(',');
+                role.Give(int.Parse(parts[0]), int.Parse(parts[1]));
+            }
+        }
+
         static short Liveness(Role role)
         {
             return (short)role.DailyTasks.Where(t => t.doCount >= R2ConfigBase<int, R2CfgTaskDaily>.dataMap[t.taskId].maxCount)
@@ -83,11 +93,11 @@ namespace GameServer
             if (task != null && task.done == 1 && task.reward != 1)
             {
                 R2CfgTaskLiveness cfg = R2ConfigBase<int, R2CfgTaskLiveness>.dataMap[task.taskId];
-                Rewards.Give(session.Role, cfg.reward);
+                Give(session.Role, cfg.reward);
                 byte vip = session.Role.VipLv;
                 if (vip >= 1 && vip <= 10)
                 {
-                    Rewards.Give(session.Role, (List<string>)typeof(R2CfgTaskLiveness).GetField("vip" + vip).GetValue(cfg));
+                    Give(session.Role, (List<string>)typeof(R2CfgTaskLiveness).GetField("vip" + vip).GetValue(cfg));
                 }
                 task.reward = 1;
             }
@@ -101,7 +111,7 @@ namespace GameServer
             if (task != null && task.state == Done)
             {
                 int key = task.taskId * 100 + task.curSubTaskId;
-                Rewards.Give(session.Role, R2ConfigBase<int, R2CfgTaskGrowth>.dataMap[key].reward);
+                Give(session.Role, R2ConfigBase<int, R2CfgTaskGrowth>.dataMap[key].reward);
                 R2CfgTaskGrowth next;
                 if (R2ConfigBase<int, R2CfgTaskGrowth>.dataMap.TryGetValue(key + 1, out next))
                 {
@@ -114,40 +124,6 @@ namespace GameServer
                 }
             }
             session.Send(new W2C_GROWTH_TASK_REWARD { taskGrowth = session.Role.GrowthTasks });
-        }
-    }
-
-    /// <summary>
-    /// What a role is given (mail attachments, task and check-in rewards): Role.Give (the bag's),
-    /// and honor and prestige, which it leaves to the areas that pay them.
-    /// </summary>
-    public static class Rewards
-    {
-        public static void Give(Role role, List<string> rewards)
-        {
-            foreach (string reward in rewards ?? new List<string>())
-            {
-                string[] parts = reward.Split(',');
-                Give(role, int.Parse(parts[0]), int.Parse(parts[1]));
-            }
-        }
-
-        public static void Give(Role role, int itemId, int count)
-        {
-            switch (itemId)
-            {
-                case 3:
-                    role.Honor += count;
-                    role.Push(new W2C_HONOR_UPDATE { balance = role.Honor, val = count });
-                    break;
-                case 5:
-                    role.Prestige += count;
-                    role.Push(new W2C_PRESTIGE_UPDATE { balance = role.Prestige, val = count });
-                    break;
-                default:
-                    role.Give(itemId, count);
-                    break;
-            }
         }
     }
 }

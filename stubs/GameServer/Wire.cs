@@ -1,6 +1,7 @@
 // Stand-in for the game server: writes replies and reads requests with the client's own message
-// classes. Their public fields are in wire order; every message is checked against the class's own
-// Read or Write, so a field out of order is an error here and not a garbled client.
+// classes. Their public fields are in wire order (for the few whose Read reads them in another
+// order, that order is given here); every message is checked against the class's own Read or
+// Write, so a field out of order is an error here and not a garbled client.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -53,8 +54,21 @@ namespace GameServer
             return msg;
         }
 
+        /// <summary>The client's replies whose Read reads their fields in another order than they are declared in: that order.</summary>
+        static readonly Dictionary<Type, string[]> s_readOrder = new Dictionary<Type, string[]>
+        {
+            { typeof(W2C_REFRESH_ATTR), new[] { "itemGuid", "rdmAttrs", "beginRound", "endRound", "totalRound", "isBetter" } },
+            { typeof(W2C_SHOP_REFRESH), new[] { "ShopType", "items", "refreshTimes", "moneyType", "money", "luck" } },
+            { typeof(W2C_SKILL_INFO), new[] { "skills", "pve", "pvpAtt", "pvpDef", "gBattle", "skillSpecLv", "slotCnt" } },
+        };
+
         static IEnumerable<FieldInfo> Fields(Type type)
         {
+            string[] order;
+            if (s_readOrder.TryGetValue(type, out order))
+            {
+                return order.Select(type.GetField);
+            }
             return type.GetFields(BindingFlags.Public | BindingFlags.Instance).OrderBy(f => f.MetadataToken);
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for the game server: the world's state, kept in memory for the run. Each area adds its
-// own part of a role with `partial class Role`, seeds it with a [Seed] method at role creation, and
-// pushes what the client reads at entry with an [Entry] method.
+// own part of a role with `partial class Role` (of the world with `partial class World`), seeds it
+// with a [Seed] method at role creation, and pushes what the client reads at entry with an [Entry]
+// method.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -54,7 +55,7 @@ namespace GameServer
         public Session Session;
     }
 
-    public class World
+    public partial class World
     {
         static List<MethodInfo> Marked<T>() where T : Attribute
         {

@@ -69,29 +69,9 @@ namespace UnityEngine
             }
         }
 
-        public static AssetBundle LoadFromFile(string path)
-        {
-            if (!File.Exists(path))
-            {
-                Debug.LogError("Unable to open archive file: " + path);
-                return null;
-            }
-            AssetBundle bundle = LoadFromMemory(File.ReadAllBytes(path));
-            if (bundle != null)
-            {
-                bundle.name = Path.GetFileName(path);
-            }
-            return bundle;
-        }
-
         public string[] GetAllAssetNames()
         {
             return m_names.ToArray();
-        }
-
-        public bool Contains(string name)
-        {
-            return Find(name) != null;
         }
 
         private string Find(string name)
@@ -119,11 +99,6 @@ namespace UnityEngine
         public Object LoadAsset(string name)
         {
             return LoadAsset(name, typeof(Object));
-        }
-
-        public T LoadAsset<T>(string name) where T : Object
-        {
-            return LoadAsset(name, typeof(T)) as T;
         }
 
         public Object LoadAsset(string name, Type type)
@@ -182,20 +157,6 @@ namespace UnityEngine
                 return text;
             }
             return Resources.CreatePlaceholder(stem, made);
-        }
-
-        public Object[] LoadAllAssets()
-        {
-            List<Object> all = new List<Object>();
-            for (int i = 0; i < m_names.Count; i++)
-            {
-                Object o = LoadAsset(m_names[i]);
-                if (o != null)
-                {
-                    all.Add(o);
-                }
-            }
-            return all.ToArray();
         }
 
         /// <summary>Frees the bundle; with true, the assets loaded from it are destroyed too.</summary>
@@ -257,11 +218,6 @@ namespace UnityEngine
             return m_bundles.ToArray();
         }
 
-        public string[] GetAllAssetBundlesWithVariant()
-        {
-            return new string[0];
-        }
-
         public Hash128 GetAssetBundleHash(string assetBundleName)
         {
             Hash128 h;
@@ -304,7 +260,7 @@ namespace UnityEngine
         }
     }
 
-    public struct Hash128 : IComparable, IComparable<Hash128>, IEquatable<Hash128>
+    public struct Hash128 : IEquatable<Hash128>
     {
         private uint m_u32_0;
         private uint m_u32_1;
@@ -317,11 +273,6 @@ namespace UnityEngine
             m_u32_1 = u32_1;
             m_u32_2 = u32_2;
             m_u32_3 = u32_3;
-        }
-
-        public bool isValid
-        {
-            get { return m_u32_0 != 0 || m_u32_1 != 0 || m_u32_2 != 0 || m_u32_3 != 0; }
         }
 
         /// <summary>Up to 32 hex digits; a shorter text is padded with zeros on the left.</summary>
@@ -365,30 +316,5 @@ namespace UnityEngine
         {
             return (int)(m_u32_0 ^ m_u32_1 ^ m_u32_2 ^ m_u32_3);
         }
-
-        public int CompareTo(Hash128 rhs)
-        {
-            int c = m_u32_0.CompareTo(rhs.m_u32_0);
-            if (c != 0) return c;
-            c = m_u32_1.CompareTo(rhs.m_u32_1);
-            if (c != 0) return c;
-            c = m_u32_2.CompareTo(rhs.m_u32_2);
-            if (c != 0) return c;
-            return m_u32_3.CompareTo(rhs.m_u32_3);
-        }
-
-        public int CompareTo(object obj)
-        {
-            if (!(obj is Hash128))
-            {
-                return 1;
-            }
-            return CompareTo((Hash128)obj);
-        }
-
-        public static bool operator ==(Hash128 a, Hash128 b) { return a.Equals(b); }
-        public static bool operator !=(Hash128 a, Hash128 b) { return !a.Equals(b); }
-        public static bool operator <(Hash128 a, Hash128 b) { return a.CompareTo(b) < 0; }
-        public static bool operator >(Hash128 a, Hash128 b) { return a.CompareTo(b) > 0; }
     }
 }

@@ -4,15 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags
-    {
-        Skybox = 1,
-        Color = 2,
-        SolidColor = 2,
-        Depth = 3,
-        Nothing = 4
-    }
-
     public class Camera : Behaviour
     {
         private Rect m_rect = new Rect(0f, 0f, 1f, 1f);
@@ -20,14 +11,7 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public bool orthographic;
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public float depth;
-        public int cullingMask = -1;
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
         public RenderTexture targetTexture;
-        public bool useOcclusionCulling = true;
 
         /// <summary>The first enabled camera in the scene tagged "MainCamera", else the first enabled camera.</summary>
         public static Camera main
@@ -56,33 +40,6 @@ namespace UnityEngine
             }
         }
 
-        public static Camera current
-        {
-            get { return main; }
-        }
-
-        public static Camera[] allCameras
-        {
-            get
-            {
-                List<Object> all = Engine.FindSceneObjects(typeof(Camera), false);
-                List<Camera> result = new List<Camera>();
-                for (int i = 0; i < all.Count; i++)
-                {
-                    if (((Camera)all[i]).enabled)
-                    {
-                        result.Add((Camera)all[i]);
-                    }
-                }
-                return result.ToArray();
-            }
-        }
-
-        public static int allCamerasCount
-        {
-            get { return allCameras.Length; }
-        }
-
         public Rect rect
         {
             get { return m_rect; }
@@ -103,16 +60,6 @@ namespace UnityEngine
                 float h = targetTexture != null ? targetTexture.height : Screen.height;
                 m_rect = new Rect(value.x / w, value.y / h, value.width / w, value.height / h);
             }
-        }
-
-        public int pixelWidth
-        {
-            get { return (int)pixelRect.width; }
-        }
-
-        public int pixelHeight
-        {
-            get { return (int)pixelRect.height; }
         }
 
         public float aspect
@@ -168,10 +115,6 @@ namespace UnityEngine
         {
             return ViewportToWorldPoint(ScreenToViewportPoint(position));
         }
-
-        public void Render()
-        {
-        }
     }
 
     public class AudioSource : Behaviour
@@ -180,26 +123,13 @@ namespace UnityEngine
 
         public AudioClip clip;
         public float volume = 1f;
-        public float pitch = 1f;
         public bool loop;
         public bool mute;
         public bool playOnAwake = true;
-        public float time;
 
         public bool isPlaying
         {
             get { return m_isPlaying; }
-        }
-
-        public void Play()
-        {
-            Debug.Log("AudioSource: play " + (clip != null ? clip.name : "(no clip)") + (loop ? " (loop)" : "") + (mute ? " (muted)" : ""));
-            m_isPlaying = true;
-        }
-
-        public void Play(ulong delay)
-        {
-            Play();
         }
 
         public void PlayOneShot(AudioClip clip)
@@ -221,33 +151,11 @@ namespace UnityEngine
             }
             m_isPlaying = false;
         }
-
-        public void Pause()
-        {
-            m_isPlaying = false;
-        }
-
-        public void UnPause()
-        {
-            m_isPlaying = true;
-        }
-
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
-        {
-            Debug.Log("AudioSource: play at point " + (clip != null ? clip.name : "(no clip)"));
-        }
     }
 
     public class Renderer : Component
     {
         private Material m_material;
-        private bool m_enabled = true;
-
-        public bool enabled
-        {
-            get { return m_enabled; }
-            set { m_enabled = value; }
-        }
 
         public Material material
         {
@@ -255,125 +163,26 @@ namespace UnityEngine
             {
                 if (m_material == null)
                 {
-                    m_material = new Material((Shader)null);
+                    m_material = new Material();
                 }
                 return m_material;
             }
             set { m_material = value; }
         }
-
-        public Material sharedMaterial
-        {
-            get { return m_material; }
-            set { m_material = value; }
-        }
-
-        public Material[] materials
-        {
-            get { return new Material[] { material }; }
-            set { m_material = value != null && value.Length > 0 ? value[0] : null; }
-        }
-
-        public Material[] sharedMaterials
-        {
-            get { return m_material != null ? new Material[] { m_material } : new Material[0]; }
-            set { m_material = value != null && value.Length > 0 ? value[0] : null; }
-        }
-
-        public int sortingOrder { get; set; }
-
-        public string sortingLayerName { get; set; } = "Default";
-
-        public int sortingLayerID { get; set; }
-
-        public bool isVisible
-        {
-            get { return m_enabled && gameObject != null && gameObject.activeInHierarchy; }
-        }
-
-        public Bounds bounds
-        {
-            get { return new Bounds(transform.position, Vector3.zero); }
-        }
-    }
-
-    public class MeshRenderer : Renderer
-    {
-    }
-
-    public enum WrapMode
-    {
-        Once = 1,
-        Loop = 2,
-        PingPong = 4,
-        Default = 0,
-        ClampForever = 8,
-        Clamp = 1
-    }
-
-    public enum PlayMode
-    {
-        StopSameLayer = 0,
-        StopAll = 4
     }
 
     public sealed class AnimationClip : Object
     {
-        public float length
-        {
-            get { return 0f; }
-        }
-
-        public WrapMode wrapMode { get; set; }
     }
 
-    /// <summary>Legacy animation: playing is instant (no clip data), so isPlaying stays false.</summary>
+    /// <summary>Legacy animation: playing is instant (no clip data).</summary>
     public class Animation : Behaviour
     {
         public AnimationClip clip;
-        public bool playAutomatically = true;
-        public WrapMode wrapMode;
-
-        public bool isPlaying
-        {
-            get { return false; }
-        }
 
         public bool Play()
         {
             return clip != null;
-        }
-
-        public bool Play(PlayMode mode)
-        {
-            return Play();
-        }
-
-        public bool Play(string animation)
-        {
-            return Play();
-        }
-
-        public bool Play(string animation, PlayMode mode)
-        {
-            return Play();
-        }
-
-        public void Stop()
-        {
-        }
-
-        public void Stop(string name)
-        {
-        }
-
-        public bool IsPlaying(string name)
-        {
-            return false;
-        }
-
-        public void Sample()
-        {
         }
     }
 
@@ -386,32 +195,11 @@ namespace UnityEngine
             get { return m_enabled; }
             set { m_enabled = value; }
         }
-
-        public bool isTrigger { get; set; }
-
-        public virtual Bounds bounds
-        {
-            get { return new Bounds(transform != null ? transform.position : Vector3.zero, Vector3.zero); }
-        }
     }
 
     public class BoxCollider : Collider
     {
         public Vector3 size = Vector3.one;
         public Vector3 center = Vector3.zero;
-
-        public override Bounds bounds
-        {
-            get
-            {
-                if (transform == null)
-                {
-                    return new Bounds(center, size);
-                }
-                Vector3 c = transform.TransformPoint(center);
-                Vector3 s = Vector3.Scale(size, transform.lossyScale);
-                return new Bounds(c, new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)));
-            }
-        }
     }
 }

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): coroutine handles and yield instructions. Not Unity's code.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -23,7 +22,6 @@ namespace UnityEngine
 
         internal MonoBehaviour m_owner;
         internal IEnumerator m_routine;
-        internal string m_methodName;
         internal bool m_done;
         internal WaitKind m_waitKind;
         internal int m_waitFrame;
@@ -52,10 +50,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -75,51 +69,6 @@ namespace UnityEngine
         }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private float m_waitUntil;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            m_waitUntil = Time.realtimeSinceStartup + time;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return Time.realtimeSinceStartup < m_waitUntil; }
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private Func<bool> m_predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            m_predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !m_predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private Func<bool> m_predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            m_predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return m_predicate(); }
-        }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         /// <summary>The first frame (Time.frameCount) at which the operation reports done.</summary>
@@ -134,15 +83,6 @@ namespace UnityEngine
         {
             get { return Time.frameCount >= m_doneFrame; }
         }
-
-        public float progress
-        {
-            get { return isDone ? 1f : 0f; }
-        }
-
-        public int priority { get; set; }
-
-        public bool allowSceneActivation { get; set; }
     }
 
     public class ResourceRequest : AsyncOperation

@@ -175,53 +175,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void BroadcastMessage(GameObject go, string name, object value, bool hasValue, SendMessageOptions options)
-        {
-            if (go.m_destroyed)
-            {
-                return;
-            }
-            List<GameObject> all = new List<GameObject>();
-            if (go.activeInHierarchy)
-            {
-                CollectObjects(go, true, all);
-            }
-            bool received = false;
-            for (int i = 0; i < all.Count; i++)
-            {
-                if (!all[i].m_destroyed && SendToObject(all[i], name, value, hasValue))
-                {
-                    received = true;
-                }
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("BroadcastMessage " + name + " has no receiver!");
-            }
-        }
-
-        internal static void SendMessageUpwards(GameObject go, string name, object value, bool hasValue, SendMessageOptions options)
-        {
-            if (go.m_destroyed)
-            {
-                return;
-            }
-            bool received = false;
-            Transform t = go.transform;
-            while (t != null)
-            {
-                if (SendToObject(t.m_gameObject, name, value, hasValue))
-                {
-                    received = true;
-                }
-                t = t.m_parent;
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + name + " has no receiver!");
-            }
-        }
-
         // ---- Life cycle ----
 
         internal static Component AddComponent(GameObject go, Type type)
@@ -250,14 +203,10 @@ namespace UnityEngine
             for (int i = 0; i < requires.Length; i++)
             {
                 RequireComponent r = (RequireComponent)requires[i];
-                Type[] needed = new Type[] { r.m_Type0, r.m_Type1, r.m_Type2 };
-                for (int j = 0; j < needed.Length; j++)
+                Type n = r.m_Type0;
+                if (n != null && n != type && !n.IsAbstract && go.GetComponent(n) == null)
                 {
-                    Type n = needed[j];
-                    if (n != null && n != type && !n.IsAbstract && go.GetComponent(n) == null)
-                    {
-                        AddComponent(go, n);
-                    }
+                    AddComponent(go, n);
                 }
             }
             Component c;

@@ -28,17 +28,6 @@ namespace UnityEngine
         {
         }
 
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            if (components != null)
-            {
-                for (int i = 0; i < components.Length; i++)
-                {
-                    AddComponent(components[i]);
-                }
-            }
-        }
-
         /// <summary>A scene object (registered as a root) or a detached one (assets, copies being built).</summary>
         internal GameObject(string name, bool inScene)
         {
@@ -68,14 +57,6 @@ namespace UnityEngine
             get { return m_layer; }
             set { m_layer = value; }
         }
-
-        public string tag
-        {
-            get { return m_tag; }
-            set { m_tag = value ?? "Untagged"; }
-        }
-
-        public bool isStatic { get; set; }
 
         public bool CompareTag(string tag)
         {
@@ -161,53 +142,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            for (int i = 0; i < m_components.Count; i++)
-            {
-                Component c = m_components[i];
-                if (!c.m_destroyed && (c.GetType().Name == type || c.GetType().FullName == type))
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public T[] GetComponents<T>()
-        {
-            List<T> result = new List<T>();
-            GetComponents(result);
-            return result.ToArray();
-        }
-
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            for (int i = 0; i < m_components.Count; i++)
-            {
-                Component c = m_components[i];
-                if (c is T && !c.m_destroyed)
-                {
-                    results.Add((T)(object)c);
-                }
-            }
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> result = new List<Component>();
-            for (int i = 0; i < m_components.Count; i++)
-            {
-                Component c = m_components[i];
-                if (type.IsInstanceOfType(c) && !c.m_destroyed)
-                {
-                    result.Add(c);
-                }
-            }
-            return result.ToArray();
-        }
-
         public T GetComponentInChildren<T>()
         {
             return GetComponentInChildren<T>(false);
@@ -216,11 +150,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return GetComponentInChildren(type, false);
         }
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
@@ -242,11 +171,6 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public void GetComponentsInChildren<T>(List<T> results)
-        {
-            GetComponentsInChildren(false, results);
-        }
-
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
         {
             List<Component> found = new List<Component>();
@@ -258,31 +182,9 @@ namespace UnityEngine
             }
         }
 
-        public Component[] GetComponentsInChildren(Type type)
-        {
-            return GetComponentsInChildren(type, false);
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            List<Component> found = new List<Component>();
-            Engine.CollectInChildren(this, type, includeInactive, found, false);
-            return found.ToArray();
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return GetComponentInParent<T>(false);
-        }
-
         public T GetComponentInParent<T>(bool includeInactive)
         {
             return (T)(object)GetComponentInParent(typeof(T), includeInactive);
-        }
-
-        public Component GetComponentInParent(Type type)
-        {
-            return GetComponentInParent(type, false);
         }
 
         public Component GetComponentInParent(Type type, bool includeInactive)
@@ -292,41 +194,7 @@ namespace UnityEngine
             return found.Count > 0 ? found[0] : null;
         }
 
-        public T[] GetComponentsInParent<T>()
-        {
-            return GetComponentsInParent<T>(false);
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            List<Component> found = new List<Component>();
-            Engine.CollectInParents(this, typeof(T), includeInactive, found, false);
-            T[] result = new T[found.Count];
-            for (int i = 0; i < found.Count; i++)
-            {
-                result[i] = (T)(object)found[i];
-            }
-            return result;
-        }
-
-        public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
-        {
-            List<Component> found = new List<Component>();
-            Engine.CollectInParents(this, type, includeInactive, found, false);
-            return found.ToArray();
-        }
-
         // ---- Messages ----
-
-        public void SendMessage(string methodName)
-        {
-            Engine.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            Engine.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver);
-        }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
@@ -338,76 +206,11 @@ namespace UnityEngine
             Engine.SendMessage(this, methodName, null, false, options);
         }
 
-        public void BroadcastMessage(string methodName)
-        {
-            Engine.BroadcastMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            Engine.BroadcastMessage(this, methodName, parameter, true, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            Engine.BroadcastMessage(this, methodName, parameter, true, options);
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            Engine.BroadcastMessage(this, methodName, null, false, options);
-        }
-
-        public void SendMessageUpwards(string methodName)
-        {
-            Engine.SendMessageUpwards(this, methodName, null, false, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessageUpwards(string methodName, object value)
-        {
-            Engine.SendMessageUpwards(this, methodName, value, true, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            Engine.SendMessageUpwards(this, methodName, value, true, options);
-        }
-
-        public void SendMessageUpwards(string methodName, SendMessageOptions options)
-        {
-            Engine.SendMessageUpwards(this, methodName, null, false, options);
-        }
-
         // ---- Find ----
 
         public static GameObject Find(string name)
         {
             return Engine.FindGameObject(name);
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> result = new List<GameObject>();
-            List<GameObject> all = Engine.AllSceneObjects(true);
-            for (int i = 0; i < all.Count; i++)
-            {
-                if (all[i].m_tag == tag)
-                {
-                    result.Add(all[i]);
-                }
-            }
-            return result.ToArray();
         }
     }
 }

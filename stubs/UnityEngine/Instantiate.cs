@@ -107,9 +107,6 @@ namespace UnityEngine
             GameObject dst = new GameObject(src.m_name, false);
             dst.m_activeSelf = src.m_activeSelf;
             dst.layer = src.layer;
-            dst.tag = src.tag;
-            dst.isStatic = src.isStatic;
-            dst.hideFlags = src.hideFlags;
             dst.transform.CopyLocalPlacement(src.transform);
             map[src] = dst;
             map[src.transform] = dst.transform;

@@ -10,33 +10,16 @@ namespace UnityEngine
         internal bool m_started;
         internal bool m_enableCalled;
 
-        public bool useGUILayout { get; set; }
-
         // ---- Invoke ----
-
-        public void Invoke(string methodName, float time)
-        {
-            Player.AddInvoke(this, methodName, time, 0f, false);
-        }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             Player.AddInvoke(this, methodName, time, repeatRate, true);
         }
 
-        public void CancelInvoke()
-        {
-            Player.CancelInvokes(this, null);
-        }
-
         public void CancelInvoke(string methodName)
         {
             Player.CancelInvokes(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return Player.IsInvoking(this, null);
         }
 
         public bool IsInvoking(string methodName)
@@ -57,43 +40,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            return Player.StartRoutine(this, routine, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine(methodName, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            object result = Engine.CallMethod(this, methodName, value, value != null);
-            IEnumerator routine = result as IEnumerator;
-            if (routine == null)
-            {
-                return null;
-            }
-            if (m_gameObject != null && !m_gameObject.activeInHierarchy)
-            {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
-                return null;
-            }
-            return Player.StartRoutine(this, routine, methodName);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Player.StopRoutines(this, routine, null, null);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Player.StopRoutines(this, null, routine, null);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            Player.StopRoutines(this, null, null, methodName);
+            return Player.StartRoutine(this, routine);
         }
 
         public void StopAllCoroutines()

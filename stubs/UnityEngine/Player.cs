@@ -374,32 +374,14 @@ namespace UnityEngine
 
         // ---- Coroutines ----
 
-        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
         {
             Coroutine c = new Coroutine();
             c.m_owner = owner;
             c.m_routine = routine;
-            c.m_methodName = methodName;
             s_coroutines.Add(c);
             Step(c);
             return c;
-        }
-
-        internal static void StopRoutines(MonoBehaviour owner, IEnumerator routine, Coroutine handle, string methodName)
-        {
-            Coroutine[] list = s_coroutines.ToArray();
-            for (int i = 0; i < list.Length; i++)
-            {
-                Coroutine c = list[i];
-                if (c.m_owner != (object)owner || c.m_done)
-                {
-                    continue;
-                }
-                if ((routine != null && c.m_routine == routine) || (handle != null && c == handle) || (methodName != null && c.m_methodName == methodName))
-                {
-                    Stop(c);
-                }
-            }
         }
 
         internal static void StopAllRoutines(MonoBehaviour owner)
@@ -504,7 +486,7 @@ namespace UnityEngine
                 }
                 else if (y is IEnumerator)
                 {
-                    Coroutine child = StartRoutine(c.m_owner, (IEnumerator)y, null);
+                    Coroutine child = StartRoutine(c.m_owner, (IEnumerator)y);
                     if (child.m_done)
                     {
                         continue;

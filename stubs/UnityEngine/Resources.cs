@@ -104,11 +104,6 @@ namespace UnityEngine
             return new ResourceRequest(Load(path, typeof(T)));
         }
 
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            return new ResourceRequest(Load(path, type));
-        }
-
         public static void UnloadAsset(Object assetToUnload)
         {
             if (assetToUnload is GameObject || assetToUnload is Component)
@@ -128,11 +123,6 @@ namespace UnityEngine
             {
                 s_cache.Remove(keys[i]);
             }
-        }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            return new AsyncOperation();
         }
 
         // ---- Files ----

@@ -5,12 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space
-    {
-        World = 0,
-        Self = 1
-    }
-
     public class Transform : Component, IEnumerable
     {
         internal Transform m_parent;
@@ -23,8 +17,6 @@ namespace UnityEngine
         {
         }
 
-        public bool hasChanged { get; set; }
-
         // ---- Local placement ----
 
         public Vector3 localPosition
@@ -33,7 +25,6 @@ namespace UnityEngine
             set
             {
                 m_localPosition = value;
-                hasChanged = true;
             }
         }
 
@@ -43,7 +34,6 @@ namespace UnityEngine
             set
             {
                 m_localRotation = value;
-                hasChanged = true;
             }
         }
 
@@ -53,7 +43,6 @@ namespace UnityEngine
             set
             {
                 m_localScale = value;
-                hasChanged = true;
             }
         }
 
@@ -129,12 +118,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 lossyScale
         {
             get
@@ -147,104 +130,14 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
-        }
-
         public Vector3 TransformPoint(Vector3 position)
         {
             return localToWorldMatrix.MultiplyPoint3x4(position);
         }
 
-        public Vector3 TransformPoint(float x, float y, float z)
-        {
-            return TransformPoint(new Vector3(x, y, z));
-        }
-
         public Vector3 InverseTransformPoint(Vector3 position)
         {
             return worldToLocalMatrix.MultiplyPoint3x4(position);
-        }
-
-        public Vector3 InverseTransformPoint(float x, float y, float z)
-        {
-            return InverseTransformPoint(new Vector3(x, y, z));
-        }
-
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
-        public Vector3 TransformVector(Vector3 vector)
-        {
-            return localToWorldMatrix.MultiplyVector(vector);
-        }
-
-        public Vector3 InverseTransformVector(Vector3 vector)
-        {
-            return worldToLocalMatrix.MultiplyVector(vector);
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            Translate(translation, Space.Self);
-        }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            if (relativeTo == Space.World)
-            {
-                position = position + translation;
-            }
-            else
-            {
-                position = position + TransformDirection(translation);
-            }
-        }
-
-        public void Translate(float x, float y, float z)
-        {
-            Translate(new Vector3(x, y, z), Space.Self);
-        }
-
-        public void Rotate(Vector3 eulerAngles)
-        {
-            Rotate(eulerAngles, Space.Self);
-        }
-
-        public void Rotate(Vector3 eulerAngles, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulerAngles);
-            if (relativeTo == Space.Self)
-            {
-                localRotation = m_localRotation * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
         }
 
         // ---- Hierarchy ----
@@ -255,27 +148,9 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (t.m_parent != null)
-                {
-                    t = t.m_parent;
-                }
-                return t;
-            }
-        }
-
         public int childCount
         {
             get { return m_children.Count; }
-        }
-
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
         }
 
         public void SetParent(Transform parent, bool worldPositionStays)
@@ -402,56 +277,6 @@ namespace UnityEngine
                 t = t.m_parent;
             }
             return false;
-        }
-
-        public int GetSiblingIndex()
-        {
-            if (m_parent != null)
-            {
-                return m_parent.m_children.IndexOf(this);
-            }
-            if (m_gameObject.m_inScene)
-            {
-                return Player.s_roots.IndexOf(m_gameObject);
-            }
-            return 0;
-        }
-
-        public void SetSiblingIndex(int index)
-        {
-            List<Transform> list = m_parent != null ? m_parent.m_children : null;
-            if (list == null)
-            {
-                if (!m_gameObject.m_inScene)
-                {
-                    return;
-                }
-                List<GameObject> roots = Player.s_roots;
-                roots.Remove(m_gameObject);
-                roots.Insert(Mathf.Clamp(index, 0, roots.Count), m_gameObject);
-                return;
-            }
-            list.Remove(this);
-            list.Insert(Mathf.Clamp(index, 0, list.Count), this);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
-        }
-
-        public void DetachChildren()
-        {
-            Transform[] children = m_children.ToArray();
-            for (int i = 0; i < children.Length; i++)
-            {
-                children[i].SetParent(null, true);
-            }
         }
 
         public IEnumerator GetEnumerator()

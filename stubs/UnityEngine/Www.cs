@@ -1,6 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine): WWW (HTTP GET/POST in the background, file reads). Not Unity's code.
+// Stand-in for the Unity engine (UnityEngine): WWW (HTTP GET in the background, file reads). Not Unity's code.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -9,10 +8,11 @@ namespace UnityEngine
 {
     /// <summary>
     /// An http:// or https:// URL is fetched with HttpClient on a worker thread; yield the WWW in a
-    /// coroutine (it waits while !isDone). Any other URL (file://, or a plain path) is read at once.
+    /// coroutine (it waits until the download is done). Any other URL (file://, or a plain path) is
+    /// read at once.
     /// error is null on success, else the failure ("404 Not Found" for a non-2xx answer, whose
-    /// body is still in text/bytes). Reading text, bytes or assetBundle before the download is
-    /// done waits for it.
+    /// body is still in text). Reading text or assetBundle before the download is done waits for
+    /// it.
     /// </summary>
     public class WWW : CustomYieldInstruction, IDisposable
     {
@@ -23,7 +23,6 @@ namespace UnityEngine
         private byte[] m_bytes;
         private string m_text;
         private string m_error;
-        private Dictionary<string, string> m_headers = new Dictionary<string, string>();
         private Task m_task;
         private AssetBundle m_assetBundle;
 
@@ -34,20 +33,12 @@ namespace UnityEngine
             return client;
         }
 
-        public WWW(string url) : this(url, null, null)
-        {
-        }
-
-        public WWW(string url, byte[] postData) : this(url, postData, null)
-        {
-        }
-
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        public WWW(string url)
         {
             m_url = url ?? "";
             if (m_url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || m_url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
             {
-                m_task = Task.Run(() => Download(postData, headers));
+                m_task = Task.Run(() => Download());
             }
             else
             {
@@ -81,39 +72,14 @@ namespace UnityEngine
             m_done = true;
         }
 
-        private async Task Download(byte[] postData, Dictionary<string, string> headers)
+        private async Task Download()
         {
             try
             {
-                HttpRequestMessage request = new HttpRequestMessage(postData != null ? HttpMethod.Post : HttpMethod.Get, m_url);
-                if (postData != null)
-                {
-                    request.Content = new ByteArrayContent(postData);
-                }
-                if (headers != null)
-                {
-                    foreach (KeyValuePair<string, string> kv in headers)
-                    {
-                        if (!request.Headers.TryAddWithoutValidation(kv.Key, kv.Value) && request.Content != null)
-                        {
-                            request.Content.Headers.TryAddWithoutValidation(kv.Key, kv.Value);
-                        }
-                    }
-                }
+                HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, m_url);
                 using (HttpResponseMessage response = await s_client.SendAsync(request).ConfigureAwait(false))
                 {
                     byte[] body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                    Dictionary<string, string> received = new Dictionary<string, string>();
-                    received["STATUS"] = "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
-                    foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers)
-                    {
-                        received[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                    }
-                    foreach (KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers)
-                    {
-                        received[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                    }
-                    m_headers = received;
                     m_bytes = body;
                     if (!response.IsSuccessStatusCode)
                     {
@@ -145,22 +111,7 @@ namespace UnityEngine
             get { return !m_done; }
         }
 
-        public string url
-        {
-            get { return m_url; }
-        }
-
-        public bool isDone
-        {
-            get { return m_done; }
-        }
-
         public float progress
-        {
-            get { return m_done ? 1f : 0f; }
-        }
-
-        public float uploadProgress
         {
             get { return m_done ? 1f : 0f; }
         }
@@ -168,20 +119,6 @@ namespace UnityEngine
         public string error
         {
             get { return m_done ? m_error : null; }
-        }
-
-        public byte[] bytes
-        {
-            get
-            {
-                WaitDone();
-                return m_bytes;
-            }
-        }
-
-        public int bytesDownloaded
-        {
-            get { return m_done && m_bytes != null ? m_bytes.Length : 0; }
         }
 
         public string text
@@ -195,11 +132,6 @@ namespace UnityEngine
                 }
                 return m_text;
             }
-        }
-
-        public Dictionary<string, string> responseHeaders
-        {
-            get { return m_headers; }
         }
 
         /// <summary>The downloaded bytes opened as an asset bundle (see AssetBundle); null if they are not one.</summary>
@@ -216,11 +148,6 @@ namespace UnityEngine
             }
         }
 
-        public Texture2D texture
-        {
-            get { return new Texture2D(2, 2); }
-        }
-
         public void Dispose()
         {
         }
@@ -230,29 +157,9 @@ namespace UnityEngine
             return new WWW(url);
         }
 
-        public static WWW LoadFromCacheOrDownload(string url, int version, uint crc)
-        {
-            return new WWW(url);
-        }
-
         public static WWW LoadFromCacheOrDownload(string url, Hash128 hash)
         {
             return new WWW(url);
-        }
-
-        public static WWW LoadFromCacheOrDownload(string url, Hash128 hash, uint crc)
-        {
-            return new WWW(url);
-        }
-
-        public static string EscapeURL(string s)
-        {
-            return Uri.EscapeDataString(s ?? "");
-        }
-
-        public static string UnEscapeURL(string s)
-        {
-            return Uri.UnescapeDataString(s ?? "");
         }
     }
 }

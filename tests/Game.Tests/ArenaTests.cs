@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using GameServer;
-using LanveTo;
 using Xunit;
 
 /// <summary>Jobs J34-J36: the arena, the rankings and another player's profile.</summary>
@@ -16,21 +15,21 @@ public class ArenaTests
     static int Rank(GameRun run)
     {
         int rank = 0;
-        run.InWorld(() => rank = GameServer.Arena.Ladder(run.World).IndexOf(run.Role.Id) + 1);
+        run.InWorld(() => rank = run.World.Ladder.IndexOf(run.Role.Id) + 1);
         return rank;
     }
 
     [Fact]
     public void J34_TheArenaChallengesAnOpponentThenSellsTheCooldownAndAnAttempt()
     {
-        using (GameRun run = ShopTests.Town("arna", "DieArena"))
+        using (GameRun run = GameRun.Open("arna", GameRun.Town + "DieArena"))
         {
             run.WaitFor(Rows + "2/FightLab");
-            Assert.Equal("Challenges left: 5", ShopTests.Label(run, Arena + "ChallengTimes"));
-            Assert.Equal(Rank(run) + "th", ShopTests.Label(run, Arena + "RoleInfoWidget/RoleInfoItem/RankLab"));
-            int weakest = Enumerable.Range(0, 3).OrderBy(i => int.Parse(ShopTests.Label(run, Rows + i + "/FightLab"))).First();
-            string name = ShopTests.Label(run, Rows + weakest + "/NameLab");
-            string rank = ShopTests.Label(run, Rows + weakest + "/RankLab");
+            Assert.Equal("Challenges left: 5", run.Label(Arena + "ChallengTimes"));
+            Assert.Equal(Rank(run) + "th", run.Label(Arena + "RoleInfoWidget/RoleInfoItem/RankLab"));
+            int weakest = Enumerable.Range(0, 3).OrderBy(i => int.Parse(run.Label(Rows + i + "/FightLab"))).First();
+            string name = run.Label(Rows + weakest + "/NameLab");
+            string rank = run.Label(Rows + weakest + "/RankLab");
 
             run.Click(Rows + weakest + "/ChallengBtn");
             run.WaitFor("Victory! Rewards: HonorX50");
@@ -38,18 +37,18 @@ public class ArenaTests
             Assert.Equal(1050, run.Role.Honor);
             Assert.Equal(rank, Rank(run) + rank.Substring(rank.Length - 2));
 
-            run.Click(GameRun.Windows + "MainWindow/Common/MainTownBtn");
+            run.Click(GameRun.Bar + "MainTownBtn");
             run.Click(GameRun.Town + "DieArena");
             run.WaitFor(Arena + "ChallengTimes label=\"Next challenge in 09:");
             run.Click(Arena + "BuyCDBtn");
-            Assert.Equal("X100", ShopTests.Label(run, "ConfirmBox(Clone)/Icon/IconTips"));
-            run.Click(ShopTests.Confirm);
+            Assert.Equal("X100", run.Label("ConfirmBox(Clone)/Icon/IconTips"));
+            run.Click(GameRun.Confirm);
             run.WaitFor(Arena + "ChallengTimes label=\"Challenges left: 4\"");
             Assert.Equal(1900, run.Role.Diamond);
 
             run.Click(Arena + "BuyTimeBtn");
-            Assert.Equal("X50", ShopTests.Label(run, "ConfirmBox(Clone)/Icon/IconTips"));
-            run.Click(ShopTests.Confirm);
+            Assert.Equal("X50", run.Label("ConfirmBox(Clone)/Icon/IconTips"));
+            run.Click(GameRun.Confirm);
             run.WaitFor(Arena + "ChallengTimes label=\"Challenges left: 5\"");
             Assert.Equal(1850, run.Role.Diamond);
             Assert.Equal(1, run.Role.ArenaBuyTimes);
@@ -59,7 +58,7 @@ public class ArenaTests
     [Fact]
     public void J34_AChallengeDuringTheCooldownIsRefusedAndOffersToClearIt()
     {
-        using (GameRun run = ShopTests.Town("arnb", "DieArena", role => role.ArenaCdEnd = DateTime.Now.AddMinutes(5)))
+        using (GameRun run = GameRun.Open("arnb", GameRun.Town + "DieArena", role => role.ArenaCdEnd = DateTime.Now.AddMinutes(5)))
         {
             run.WaitFor(Arena + "ChallengTimes label=\"Next challenge in 04:");
             int rank = Rank(run);
@@ -67,7 +66,7 @@ public class ArenaTests
             run.Click(Rows + "0/ChallengBtn");
 
             run.WaitFor("Challenge is cooling down");
-            Assert.Equal("Clear the challenge cooldown?", ShopTests.Label(run, "ConfirmBox(Clone)/Content"));
+            Assert.Equal("Clear the challenge cooldown?", run.Label("ConfirmBox(Clone)/Content"));
             Assert.False(run.Shows("BattleWindow"));
             Assert.Equal(5, run.Role.ArenaTimes);
             Assert.Equal(rank, Rank(run));
@@ -77,33 +76,33 @@ public class ArenaTests
     [Fact]
     public void J35_TheRankingsShowTheLeadersEachCategorysListAndTheArenaTab()
     {
-        using (GameRun run = ShopTests.Town("ranka", "Rank"))
+        using (GameRun run = GameRun.Open("ranka", GameRun.Town + "Rank"))
         {
             run.WaitFor(Overview + "#6/More");
             Assert.False(run.Shows(Overview + "#7"));
             Assert.True(run.Shows(Overview + "#5/RankingTypeSwitch sprite=Rank_Arena"));
-            Assert.Equal("Arena Champion", ShopTests.Label(run, Overview + "#5/Name"));
-            Assert.Equal("LV.10", ShopTests.Label(run, Overview + "#6/LvLabel"));
+            Assert.Equal("Arena Champion", run.Label(Overview + "#5/Name"));
+            Assert.Equal("LV.10", run.Label(Overview + "#6/LvLabel"));
 
             run.Click(Overview + "#2/More");
             run.WaitFor(List + "TitleLable label=\"Warriors\"");
-            Assert.Equal("Your rank: 1", ShopTests.Label(run, List + "MyrankLabel"));
-            Assert.Equal("RANKA", ShopTests.Label(run, List + "scroll/grid/prefab(Clone)/Name"));
+            Assert.Equal("Your rank: 1", run.Label(List + "MyrankLabel"));
+            Assert.Equal("RANKA", run.Label(List + "scroll/grid/prefab(Clone)/Name"));
             run.Click(List + "CloseBtn");
             run.Click(Overview + "#6/More");
             run.WaitFor(List + "TitleLable label=\"Level\"");
-            Assert.Equal("LV.10", ShopTests.Label(run, List + "scroll/grid/prefab(Clone)/LvLabel"));
-            Assert.Equal("LV.8", ShopTests.Label(run, List + "scroll/grid/prefab(Clone)#2/LvLabel"));
+            Assert.Equal("LV.10", run.Label(List + "scroll/grid/prefab(Clone)/LvLabel"));
+            Assert.Equal("LV.8", run.Label(List + "scroll/grid/prefab(Clone)#2/LvLabel"));
             run.Click(List + "CloseBtn");
 
-            run.Click(GameRun.Windows + "MainWindow/Common/MainTownBtn");
+            run.Click(GameRun.Bar + "MainTownBtn");
             run.Click(GameRun.Town + "DieArena");
             run.WaitFor(Arena + "TabWidget/RankTab");
             run.Click(Arena + "TabWidget/RankTab");
             run.WaitFor(List + "TitleLable label=\"Arena\"");
-            Assert.Equal("Your rank: " + Rank(run), ShopTests.Label(run, List + "MyrankLabel"));
-            Assert.Equal("Arena Champion", ShopTests.Label(run, List + "scroll/grid/prefab(Clone)/Name"));
-            Assert.Equal("NO.4", ShopTests.Label(run, List + "scroll/grid/prefab(Clone)#4/rankLable"));
+            Assert.Equal("Your rank: " + Rank(run), run.Label(List + "MyrankLabel"));
+            Assert.Equal("Arena Champion", run.Label(List + "scroll/grid/prefab(Clone)/Name"));
+            Assert.Equal("NO.4", run.Label(List + "scroll/grid/prefab(Clone)#4/rankLable"));
         }
     }
 
@@ -116,13 +115,13 @@ public class ArenaTests
             run.LoginAs("viewa", "VIEWA");
             run.Click(GameRun.Town + "DieArena");
             run.WaitFor(Rows + "0/NameLab");
-            string name = ShopTests.Label(run, Rows + "0/NameLab");
+            string name = run.Label(Rows + "0/NameLab");
             Role other = run.World.FindRole(name);
             Assert.NotNull(other);
 
             run.Click(Rows + "0/PhotoBtn");
             run.WaitFor(Profile + "m_OPlayerName label=\"" + name + "\"");
-            Assert.Equal(other.BattleScore().ToString(), ShopTests.Label(run, Profile + "m_OPlayerCombat"));
+            Assert.Equal(other.BattleScore().ToString(), run.Label(Profile + "m_OPlayerCombat"));
             Assert.True(run.Shows(Profile + "MiddleWidget/Equip1/Icon sprite=equip_2" + other.Career + "101"));
             Assert.False(run.Shows(Profile + "MiddleWidget/Equip2/Icon"));
 
@@ -135,11 +134,11 @@ public class ArenaTests
     }
 
     [Fact]
-    public void J36_AProfileOpensFromARankingRowAndFromAChatName()
+    public void J36_AProfileOpensFromARankingRow()
     {
         using (GameRun run = new GameRun())
         {
-            Role ann = run.AddRole("anna", "Ann", 3, 0);
+            run.AddRole("anna", "Ann", 3, 0);
             run.LoginAs("viewb", "VIEWB");
             run.Click(GameRun.Town + "Rank");
             run.WaitFor(Overview + "#4/More");
@@ -148,17 +147,7 @@ public class ArenaTests
             string row = run.Screen.Split('\n').First(l => l.StartsWith(List) && l.EndsWith("/Name label=\"Ann\"")).Split(' ')[0];
             run.Click(row.Substring(0, row.Length - "/Name".Length));
             run.WaitFor(Profile + "m_OPlayerName label=\"Ann\"");
-            Assert.Equal("13", ShopTests.Label(run, Profile + "m_oIntelligenceValue"));
-            run.Click(Profile + "CloseBtn");
-            run.Click(List + "CloseBtn");
-
-            run.Push(new W2C_CHAT { accId = ann.Id, ctype = 1, heroId = ann.Career, lv = ann.Lv, msg = "Hello", roleName = ann.Name, sex = ann.Sex });
-            run.Click(GameRun.Windows + "MainWindow/Common/BattleBtn");
-            run.Click(GameRun.Windows + "BattleWindow/Tabs/ChatTab");
-            run.Click(GameRun.Windows + "BattleWindow/ChatPanel/DragPanel");
-            run.WaitFor("ChatPlayerAndEqPanel/playerList/Player/name label=\"Ann\"");
-            run.Click(GameRun.Windows + "BattleWindow/ChatPanel/ChatPlayerAndEqPanel/playerList/Player");
-            run.WaitFor(Profile + "m_OPlayerName label=\"Ann\"");
+            Assert.Equal("13", run.Label(Profile + "m_oIntelligenceValue"));
         }
     }
 

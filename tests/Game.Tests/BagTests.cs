@@ -1,5 +1,4 @@
 using System.Linq;
-using GameServer;
 using Xunit;
 
 /// <summary>Jobs J18-J21: the bag, using consumables, wearing equipment, a piece's detail.</summary>
@@ -12,27 +11,10 @@ public class BagTests
     const string Change = GameRun.Windows + "EquipChangeWindow/";
     public const string Detail = GameRun.Windows + "EquipDetailWindow/BgFrame/";
 
-    /// <summary>Logs a new role in and clicks the main window's button (PackBtn, EquipBtn).</summary>
-    internal static GameRun Open(string account, string button)
-    {
-        GameRun run = new GameRun();
-        run.LoginAs(account, account.ToUpper());
-        run.Click(GameRun.Windows + "MainWindow/Common/" + button);
-        return run;
-    }
-
-    /// <summary>Clicks the first object whose screen line ends with this (e.g. "IconBtn sprite=item_10002").</summary>
-    internal static void ClickShowing(GameRun run, string shows)
-    {
-        string line = run.Screen.Split('\n').Select(l => l.TrimEnd()).FirstOrDefault(l => l.EndsWith(shows));
-        Assert.True(line != null, "nothing shows " + shows + ":\n" + run.Screen);
-        run.Click(line.Split(' ')[0]);
-    }
-
     [Fact]
     public void J18_TheBagListsPiecesAndItemsSellsTheWhitesAndExpandsForDiamonds()
     {
-        using (GameRun run = Open("baga", "PackBtn"))
+        using (GameRun run = GameRun.Open("baga", GameRun.Bar + "PackBtn"))
         {
             run.WaitFor(BagNum + "\"21/30\"");
             Assert.True(run.Shows("Cover/IconBtn sprite=equip_21501"));
@@ -58,10 +40,10 @@ public class BagTests
     [Fact]
     public void J19_AGiftAUsableItemAndFragmentsAreUsedFromTheBag()
     {
-        using (GameRun run = Open("bagb", "PackBtn"))
+        using (GameRun run = GameRun.Open("bagb", GameRun.Bar + "PackBtn"))
         {
             run.WaitFor("IconBtn sprite=item_10002");
-            ClickShowing(run, "IconBtn sprite=item_10002");
+            run.ClickShowing("IconBtn sprite=item_10002");
             run.WaitFor(Goods + "Center1/IconBg/LabelBg/Num label=\"X2\"");
             run.Click(Goods + "Type4/Type4Use");
             run.WaitFor(Goods + "Center1/IconBg/LabelBg/Num label=\"X1\"");
@@ -69,13 +51,13 @@ public class BagTests
             Assert.Equal(7, run.Role.ItemCount(10004));
 
             run.Click(Goods + "CloseBtn");
-            ClickShowing(run, "IconBtn sprite=item_10003");
+            run.ClickShowing("IconBtn sprite=item_10003");
             run.Click(Goods + "Type5/Type5Use");
             run.WaitFor(Goods + "Center1/IconBg/LabelBg/Num label=\"X4\"");
             Assert.Equal(106000, run.Role.Gold);
 
             run.Click(Goods + "CloseBtn");
-            ClickShowing(run, "IconBtn sprite=item_10006");
+            run.ClickShowing("IconBtn sprite=item_10006");
             run.Click(Goods + "Type3/Type3Hecheng");
             run.WaitFor(Goods + "Center1/IconBg/LabelBg/Num label=\"X2\"");
             Assert.Equal(8, run.Role.ItemCount(10004));
@@ -85,7 +67,7 @@ public class BagTests
     [Fact]
     public void J20_TheHeroWearsChangesTakesOffAndWearsTheBest()
     {
-        using (GameRun run = Open("bagc", "EquipBtn"))
+        using (GameRun run = GameRun.Open("bagc", GameRun.Bar + "EquipBtn"))
         {
             const string Slots = Equip + "EquipIconContainer/";
             run.WaitFor(Slots + "Equip1/Icon sprite=equip_21101");
@@ -124,7 +106,7 @@ public class BagTests
     [Fact]
     public void J20_AMercenaryWearsAPieceAndTakesItOff()
     {
-        using (GameRun run = Open("bagd", "EquipBtn"))
+        using (GameRun run = GameRun.Open("bagd", GameRun.Bar + "EquipBtn"))
         {
             const string Merc = Equip + "MercenaryContainer/";
             run.Click(GameRun.Windows + "EquipWindow/TopWidget/MercenaryIcon2");
@@ -147,10 +129,10 @@ public class BagTests
     [Fact]
     public void J21_TheDetailShowsAttributesLocksUnlocksAndSellsTheLegendaryPieceAfterAsking()
     {
-        using (GameRun run = Open("bage", "PackBtn"))
+        using (GameRun run = GameRun.Open("bage", GameRun.Bar + "PackBtn"))
         {
             run.WaitFor("Cover/IconBtn sprite=equip_21501");
-            ClickShowing(run, "IconBtn sprite=equip_21501");
+            run.ClickShowing("IconBtn sprite=equip_21501");
             run.WaitFor(Detail + "TopFrame/NameBg/Name label=\"[ae4502]Legendary Sword\"");
             Assert.True(run.Shows(Detail + "TopFrame/Instruction label=\"Main Hand\""));
             Assert.True(run.Shows("m_oValue2Label label=\"[190-285]\""));
@@ -164,8 +146,8 @@ public class BagTests
             Assert.False(run.Shows(Detail + "TopFrame/Icon/Locked"));
 
             run.Click(Detail + "BottomFrame/SellBtn");
-            run.WaitFor("ConfirmBox(Clone)/Type_OK_Cancel/Confirm");
-            run.Click("ConfirmBox(Clone)/Type_OK_Cancel/Confirm");
+            run.WaitFor(GameRun.Confirm);
+            run.Click(GameRun.Confirm);
             run.WaitFor(BagNum + "\"20/30\"");
             Assert.False(run.Shows("EquipDetailWindow"));
             Assert.Equal(102100, run.Role.Gold);
@@ -176,10 +158,10 @@ public class BagTests
     [Fact]
     public void J21_ALockedPieceIsNotSold()
     {
-        using (GameRun run = Open("bagf", "PackBtn"))
+        using (GameRun run = GameRun.Open("bagf", GameRun.Bar + "PackBtn"))
         {
             run.WaitFor("Cover/IconBtn sprite=equip_21401");
-            ClickShowing(run, "IconBtn sprite=equip_21401");
+            run.ClickShowing("IconBtn sprite=equip_21401");
             run.WaitFor(Detail + "BottomFrame/LockBtn sprite=SuoDing");
             run.Click(Detail + "BottomFrame/LockBtn");
             run.WaitFor(Detail + "TopFrame/Icon/Locked");

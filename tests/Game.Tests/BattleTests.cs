@@ -11,19 +11,11 @@ public class BattleTests
     const string Log = Battle + "LogPanel/ScrollView/Wrap/";
     const string Report = GameRun.Windows + "ReportWindow/";
     const string Box = "ConfirmBox(Clone)/";
-    const string Tip = "UIRoot/Camera/Tips/msgLable";
 
     /// <summary>A role the server has, as the test sets it up, logged in with the battle window open.</summary>
     static GameRun Open(string account, Action<Role> setUp = null)
     {
-        GameRun run = new GameRun();
-        Role role = run.AddRole(account, account.ToUpper());
-        if (setUp != null)
-        {
-            run.InWorld(() => setUp(role));
-        }
-        run.LoginAs(account, account.ToUpper());
-        run.Click(GameRun.Windows + "MainWindow/Common/BattleBtn");
+        GameRun run = GameRun.Open(account, GameRun.Bar + "BattleBtn", setUp ?? (role => { }));
         run.WaitFor(Battle + "SceneName");
         return run;
     }
@@ -63,7 +55,7 @@ public class BattleTests
             run.WaitFor(chapters + "#2/NameLable label=\"Ashen Hills\"");
             Assert.True(run.Shows(chapters + "/ItemBg sprite=Chapter_Current"));
             run.Click(chapters + "#2");
-            Assert.Contains("Clear the previous stage first", run.Line(Tip));
+            Assert.Contains("Clear the previous stage first", run.Line(GameRun.Tip));
             run.Click(chapters);
             Assert.False(run.Shows("chapterListPanel"));
 
@@ -85,7 +77,7 @@ public class BattleTests
             run.WaitFor(Battle + "SkipBtn");
 
             run.Click(Nodes + "#2");
-            Assert.Contains("战斗中，禁止切换地图", run.Line(Tip));
+            Assert.Contains("战斗中，禁止切换地图", run.Line(GameRun.Tip));
             Assert.NotEqual(2, run.Role.CurMapId);
         }
     }
@@ -118,7 +110,7 @@ public class BattleTests
         {
             run.Click(Battle + "RushBtn");
             run.WaitFor(Box + "Content label=\"Use a free rush now?\"");
-            run.Click(Box + "Type_OK_Cancel/Confirm");
+            run.Click(GameRun.Confirm);
             run.WaitFor("UIRoot/BattleLogic(Clone)/TopLayer/RUSH_1");
             run.WaitFor(Report + "Title label=\"Rush Report\"");
             Assert.True(run.Shows(Report + "Content/Text1 label=\"Fought for 00:30:00 on Forest Edge, 360 battles.\""));
@@ -130,7 +122,7 @@ public class BattleTests
             run.Click(Battle + "RushBtn");
             run.WaitFor(Box + "Content label=\"Rush now for diamonds?\"");
             Assert.True(run.Shows(Box + "Icon/IconTips label=\"X20\""));
-            run.Click(Box + "Type_OK_Cancel/Confirm");
+            run.Click(GameRun.Confirm);
             run.WaitFor(Report + "Title label=\"Rush Report\"");
             Assert.Equal(1980, run.Role.Diamond);
             Assert.Equal(1, run.Role.RushBuy);
@@ -216,7 +208,7 @@ public class BattleTests
 
             run.Click(Nodes + "#3");
             run.WaitFor(Box + "Icon/IconTips label=\"x1\"");
-            run.Click(Box + "Type_OK_Cancel/Confirm");
+            run.Click(GameRun.Confirm);
             run.WaitFor(Battle + "MapPanel/EliteTimes/TimesLable label=\"1\"");
             Assert.Equal(1, run.Role.ItemCount(10021));
             Assert.Equal(104, run.Role.EliteMaxMapId);

@@ -9,11 +9,10 @@ public class ChatTests
     const string Chat = Battle + "ChatPanel/";
     const string Lists = Chat + "ChatPlayerAndEqPanel/";
     const string Settings = Battle + "SettingPanel/";
-    const string Tip = "UIRoot/Camera/Tips/msgLable";
 
     static void OpenBattle(GameRun run)
     {
-        run.Click(GameRun.Windows + "MainWindow/Common/BattleBtn");
+        run.Click(GameRun.Bar + "BattleBtn");
         run.WaitFor(Chat + "SendBtn");
     }
 
@@ -27,9 +26,9 @@ public class ChatTests
             using (GameRun ben = amy.Another())
             {
                 ben.LoginAs("ben", "Ben");
-                ben.Click(GameRun.Windows + "MainWindow/Common/PackBtn");
+                ben.Click(GameRun.Bar + "PackBtn");
                 ben.WaitFor("Cover/IconBtn sprite=equip_21501");
-                BagTests.ClickShowing(ben, "Cover/IconBtn sprite=equip_21501");
+                ben.ClickShowing("Cover/IconBtn sprite=equip_21501");
                 ben.Click(BagTests.Detail + "BottomFrame/SendEquipBtn");
                 ben.WaitFor(Chat + "input input=\"[Legendary Sword]\"");
                 ben.Type(Chat + "input", "[Legendary Sword] for sale");
@@ -59,7 +58,7 @@ public class ChatTests
             run.LoginAs("cal", "Cal");
             OpenBattle(run);
             run.Click(Chat + "SendBtn");
-            Assert.Contains("Type a message first", run.Line(Tip));
+            Assert.Contains("Type a message first", run.Line(GameRun.Tip));
             run.Send("wait 1");
             Assert.DoesNotContain("[TIME] 4065", run.LogText());
             Assert.False(run.Shows(Chat + "ScrollView/Wrap/0"));
@@ -80,17 +79,17 @@ public class ChatTests
                 Assert.True(run.Shows(Settings + "green toggle=off"));
                 Assert.True(run.Shows(Settings + "Exp label=\"14400/hour\""));
                 run.Click(Settings + "green");
-                Assert.Contains("Settings saved", run.Line(Tip));
+                Assert.Contains("Settings saved", run.Line(GameRun.Tip));
                 run.Send("wait 0.5");
                 Assert.Equal(new byte[] { 1, 1, 0, 0 }, run.Role.AutoSell);
                 // A new battle window shows the settings the stand-in sent back.
-                run.Click(GameRun.Windows + "MainWindow/Common/MainTownBtn");
+                run.Click(GameRun.Bar + "MainTownBtn");
                 OpenBattle(run);
                 Assert.True(run.Shows(Settings + "green toggle=on"));
 
                 run.Click(Settings + "mute");
                 Assert.True(run.Shows(Settings + "mute toggle=on"));
-                run.Click(GameRun.Windows + "MainWindow/Common/MainTownBtn");
+                run.Click(GameRun.Bar + "MainTownBtn");
                 Assert.Contains("AudioSource: play one shot audio_1 (muted)", run.LogText());
             }
             using (GameRun run = new GameRun("--prefs", prefs))
@@ -110,26 +109,18 @@ public class ChatTests
     [Fact]
     public void J44_TheTownAndMapMusicAndTheClickSoundPlayAndTheFlagsAreKept()
     {
-        string prefs = Path.Combine(Path.GetTempPath(), "audio-" + Guid.NewGuid().ToString("N") + ".prefs");
-        try
+        using (GameRun run = new GameRun())
         {
-            using (GameRun run = new GameRun("--prefs", prefs))
-            {
-                run.LoginAs("fay", "Fay");
-                Assert.Contains("AudioSource: play one shot music_1001\n", run.LogText());
-                OpenBattle(run);
-                string log = run.LogText();
-                Assert.Contains("AudioSource: play one shot audio_1\n", log);
-                Assert.Contains("AudioSource: stop", log.Substring(log.IndexOf("music_1001")));
-                Assert.Contains("AudioSource: play one shot music_2001\n", log);
-                string[] flags = File.ReadAllLines(prefs);
-                Assert.Contains("i\tAudioManager_IsMusicOpen\t1", flags);
-                Assert.Contains("i\tAudioManager_IsAudioOpen\t1", flags);
-            }
-        }
-        finally
-        {
-            File.Delete(prefs);
+            run.LoginAs("fay", "Fay");
+            Assert.Contains("AudioSource: play one shot music_1001\n", run.LogText());
+            OpenBattle(run);
+            string log = run.LogText();
+            Assert.Contains("AudioSource: play one shot audio_1\n", log);
+            Assert.Contains("AudioSource: stop", log.Substring(log.IndexOf("music_1001")));
+            Assert.Contains("AudioSource: play one shot music_2001\n", log);
+            string[] flags = File.ReadAllLines(run.Prefs);
+            Assert.Contains("i\tAudioManager_IsMusicOpen\t1", flags);
+            Assert.Contains("i\tAudioManager_IsAudioOpen\t1", flags);
         }
     }
 }

@@ -110,7 +110,7 @@ public class DailyTests
 
             long gold = run.Role.Gold;
             run.Click(CheckIn + "GetBtn");
-            Assert.Contains("You have already checked in today", run.Line("UIRoot/Camera/Tips/msgLable"));
+            Assert.Contains("You have already checked in today", run.Line(GameRun.Tip));
             Assert.Equal(1, role.CheckInDays);
             Assert.Equal(gold, run.Role.Gold);
         }

@@ -10,7 +10,6 @@ public class FriendsMailTests
     const string SystemList = Mail + "SystemMailListPanel/scrollView/customWrapPanel/";
     const string PersonalList = Mail + "PersonalMailPanel/scrollView/customWrapPanel/";
     const string Write = Mail + "WriteMailPanel/";
-    const string Tip = "UIRoot/Camera/Tips/msgLable";
 
     [Fact]
     public void J37_APlayerAsksAnotherByIdAndTheOtherAccepts()
@@ -109,7 +108,7 @@ public class FriendsMailTests
 
             // The delete left fewer than nine mails, so the next page came; it shows on reopening.
             run.Click(Mail + "CloseBtn");
-            run.Click(GameRun.Windows + "MainWindow/Common/MainTownBtn");
+            run.Click(GameRun.Bar + "MainTownBtn");
             run.Click(GameRun.Town + "Bulletln");
             run.WaitFor(SystemList + "Mail3/NameLable label=\"Server notice30 days left\"");
         }
@@ -139,7 +138,7 @@ public class FriendsMailTests
                 amy.Type(Write + "Content", "See you in the arena!");
                 amy.Click(Write + "SendBtn");
                 Assert.False(amy.Shows(Write));
-                Assert.Contains("Mail sent", amy.Line(Tip));
+                Assert.Contains("Mail sent", amy.Line(GameRun.Tip));
                 Assert.Equal("Amy", benRole.PersonalMails[0].fromName);
 
                 ben.Click(GameRun.Town + "Bulletln");
@@ -167,14 +166,14 @@ public class FriendsMailTests
             run.Click(Mail + "PersonalMailPanel/WriteMailBtn");
 
             run.Click(Write + "SendBtn");
-            Assert.Contains("Choose a recipient first", run.Line(Tip));
+            Assert.Contains("Choose a recipient first", run.Line(GameRun.Tip));
             Assert.True(run.Shows(Write + "SendBtn"));
 
             run.Click(Write + "ChoseFriend");
             run.Click(Write + "FriendPanel/scroll/grid/prefab(Clone)#2/CheckBox");
             run.Click(Write + "FriendPanel/DeterminBtn");
             run.Click(Write + "SendBtn");
-            Assert.Contains("Write a message first", run.Line(Tip));
+            Assert.Contains("Write a message first", run.Line(GameRun.Tip));
             Assert.True(run.Shows(Write + "NameLable label=\"Torvald\""));
             Assert.DoesNotContain(run.World.FindRole("Torvald").PersonalMails, m => m.fromName == "Eve");
         }

@@ -8,7 +8,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using GameServer;
-using LanveTo;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -20,13 +19,18 @@ public sealed class GameRun : IDisposable
     public const string Login = Windows + "LoginWindow/login/";
     public const string CreateRole = Windows + "LoginWindow/CreatRolePanel/";
     public const string Town = Windows + "MainTownWindow/";
+    public const string Bar = Windows + "MainWindow/Common/";
+    public const string Tip = "UIRoot/Camera/Tips/msgLable";
+    public const string Confirm = "ConfirmBox(Clone)/Type_OK_Cancel/Confirm";
 
     readonly bool m_ownsServer;
     readonly Process m_host;
-    readonly string m_prefs = Path.Combine(Path.GetTempPath(), "gamerun-" + Guid.NewGuid().ToString("N") + ".prefs");
     readonly BlockingCollection<string> m_out = new BlockingCollection<string>();
 
     public readonly StandInServer Server;
+
+    /// <summary>The game's PlayerPrefs file (deleted at the end).</summary>
+    public readonly string Prefs = Path.Combine(Path.GetTempPath(), "gamerun-" + Guid.NewGuid().ToString("N") + ".prefs");
 
     /// <summary>The console lines the game printed that are not screens (logs, tips as "Tips: ...").</summary>
     public readonly StringBuilder Log = new StringBuilder();
@@ -61,7 +65,7 @@ public sealed class GameRun : IDisposable
         start.ArgumentList.Add("--server-list");
         start.ArgumentList.Add("http://127.0.0.1:" + Server.HttpPort + "/servers.json");
         start.ArgumentList.Add("--prefs");
-        start.ArgumentList.Add(m_prefs);
+        start.ArgumentList.Add(Prefs);
         foreach (string arg in hostArgs)
         {
             start.ArgumentList.Add(arg);
@@ -73,6 +77,21 @@ public sealed class GameRun : IDisposable
         m_host.BeginErrorReadLine();
         string missing = null;
         Screen = ReadScreen(ref missing);
+    }
+
+    /// <summary>A new game logged in as account (its role named as the account in capitals) that has
+    /// clicked path; with prepare, the server has the role already and prepare changes it first.</summary>
+    public static GameRun Open(string account, string path, Action<Role> prepare = null)
+    {
+        GameRun run = new GameRun();
+        if (prepare != null)
+        {
+            Role role = run.AddRole(account, account.ToUpper());
+            run.InWorld(() => prepare(role));
+        }
+        run.LoginAs(account, account.ToUpper());
+        run.Click(path);
+        return run;
     }
 
     /// <summary>A second game (another device) against the same server.</summary>
@@ -99,12 +118,6 @@ public sealed class GameRun : IDisposable
         {
             change();
         }
-    }
-
-    /// <summary>Sends a server push to this game's session.</summary>
-    public void Push(IMsgReader msg)
-    {
-        InWorld(() => World.Accounts[Account].Session.Send(msg));
     }
 
     /// <summary>A role the server already has, as if the account had played before.</summary>
@@ -138,6 +151,14 @@ public sealed class GameRun : IDisposable
     public string Type(string path, string text)
     {
         return Send("type " + path + " " + text);
+    }
+
+    /// <summary>Clicks the first object whose screen line ends with shows (e.g. "IconBtn sprite=item_10002").</summary>
+    public void ClickShowing(string shows)
+    {
+        string line = Screen.Split('\n').Select(l => l.TrimEnd()).FirstOrDefault(l => l.EndsWith(shows));
+        Assert.True(line != null, "nothing shows " + shows + ":\n" + Screen);
+        Click(line.Split(' ')[0]);
     }
 
     public bool Shows(string text)
@@ -204,6 +225,14 @@ public sealed class GameRun : IDisposable
         return line.Split(' ')[0];
     }
 
+    /// <summary>The text of the label at path on the screen.</summary>
+    public string Label(string path)
+    {
+        string line = Line(path + " label=\"");
+        Assert.True(line != null, "no label at " + path + ":\n" + Screen);
+        return line.Substring(path.Length + 8).TrimEnd().TrimEnd('"');
+    }
+
     public string LogText()
     {
         lock (Log)
@@ -265,6 +294,6 @@ public sealed class GameRun : IDisposable
         {
             Server.Stop();
         }
-        File.Delete(m_prefs);
+        File.Delete(Prefs);
     }
 }

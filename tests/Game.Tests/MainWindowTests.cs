@@ -1,4 +1,3 @@
-using System.Linq;
 using GameServer;
 using Xunit;
 
@@ -6,11 +5,9 @@ using Xunit;
 public class MainWindowTests
 {
     const string Main = GameRun.Windows + "MainWindow/";
-    const string Bar = Main + "Common/";
     const string Ticker = Main + "m_OnoticeLabel";
     const string Card = GameRun.Windows + "RoleInfoWindow/";
     const string Detail = GameRun.Windows + "AttrDetailWindow/";
-    const string Tip = "UIRoot/Camera/Tips/msgLable";
 
     static void Opens(GameRun run, string button, string window)
     {
@@ -23,27 +20,22 @@ public class MainWindowTests
         return run.LogText().Split("openWindow:").Length;
     }
 
-    static int Attr(GameRun run, AttrEnum id)
-    {
-        return run.Role.Attributes().First(a => a.attrId == (byte)id).attrVal;
-    }
-
     [Fact]
     public void J6_EveryButtonOpensItsWindowAndTheClosedSmeltGateShowsItsTip()
     {
         using (GameRun run = new GameRun())
         {
             run.LoginAs("ida", "Ida");
-            Assert.True(run.Shows(Bar + "PackBtn/tipsEff"));
+            Assert.True(run.Shows(GameRun.Bar + "PackBtn/tipsEff"));
             Assert.True(run.Shows(GameRun.Town + "Bulletln/tipsEff"));
             Assert.True(run.Shows(GameRun.Town + "Aufgabe/tipsEff"));
             Assert.True(run.Shows(GameRun.Town + "Mehr/tipsEff"));
 
             run.Click(GameRun.Town + "DieHolle");
-            Assert.Contains("Smelting unlocks when you reach map 2.", run.Line(Tip));
+            Assert.Contains("Smelting unlocks when you reach map 2.", run.Line(GameRun.Tip));
             Assert.DoesNotContain("openWindow:SmeltWindow", run.LogText());
             run.Click(GameRun.Town + "Association");
-            Assert.Contains("Guilds are coming soon", run.Line(Tip));
+            Assert.Contains("Guilds are coming soon", run.Line(GameRun.Tip));
             int opened = Opened(run);
             run.Click(GameRun.Town + "PlayerInfo/GoldBg");
             run.Click(GameRun.Town + "PlayerInfo/DiamondBg");
@@ -59,16 +51,16 @@ public class MainWindowTests
                 new[] { "DieArena", "ArenaWindow" }, new[] { "Rank", "RankingWindow" }, new[] { "Bulletln", "MailWindow" } })
             {
                 Opens(run, GameRun.Town + town[0], town[1]);
-                Opens(run, Bar + "MainTownBtn", "MainTownWindow");
+                Opens(run, GameRun.Bar + "MainTownBtn", "MainTownWindow");
             }
             // The town was closed and made again: its red dots keep their state.
             Assert.True(run.Shows(GameRun.Town + "Aufgabe/tipsEff"));
 
-            Opens(run, Bar + "BattleBtn", "BattleWindow");
-            Opens(run, Bar + "EquipBtn", "EquipWindow");
-            Opens(run, Bar + "PackBtn", "PackWindow");
-            Opens(run, Bar + "SkillBtn", "SkillWindow");
-            Opens(run, Bar + "MercBtn", "MercWindow");
+            Opens(run, GameRun.Bar + "BattleBtn", "BattleWindow");
+            Opens(run, GameRun.Bar + "EquipBtn", "EquipWindow");
+            Opens(run, GameRun.Bar + "PackBtn", "PackWindow");
+            Opens(run, GameRun.Bar + "SkillBtn", "SkillWindow");
+            Opens(run, GameRun.Bar + "MercBtn", "MercWindow");
             Assert.False(run.Shows(GameRun.Town));
         }
     }
@@ -127,7 +119,7 @@ public class MainWindowTests
             run.Type(Card + "editeContain/signInput", "Hunting trolls");
             run.Click(Card + "editeContain/ConfirmBtn");
             run.WaitFor(Card + "roleName label=\"Hunting trolls\"");
-            Assert.Contains("Signature saved", run.Line(Tip));
+            Assert.Contains("Signature saved", run.Line(GameRun.Tip));
             Assert.Equal("Hunting trolls", run.Role.Sign);
         }
     }
@@ -138,16 +130,16 @@ public class MainWindowTests
         using (GameRun run = new GameRun())
         {
             run.LoginAs("max", "Max");
-            run.Click(Bar + "EquipBtn");
+            run.Click(GameRun.Bar + "EquipBtn");
             run.Click(GameRun.Windows + "EquipWindow/Attributes/MoreAttributeBtn");
             run.WaitFor(Detail + "m_oRoleName label=\"Max\"");
             Assert.True(run.Shows(Detail + "m_oGradeValue label=\"" + run.Role.BattleScore() + "\""));
             string rows = Detail + "AttrList/gridObject/AttrDetailItem(Clone)";
             Assert.True(run.Shows(rows + "/m_oTitleLabel label=\"Primary Attributes\""));
             Assert.True(run.Shows(rows + "#2/m_oText1Label label=\"Strength\""));
-            Assert.True(run.Shows(rows + "#2/m_oValue1Label label=\"" + Attr(run, AttrEnum.ATTR_STR) + "\""));
+            Assert.True(run.Shows(rows + "#2/m_oValue1Label label=\"" + run.Role.Attribute(AttrEnum.ATTR_STR) + "\""));
             Assert.True(run.Shows(rows + "#11/m_oText1Label label=\"Max HP\""));
-            Assert.True(run.Shows(rows + "#11/m_oValue1Label label=\"" + Attr(run, AttrEnum.ATTR_MAXHP) + "\""));
+            Assert.True(run.Shows(rows + "#11/m_oValue1Label label=\"" + run.Role.Attribute(AttrEnum.ATTR_MAXHP) + "\""));
         }
     }
 }

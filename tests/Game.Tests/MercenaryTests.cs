@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using GameServer;
 using Xunit;
@@ -12,11 +13,9 @@ public class MercenaryTests
     const string Starup = Detail + "mercStarupPanel/";
     const string Equip = GameRun.Windows + "EquipWindow/";
 
-    static GameRun OpenMercWindow(string account)
+    static GameRun OpenMercWindow(string account, Action<Role> prepare = null)
     {
-        GameRun run = new GameRun();
-        run.LoginAs(account, account.ToUpper());
-        run.Click(GameRun.Windows + "MainWindow/Common/MercBtn");
+        GameRun run = GameRun.Open(account, GameRun.Bar + "MercBtn", prepare);
         run.WaitFor(Item1 + "Name label=\"Garron\"");
         return run;
     }
@@ -37,7 +36,7 @@ public class MercenaryTests
             Assert.Equal(new byte[] { 1, 2, 2 }, run.Role.MercSlotStates);
 
             // The equipment window's first mercenary is the one now fighting: it is sent to rest.
-            run.Click(GameRun.Windows + "MainWindow/Common/EquipBtn");
+            run.Click(GameRun.Bar + "EquipBtn");
             run.Click(Equip + "TopWidget/MercenaryIcon1");
             run.Click(Equip + "MiddleWidget/MercenaryContainer/Cultivate2Btn");
             run.WaitFor(Equip + "MiddleWidget/MercenaryContainer/Cultivate1Btn");
@@ -85,12 +84,8 @@ public class MercenaryTests
     [Fact]
     public void J28_StarUpWithoutTheMaterialsIsRefused()
     {
-        using (GameRun run = new GameRun())
+        using (GameRun run = OpenMercWindow("mercc", role => role.Take(10087, 40)))
         {
-            Role role = run.AddRole("mercc", "Mercc");
-            run.InWorld(() => role.Take(10087, 40));
-            run.LoginAs("mercc", "Mercc");
-            run.Click(GameRun.Windows + "MainWindow/Common/MercBtn");
             run.Click(Item1 + "MoreBtn");
             run.Click(Detail + "starUpBtn");
             Assert.True(run.Shows(Starup + "offset/materialList/prefab/CountLable label=\"[ff0000]40[-]/50\""));
@@ -98,8 +93,8 @@ public class MercenaryTests
             run.Click(Starup + "EnsureBtn");
             Assert.True(run.Shows("Tips/msgLable label=\"[dd0000]Not enough materials to raise the stars[-]\""));
             run.Send("wait 0.5");
-            Assert.Equal(1, role.Mercenaries.First().Star);
-            Assert.Equal(6, role.ItemCount(10033));
+            Assert.Equal(1, run.Role.Mercenaries.First().Star);
+            Assert.Equal(6, run.Role.ItemCount(10033));
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GameServer;
 using LanveTo;
 using Xunit;
 
@@ -12,50 +11,27 @@ public class ShopTests
     const string Gold = GameRun.Windows + "BuyGoldWindow/";
     const string Honor = GameRun.Windows + "ShopWindow/";
     const string Vip = GameRun.Windows + "VIPWindow/";
-    public const string Confirm = "ConfirmBox(Clone)/Type_OK_Cancel/Confirm";
-
-    /// <summary>The text of the label at path on the screen.</summary>
-    public static string Label(GameRun run, string path)
-    {
-        string line = run.Line(path + " label=\"");
-        Assert.True(line != null, "no label at " + path + ":\n" + run.Screen);
-        return line.Substring(path.Length + 8).TrimEnd().TrimEnd('"');
-    }
-
-    /// <summary>Logs account in (its role made first, changed by prepare, if given) and clicks a town button.</summary>
-    public static GameRun Town(string account, string button, Action<Role> prepare = null)
-    {
-        GameRun run = new GameRun();
-        if (prepare != null)
-        {
-            Role role = run.AddRole(account, account.ToUpper());
-            run.InWorld(() => prepare(role));
-        }
-        run.LoginAs(account, account.ToUpper());
-        run.Click(GameRun.Town + button);
-        return run;
-    }
 
     [Fact]
     public void J30_TheWorldShopListsRefreshesSellsTwoEntriesAndShowsOnesDetail()
     {
-        using (GameRun run = Town("shopa", "Shop"))
+        using (GameRun run = GameRun.Open("shopa", GameRun.Town + "Shop"))
         {
             run.WaitFor(Shop + "ScrollView/Grid/6/NameLab");
             Assert.False(run.Shows(Shop + "ScrollView/Grid/7"));
-            Assert.Equal("Luck: 0%", Label(run, Shop + "LuckValue"));
+            Assert.Equal("Luck: 0%", run.Label(Shop + "LuckValue"));
 
             run.Click(Shop + "RefreshBtn");
-            Assert.Equal("X20", Label(run, "ConfirmBox(Clone)/Icon/IconTips"));
-            run.Click(Confirm);
+            Assert.Equal("X20", run.Label("ConfirmBox(Clone)/Icon/IconTips"));
+            run.Click(GameRun.Confirm);
             run.WaitFor(Shop + "LuckValue label=\"Luck: 10%\"");
-            Assert.Equal("1980", Label(run, Shop + "GemValue"));
+            Assert.Equal("1980", run.Label(Shop + "GemValue"));
 
             List<INFO_SHOP_ITEM> stock = null;
             run.InWorld(() => stock = run.Role.ShopStock[(byte)ShopType.Common].ToList());
             foreach (int row in new[] { 1, 2 })
             {
-                Assert.Equal("X" + stock[row - 1].money, Label(run, Shop + "ScrollView/Grid/" + row + "/CoinNumLab"));
+                Assert.Equal("X" + stock[row - 1].money, run.Label(Shop + "ScrollView/Grid/" + row + "/CoinNumLab"));
                 run.Click(Shop + "ScrollView/Grid/" + row + "/BuyBtn");
             }
             long gold = 100000 - stock.Take(2).Where(e => e.moneyType == 1).Sum(e => e.money);
@@ -64,18 +40,18 @@ public class ShopTests
             run.WaitFor(Shop + "GemValue label=\"" + diamonds + "\"");
             Assert.All(stock.Take(2), e => Assert.Equal(0, e.buyTimes));
 
-            string name = Label(run, Shop + "ScrollView/Grid/3/NameLab");
+            string name = run.Label(Shop + "ScrollView/Grid/3/NameLab");
             run.Click(Shop + "ScrollView/Grid/3/ShopIconItem/IconBtn");
             run.WaitFor(GameRun.Windows + "ShopDetailWindow/NameLab label=\"" + name + "\"");
-            Assert.Equal(stock[2].money.ToString(), Label(run, GameRun.Windows + "ShopDetailWindow/CoinNumLab"));
-            Assert.NotEqual("", Label(run, GameRun.Windows + "ShopDetailWindow/Details"));
+            Assert.Equal(stock[2].money.ToString(), run.Label(GameRun.Windows + "ShopDetailWindow/CoinNumLab"));
+            Assert.NotEqual("", run.Label(GameRun.Windows + "ShopDetailWindow/Details"));
         }
     }
 
     [Fact]
     public void J30_ARowTheRoleCannotPayForIsRefusedWithATip()
     {
-        using (GameRun run = Town("shopb", "Shop", role => role.Gold = 10))
+        using (GameRun run = GameRun.Open("shopb", GameRun.Town + "Shop", role => role.Gold = 10))
         {
             run.WaitFor(Shop + "ScrollView/Grid/6/NameLab");
             string goldRow = run.Screen.Split('\n').First(l => l.EndsWith("CoinTypeIcon sprite=Gold_s")).Split(' ')[0];
@@ -91,18 +67,18 @@ public class ShopTests
     [Fact]
     public void J31_BuyingGoldCountsTheDaysTimesDownToNone()
     {
-        using (GameRun run = Town("shopc", "Shop", role => { role.BuyGoldDay = DateTime.Today; role.BuyGold.buyTimes = 2; }))
+        using (GameRun run = GameRun.Open("shopc", GameRun.Town + "Shop", role => { role.BuyGoldDay = DateTime.Today; role.BuyGold.buyTimes = 2; }))
         {
             run.WaitFor(Shop + "ScrollView/Grid/1/NameLab");
             run.Click(Shop + "BuyBtn");
-            Assert.Equal("10000", Label(run, Gold + "GoldValue"));
-            Assert.Equal("20", Label(run, Gold + "GemValue"));
-            Assert.Equal("Purchases left today: 2", Label(run, Gold + "Tips"));
+            Assert.Equal("10000", run.Label(Gold + "GoldValue"));
+            Assert.Equal("20", run.Label(Gold + "GemValue"));
+            Assert.Equal("Purchases left today: 2", run.Label(Gold + "Tips"));
 
             foreach (int left in new[] { 1, 0 })
             {
                 run.Click(Gold + "Buy");
-                run.Click(Confirm);
+                run.Click(GameRun.Confirm);
                 run.WaitFor(Gold + "Tips label=\"Purchases left today: " + left + "\"");
             }
             run.WaitFor(Shop + "CoinValue label=\"120000\"");
@@ -118,22 +94,22 @@ public class ShopTests
     [Fact]
     public void J32_TheArenasHonorShopListsRefreshesAndSellsForHonor()
     {
-        using (GameRun run = Town("shopd", "DieArena"))
+        using (GameRun run = GameRun.Open("shopd", GameRun.Town + "DieArena"))
         {
             run.WaitFor(GameRun.Windows + "ArenaWindow/TabWidget/ShopTab");
             run.Click(GameRun.Windows + "ArenaWindow/TabWidget/ShopTab");
             run.WaitFor(Honor + "Container/5/NameLab");
-            Assert.Equal("Honor Shop", Label(run, Honor + "Title/Name"));
-            Assert.Equal("1000", Label(run, Honor + "ConsumablesNum"));
+            Assert.Equal("Honor Shop", run.Label(Honor + "Title/Name"));
+            Assert.Equal("1000", run.Label(Honor + "ConsumablesNum"));
 
             run.Click(Honor + "RefreshBtn/Refresh");
-            Assert.Equal("X50", Label(run, "ConfirmBox(Clone)/Icon/IconTips"));
-            run.Click(Confirm);
+            Assert.Equal("X50", run.Label("ConfirmBox(Clone)/Icon/IconTips"));
+            run.Click(GameRun.Confirm);
             run.WaitFor(Honor + "ConsumablesNum label=\"950\"");
 
             INFO_SHOP_ITEM entry = run.Role.ShopStock[(byte)ShopType.Honor][0];
             Assert.Equal(1, run.Role.ShopRefreshes[(byte)ShopType.Honor]);
-            Assert.Equal("X" + entry.money, Label(run, Honor + "Container/0/CoinNumLab"));
+            Assert.Equal("X" + entry.money, run.Label(Honor + "Container/0/CoinNumLab"));
             run.Click(Honor + "Container/0/BuyBtn");
             run.WaitFor(Honor + "ConsumablesNum label=\"" + (950 - entry.money) + "\"");
             Assert.Equal(0, entry.buyTimes);
@@ -147,17 +123,17 @@ public class ShopTests
     [Fact]
     public void J33_TheVipWindowShowsThePrivilegesAndBuysExperienceWithDiamonds()
     {
-        using (GameRun run = Town("shope", "PlayerInfo/VipBtn"))
+        using (GameRun run = GameRun.Open("shope", GameRun.Town + "PlayerInfo/VipBtn"))
         {
             run.WaitFor(Vip + "ScrollView/Grid/curtitle#2/Title");
-            Assert.Equal("0/100", Label(run, Vip + "VIPProgressValue"));
-            Assert.Equal("VIP 0 privileges", Label(run, Vip + "ScrollView/Grid/curtitle/Title"));
-            Assert.Equal("VIP 1 privileges", Label(run, Vip + "ScrollView/Grid/curtitle#2/Title"));
-            Assert.Equal("Gold drops +5%", Label(run, Vip + "ScrollView/Grid/0"));
+            Assert.Equal("0/100", run.Label(Vip + "VIPProgressValue"));
+            Assert.Equal("VIP 0 privileges", run.Label(Vip + "ScrollView/Grid/curtitle/Title"));
+            Assert.Equal("VIP 1 privileges", run.Label(Vip + "ScrollView/Grid/curtitle#2/Title"));
+            Assert.Equal("Gold drops +5%", run.Label(Vip + "ScrollView/Grid/0"));
 
             run.Click(Vip + "BuyVipBtn");
-            Assert.Equal("500", Label(run, Vip + "BuyVIPItems/VIPItem1/Name"));
-            Assert.Equal("450", Label(run, Vip + "BuyVIPItems/VIPItem1/GemValue"));
+            Assert.Equal("500", run.Label(Vip + "BuyVIPItems/VIPItem1/Name"));
+            Assert.Equal("450", run.Label(Vip + "BuyVIPItems/VIPItem1/GemValue"));
             run.Click(Vip + "BuyVIPItems/VIPItem0/BuyBtn1");
 
             run.WaitFor(Vip + "VIPProgressValue label=\"100/100\"");

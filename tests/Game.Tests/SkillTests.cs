@@ -15,7 +15,7 @@ public class SkillTests
         using (GameRun run = new GameRun())
         {
             run.LoginAs("skilla", "Skilla");
-            run.Click(GameRun.Windows + "MainWindow/Common/SkillBtn");
+            run.Click(GameRun.Bar + "SkillBtn");
             run.WaitFor(Pve + "Item_1/Normqal/SkillName label=\"Shield Bash\"");
             Assert.True(run.Shows(Pve + "Item_0/Normqal/SkillName label=\"Cleave\""));
             Assert.True(run.Shows(Pve + "Item_2/None"));

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using GameServer;
 using LanveTo;
@@ -8,14 +9,13 @@ public class SmithyTests
 {
     const string Smelt = GameRun.Windows + "SmeltWindow/";
     const string Transform = GameRun.Windows + "TransformWindow/";
-    const string Confirm = "ConfirmBox(Clone)/Type_OK_Cancel/Confirm";
 
     /// <summary>The bag's legendary sword in TransformWindow, from its detail.</summary>
-    static GameRun OpenTransform(string account)
+    static GameRun OpenTransform(string account, Action<Role> prepare = null)
     {
-        GameRun run = BagTests.Open(account, "PackBtn");
+        GameRun run = GameRun.Open(account, GameRun.Bar + "PackBtn", prepare);
         run.WaitFor("Cover/IconBtn sprite=equip_21501");
-        BagTests.ClickShowing(run, "IconBtn sprite=equip_21501");
+        run.ClickShowing("IconBtn sprite=equip_21501");
         run.WaitFor(BagTests.Detail + "BottomFrame/TransformBtn");
         run.Click(BagTests.Detail + "BottomFrame/TransformBtn");
         run.WaitFor(Transform + "Contain1/NameBg/EquipName label=\"[ae4502]Legendary Sword\"");
@@ -30,7 +30,7 @@ public class SmithyTests
     [Fact]
     public void J22_SmeltingTheAutoPickAManualPickAndAQualityGivesMeltPoints()
     {
-        using (GameRun run = BagTests.Open("smelta", "PackBtn"))
+        using (GameRun run = GameRun.Open("smelta", GameRun.Bar + "PackBtn"))
         {
             run.WaitFor(BagTests.BagNum + "\"21/30\"");
             run.Click(BagTests.Pack + "SmeltBtn");
@@ -45,7 +45,7 @@ public class SmithyTests
             run.Click(Smelt + "Contain1/Center/IconBg1");
             run.WaitFor(GameRun.Windows + "SmeltChsWindow/m_oNum label=\"5/6\"");
             run.WaitFor("ChooseToggle toggle=off");
-            BagTests.ClickShowing(run, "ChooseToggle toggle=off");
+            run.ClickShowing("ChooseToggle toggle=off");
             Assert.True(run.Shows(GameRun.Windows + "SmeltChsWindow/m_oNum label=\"6/6\""));
             run.Click(GameRun.Windows + "SmeltChsWindow/ConfirmBtn");
             run.Click(Smelt + "Contain1/SchmelzenBtn");
@@ -66,7 +66,7 @@ public class SmithyTests
     [Fact]
     public void J23_TheNormalMysteryAndSoulForgesMakeForMeltPoints()
     {
-        using (GameRun run = BagTests.Open("smeltb", "PackBtn"))
+        using (GameRun run = GameRun.Open("smeltb", GameRun.Bar + "PackBtn"))
         {
             run.Click(BagTests.Pack + "SmeltBtn");
             run.WaitFor(Smelt + "BgContain/BgKuang/Top/Tab2");
@@ -100,10 +100,8 @@ public class SmithyTests
     [Fact]
     public void J24_TheSmithyStrengthensAPieceForCrystalsAndGold()
     {
-        using (GameRun run = new GameRun())
+        using (GameRun run = GameRun.Open("smithc", GameRun.Town + "Schmied"))
         {
-            run.LoginAs("smithc", "SMITHC");
-            run.Click(GameRun.Town + "Schmied");
             run.Click(GameRun.Windows + "CommonPopWindow/Type1/Type1Btn");
             run.WaitFor(GameRun.Windows + "TransfChsWindow/ScrollView/tab2Object/EquipChooseItem(Clone)/LeftBg/Icon sprite=equip_21501");
             run.Click(GameRun.Windows + "TransfChsWindow/ScrollView/tab2Object/EquipChooseItem(Clone)/GetBtn");
@@ -121,22 +119,14 @@ public class SmithyTests
     [Fact]
     public void J24_StrengtheningWithoutEnoughGoldShowsTheBoxAndSendsNothing()
     {
-        using (GameRun run = new GameRun())
+        using (GameRun run = OpenTransform("smithd", role => role.Gold = 100))
         {
-            Role role = run.AddRole("smithd", "SMITHD");
-            role.Gold = 100;
-            run.LoginAs("smithd", "SMITHD");
-            run.Click(GameRun.Windows + "MainWindow/Common/PackBtn");
-            run.WaitFor("Cover/IconBtn sprite=equip_21501");
-            BagTests.ClickShowing(run, "IconBtn sprite=equip_21501");
-            run.WaitFor(BagTests.Detail + "BottomFrame/TransformBtn");
-            run.Click(BagTests.Detail + "BottomFrame/TransformBtn");
             run.WaitFor(Transform + "BottomObj1/JinbiLabel label=\"[dd0000]100[ffffff]/600\"");
 
             run.Click(Transform + "BottomObj1/StrenthBtn");
-            run.WaitFor(Confirm);
+            run.WaitFor(GameRun.Confirm);
             Assert.True(run.Shows("ConfirmBox(Clone)/Content label=\"You do not have enough gold.\""));
-            run.Click(Confirm);
+            run.Click(GameRun.Confirm);
             run.Send("wait 0.5");
             Assert.True(run.Shows(Transform + "Contain1/NameBg/StrengthLv label=\"+0\""));
             Assert.Equal(0, Sword(run).strenLv);
@@ -207,10 +197,10 @@ public class SmithyTests
     [Fact]
     public void J26_GemsAreComposedAndDecomposedFromTheBag()
     {
-        using (GameRun run = BagTests.Open("smithg", "PackBtn"))
+        using (GameRun run = GameRun.Open("smithg", GameRun.Bar + "PackBtn"))
         {
             run.WaitFor("IconBtn sprite=item_10041");
-            BagTests.ClickShowing(run, "IconBtn sprite=item_10041");
+            run.ClickShowing("IconBtn sprite=item_10041");
             run.Click(BagTests.Goods + "Type2/Type2Upgrade");
             run.WaitFor(GameRun.Windows + "GemUpWindow/Center/GemNeed label=\"Needs Ruby Lv1 x3 (you have 7)\"");
             run.Click(GameRun.Windows + "GemUpWindow/UpBtn");
@@ -220,7 +210,7 @@ public class SmithyTests
             Assert.Equal(99500, run.Role.Gold);
 
             run.Click(GameRun.Windows + "GemUpWindow/CloseBtn");
-            BagTests.ClickShowing(run, "IconBtn sprite=item_10042");
+            run.ClickShowing("IconBtn sprite=item_10042");
             run.Click(BagTests.Goods + "Type2/Type2Decompose");
             run.WaitFor(BagTests.Goods + "Center2/Instruction label=\"Decomposes into Ruby Lv1 x2\"");
             run.Click(BagTests.Goods + "Center2/Type5Confirm");
@@ -233,16 +223,15 @@ public class SmithyTests
     [Fact]
     public void J27_SoulsAreActivatedUpgradedAdvancedAndReset()
     {
-        using (GameRun run = new GameRun())
+        using (GameRun run = GameRun.Open("smithh", GameRun.Bar + "EquipBtn", role =>
         {
-            const string Souls = GameRun.Windows + "SoulHorcruxWindow/";
-            const string Soul = GameRun.Windows + "SoulActiveUpWindow/";
-            Role role = run.AddRole("smithh", "SMITHH");
             INFO_SOUL offHand = role.Souls[1];
             offHand.lv = offHand.reallyLv = 5;
             offHand.needBreak = 1;
-            run.LoginAs("smithh", "SMITHH");
-            run.Click(GameRun.Windows + "MainWindow/Common/EquipBtn");
+        }))
+        {
+            const string Souls = GameRun.Windows + "SoulHorcruxWindow/";
+            const string Soul = GameRun.Windows + "SoulActiveUpWindow/";
             run.Click(GameRun.Windows + "EquipWindow/SoulsBtn");
             run.WaitFor(Souls + "m_oSoulNum label=\"X60\"");
 
@@ -259,7 +248,7 @@ public class SmithyTests
             run.WaitFor(Soul + "m_OAdvance/m_OItemNum_Advance label=\"[00dd1f]5[ffffff]/1\"");
             run.Click(Soul + "m_OAdvance/AdvanceSoulBtn");
             run.WaitFor(Souls + "Souls/Soul2/icon sprite=soul_2_2");
-            Assert.Equal(1, offHand.isDoubleAttr);
+            Assert.Equal(1, run.Role.Souls[1].isDoubleAttr);
             Assert.Equal(4, run.Role.ItemCount(10032));
             run.Click(Soul + "CloseBtn");
 

@@ -49,7 +49,7 @@ public class StartTests
             run.Click(GameRun.CreateRole + "CreatBtn");
 
             run.WaitFor("UIRoot/Camera/Tips/msgLable label=");
-            Assert.Contains("角色名不能为空", run.Line("UIRoot/Camera/Tips/msgLable"));
+            Assert.Contains("角色名不能为空", run.Line(GameRun.Tip));
             Assert.True(run.Shows(GameRun.CreateRole + "CreatBtn"));
             Assert.Empty(run.World.Roles);
         }
@@ -88,7 +88,7 @@ public class StartTests
             run.InWorld(() => run.Role.AddGold(500, 1));
 
             run.WaitFor(GameRun.Town + "PlayerInfo/GoldBg/goldNumLabel label=\"100500\"");
-            Assert.Contains("+500", run.Line("UIRoot/Camera/Tips/msgLable"));
+            Assert.Contains("+500", run.Line(GameRun.Tip));
             Assert.Equal(100500, run.Role.Gold);
         }
     }

@@ -85,24 +85,4 @@ public class EventDelegate
         list.Add(added);
         return added;
     }
-
-    public static void Set(List<EventDelegate> list, Callback callback)
-    {
-        if (list == null)
-        {
-            return;
-        }
-        list.Clear();
-        Add(list, callback);
-    }
-
-    public static bool Remove(List<EventDelegate> list, Callback callback)
-    {
-        if (list == null)
-        {
-            return false;
-        }
-        int removed = list.RemoveAll(del => del != null && del.mCallback == callback);
-        return removed > 0;
-    }
 }

@@ -23,9 +23,6 @@ public class UIGrid : MonoBehaviour
     {
         None,
         Alphabetic,
-        Horizontal,
-        Vertical,
-        Custom,
     }
 
     public Arrangement arrangement = Arrangement.Horizontal;
@@ -212,8 +209,6 @@ public class UIScrollView : MonoBehaviour
     {
         Horizontal,
         Vertical,
-        Unrestricted,
-        Custom,
     }
 
     public delegate void OnDragNotification();
@@ -391,7 +386,6 @@ public class SpringPanel : MonoBehaviour
     public delegate void OnFinished();
 
     public Vector3 target = Vector3.zero;
-    public float strength = 10f;
     public OnFinished onFinished;
 
     public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
@@ -402,7 +396,6 @@ public class SpringPanel : MonoBehaviour
             sp = go.AddComponent<SpringPanel>();
         }
         sp.target = pos;
-        sp.strength = strength;
         sp.onFinished = null;
         sp.enabled = true;
         return sp;

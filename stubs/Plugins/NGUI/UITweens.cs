@@ -148,8 +148,6 @@ public class TweenAlpha : UITweener
 /// </summary>
 public class TypewriterEffect : MonoBehaviour
 {
-    public static TypewriterEffect current;
-
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     private bool mActive;
@@ -174,15 +172,7 @@ public class TypewriterEffect : MonoBehaviour
             return;
         }
         mActive = false;
-        current = this;
-        try
-        {
-            EventDelegate.Execute(onFinished);
-        }
-        finally
-        {
-            current = null;
-        }
+        EventDelegate.Execute(onFinished);
     }
 
     private void OnEnable()

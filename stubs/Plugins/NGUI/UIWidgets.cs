@@ -95,7 +95,6 @@ public class UILabel : UIWidget
     public enum Effect
     {
         None,
-        Shadow,
         Outline,
         Outline8,
     }
@@ -121,8 +120,6 @@ public class UIBasicSprite : UIWidget
     {
         Nothing,
         Horizontally,
-        Vertically,
-        Both,
     }
 
     public Flip flip = Flip.Nothing;

@@ -82,7 +82,6 @@ public class SkeletonRenderer : MonoBehaviour
 public class SkeletonAnimation : SkeletonRenderer
 {
     public bool loop;
-    public float timeScale = 1f;
 
     /// <summary>
     /// The project's own addition: the animation ignores the battle speed.
