@@ -11,8 +11,6 @@ public interface IAssetMgr
 {
     void CacheAssets(string[] pathlist, Action<KeyValuePair<string, Object>[]> loaded, Action<float> progress);
 
-    void DeleteAssets(string[] pathlist);
-
     Object SyncLoadAsset(string path);
 }
 
@@ -51,7 +49,7 @@ public class AssetCacheMgr : Singleton<AssetCacheMgr>
         List<string> missing = new List<string>();
         for (int i = 0; i < pathlist.Length; i++)
         {
-            if (!m_assets.ContainsKey(pathlist[i]) && !missing.Contains(pathlist[i]))
+            if (!m_assets.ContainsKey(pathlist[i]))
             {
                 missing.Add(pathlist[i]);
             }
@@ -59,10 +57,6 @@ public class AssetCacheMgr : Singleton<AssetCacheMgr>
 
         if (missing.Count == 0)
         {
-            if (progress != null)
-            {
-                progress(1f);
-            }
             if (loaded != null)
             {
                 loaded(true);
@@ -100,18 +94,9 @@ public class AssetCacheMgr : Singleton<AssetCacheMgr>
                 }
             }
 
-            // The loader runs the next queued request only after this returns, so an exception in
-            // a caller's callback is logged here instead of stopping every later load.
             if (loaded != null)
             {
-                try
-                {
-                    loaded(success);
-                }
-                catch (Exception e)
-                {
-                    Debug.LogError("AssetCacheMgr: callback for " + string.Join(", ", pathlist) + " failed: " + e);
-                }
+                loaded(success);
             }
         }, progress);
     }

@@ -12,22 +12,19 @@ public static class ColorUtil
     }
 
     /// <summary>
-    /// hex is "rrggbb", with or without a leading '#'.
+    /// hex is "rrggbb".
     /// </summary>
     public static string SetTextColor(string text, string hex)
     {
-        return "[" + hex.TrimStart('#') + "]" + text + "[-]";
+        return "[" + hex + "]" + text + "[-]";
     }
 
     /// <summary>
-    /// Item quality colours, as in UIManager.qualityColor; qualities outside the table use the
-    /// nearest end of it.
+    /// Item quality colours, as in UIManager.qualityColor.
     /// </summary>
     public static string SetTextColorByQuality(string text, int quality)
     {
-        Color32[] colors = UIManager.qualityColor;
-        int index = Mathf.Clamp(quality, 0, colors.Length - 1);
-        Color32 c = colors[index];
+        Color32 c = UIManager.qualityColor[quality];
         return SetTextColor(text, c.r.ToString("x2") + c.g.ToString("x2") + c.b.ToString("x2"));
     }
 
@@ -37,10 +34,6 @@ public static class ColorUtil
     /// </summary>
     public static string DealWithLanguageText(string text)
     {
-        if (string.IsNullOrEmpty(text))
-        {
-            return text;
-        }
         text = Regex.Replace(text, "<color=#?([0-9a-fA-F]{6})(?:[0-9a-fA-F]{2})?>", "[$1]");
         return text.Replace("</color>", "[-]");
     }

@@ -41,11 +41,7 @@ public class ConsumeItemBagData : PackData, IComparable
     /// </summary>
     public int CompareTo(object obj)
     {
-        ConsumeItemBagData other = obj as ConsumeItemBagData;
-        if (other == null)
-        {
-            return -1;
-        }
+        ConsumeItemBagData other = (ConsumeItemBagData)obj;
         if (iQuality != other.iQuality)
         {
             return other.iQuality.CompareTo(iQuality);

@@ -45,7 +45,6 @@ public class EventManager : Singleton<EventManager>
 
         ChangeMap,
         ChangeBattleState,
-        BattleStateChanged,
         BattleResult,
         ShowDialog,
         UpdateRushProgress,

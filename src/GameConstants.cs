@@ -22,9 +22,8 @@ public static class RankMenu
 }
 
 /// <summary>
-/// Mercenary slot states for MercLogic.RequestSlot (C2W_MERCENARY_STATE_CHANGE.state). The states
-/// are 1 and 2 (EquipWindow switches between them); MercenaryItem shows sprite 1 for a fighting
-/// mercenary, so fighting is 1.
+/// Mercenary slot states for MercLogic.RequestSlot (C2W_MERCENARY_STATE_CHANGE.state): 1 fighting,
+/// 2 resting.
 /// </summary>
 public static class MercOpListenerType
 {
@@ -41,11 +40,7 @@ public static class ColorUtility
 }
 
 /// <summary>
-/// Sound effect ids for AudioManager.PlayAudio(int), which plays "audio/audio_" + id. The ids form
-/// one table across the client: 1 button click, 2 equipment work (AudioManager.SOUND_ENUM.EQUIP),
-/// 3 forging, 4 level up (GlobalParameters.SoundType.LevelUp), 6 bag
-/// (AudioManager.SOUND_ENUM.KNAPSACK, MainWindow.packShake), 9 boss warning, 10 battle won,
-/// 11 battle lost. 0 plays nothing.
+/// Sound effect ids for AudioManager.PlayAudio(int), which plays "audio/audio_" + id.
 /// </summary>
 public static class AudioConfig
 {
@@ -56,7 +51,7 @@ public static class AudioConfig
 }
 
 /// <summary>
-/// Shared game parameters; holds the level-up sound id of the AudioConfig table.
+/// Shared game parameters: the level-up sound id (see AudioConfig).
 /// </summary>
 public static class GlobalParameters
 {

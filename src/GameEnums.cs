@@ -41,8 +41,7 @@ public enum AttrEnum
     // Everything up to ATTR_STA is a primary stat (MercDetail_MoreAtt lists ids <= ATTR_STA in its
     // first column).
     ATTR_STA = 4,
-    // Attack and combined defence: summary rows that no id table in the client names. They only
-    // need to be above ATTR_STA; the free ids after the primary stats are used.
+    // Attack and combined defence: summary rows, above the primary stats.
     ATTR_ATT = 5,
     ATTR_DEF_C = 6,
 

@@ -11,8 +11,8 @@ public class HpMpBar : XActorAttachment
 
     void Awake()
     {
-        m_hpBar = FindBar("Hp");
-        m_mpBar = FindBar("Mp");
+        m_hpBar = transform.Find("Hp").GetComponent<UIProgressBar>();
+        m_mpBar = transform.Find("Mp").GetComponent<UIProgressBar>();
     }
 
     public override void Update()
@@ -22,19 +22,7 @@ public class HpMpBar : XActorAttachment
         {
             return;
         }
-        if (m_hpBar != null)
-        {
-            m_hpBar.value = Actor.MaxHp > 0 ? (float)Actor.Hp / Actor.MaxHp : 0f;
-        }
-        if (m_mpBar != null)
-        {
-            m_mpBar.value = Actor.MaxMp > 0 ? (float)Actor.Mp / Actor.MaxMp : 0f;
-        }
-    }
-
-    private UIProgressBar FindBar(string name)
-    {
-        Transform child = transform.Find(name);
-        return child != null ? child.GetComponent<UIProgressBar>() : null;
+        m_hpBar.value = Actor.MaxHp > 0 ? (float)Actor.Hp / Actor.MaxHp : 0f;
+        m_mpBar.value = Actor.MaxMp > 0 ? (float)Actor.Mp / Actor.MaxMp : 0f;
     }
 }

@@ -46,13 +46,10 @@ namespace R2.Util
     }
 
     /// <summary>
-    /// Receiver of keyed game events (see GameEvent), with a priority per event key.
+    /// Receiver of keyed game events (see GameEvent).
     /// </summary>
     public interface IEventListener
     {
-        int GetListenerPriority(uint eventKey);
-
-        bool HandleEvent(uint key, object param1, object param2);
     }
 }
 

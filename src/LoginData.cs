@@ -86,10 +86,6 @@ public class LoginData
 
     public void SetSelected(Server server)
     {
-        if (server == null)
-        {
-            return;
-        }
         m_selectList.Remove(server);
         m_selectList.Insert(0, server);
         PlayerPrefs.SetInt(LastServerKey, server.id);
@@ -98,19 +94,15 @@ public class LoginData
 
     private Server FindServer(int id)
     {
-        if (m_serverList == null || m_serverList.groups == null)
+        if (m_serverList == null)
         {
             return null;
         }
         foreach (ServerGroup group in m_serverList.groups)
         {
-            if (group == null || group.servers == null)
-            {
-                continue;
-            }
             foreach (Server server in group.servers)
             {
-                if (server != null && server.id == id)
+                if (server.id == id)
                 {
                     return server;
                 }
@@ -121,17 +113,10 @@ public class LoginData
 
     private Server FirstServer()
     {
-        if (m_serverList == null || m_serverList.groups == null)
+        if (m_serverList == null)
         {
             return null;
         }
-        foreach (ServerGroup group in m_serverList.groups)
-        {
-            if (group != null && group.servers != null && group.servers.Length > 0)
-            {
-                return group.servers[0];
-            }
-        }
-        return null;
+        return m_serverList.groups[0].servers[0];
     }
 }

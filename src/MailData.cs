@@ -131,10 +131,9 @@ public class MailData
     /// </summary>
     public void GetAllAttAndChangeStatue()
     {
-        foreach (object obj in SysMailList)
+        foreach (INFO_MAIL_SYSTEM mail in SysMailList)
         {
-            INFO_MAIL_SYSTEM mail = obj as INFO_MAIL_SYSTEM;
-            if (mail != null && mail.attachments != null && mail.attachments.Count > 0 && mail.status != StatusGeted)
+            if (mail.attachments.Count > 0 && mail.status != StatusGeted)
             {
                 ChangeSysmailStaue(mail, StatusGeted);
             }
@@ -170,10 +169,9 @@ public class MailData
 
     private INFO_MAIL_SYSTEM FindSysMail(int mailId)
     {
-        foreach (object obj in SysMailList)
+        foreach (INFO_MAIL_SYSTEM mail in SysMailList)
         {
-            INFO_MAIL_SYSTEM mail = obj as INFO_MAIL_SYSTEM;
-            if (mail != null && mail.mailId == mailId)
+            if (mail.mailId == mailId)
             {
                 return mail;
             }
@@ -192,10 +190,9 @@ public class MailData
 
     private void RemovePerMail(int mailId)
     {
-        foreach (object obj in PerMailList)
+        foreach (INFO_MAIL_PERSONAL mail in PerMailList)
         {
-            INFO_MAIL_PERSONAL mail = obj as INFO_MAIL_PERSONAL;
-            if (mail != null && mail.mailId == mailId)
+            if (mail.mailId == mailId)
             {
                 PerMailList.Remove(mail);
                 return;

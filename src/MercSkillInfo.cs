@@ -7,7 +7,7 @@ using OBRANOR.Config;
 public class MercSkillInfo
 {
     public R2CfgSkill skillBase;
-    public int lv = 1;
+    public int lv;
     public int unlockStar;
     public bool IsLocked;
 }

@@ -127,15 +127,11 @@ public class MercenaryData
         }
         foreach (INFO_MERCENARY_SLOT info in msg.slots)
         {
-            if (info.career < 1 || info.career > SlotCount)
-            {
-                continue;
-            }
             MercenarySlotInfo slot = slots[info.career - 1];
             slot.mercID = info.mercenaryId;
             slot.iState = info.state;
             slot.btScore = info.btScore;
-            slot.attrs = info.attrs != null ? info.attrs : new List<INFO_ATTR>();
+            slot.attrs = info.attrs;
         }
         Link();
     }
@@ -171,12 +167,8 @@ public class MercenaryData
             string[] parts = config.skills[i].Split(',');
             MercSkillInfo skill = new MercSkillInfo();
             skill.skillBase = R2ConfigBase<int, R2CfgSkill>.dataMap.Get(int.Parse(parts[0]));
-            int lv;
-            if (parts.Length > 1 && int.TryParse(parts[1], out lv) && lv > 0)
-            {
-                skill.lv = lv;
-            }
-            skill.unlockStar = config.unlockStar != null && i < config.unlockStar.Count ? config.unlockStar[i] : 0;
+            skill.lv = int.Parse(parts[1]);
+            skill.unlockStar = config.unlockStar[i];
             skill.IsLocked = star < skill.unlockStar;
             skills.Add(skill);
         }
@@ -215,8 +207,8 @@ public class MercenaryData
         foreach (MercenaryInfo merc in MercenaryInfoList)
         {
             int career = merc.mercBase.career;
-            MercenarySlotInfo slot = career >= 1 && career <= SlotCount ? mercSlotInfoList[career - 1] : null;
-            if (slot != null && slot.mercID == merc.mercBase.mercenaryID)
+            MercenarySlotInfo slot = mercSlotInfoList[career - 1];
+            if (slot.mercID == merc.mercBase.mercenaryID)
             {
                 slot.mercnaryInfo = merc;
                 merc.mercenarySlotInfo = slot;

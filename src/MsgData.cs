@@ -18,8 +18,8 @@ public class MsgData
 
     public void DataParse(INFO_MSG data)
     {
-        iMsgLanId = data.lanId ?? string.Empty;
-        strMsgContent = data.content ?? string.Empty;
-        strMsgParams = data.param ?? string.Empty;
+        iMsgLanId = data.lanId;
+        strMsgContent = data.content;
+        strMsgParams = data.param;
     }
 }

@@ -6,9 +6,8 @@ using UnityEngine;
 /// <summary>
 /// Where asset bundles and the update records live.
 /// Bundles shipped with the program are read from Application.streamingAssetsPath; updated bundles
-/// are fetched from RemoteRoot, a base URL that the startup scene (or host) sets, which defaults to
-/// the streaming folder so no fixed address is needed. Files the game writes (Version.txt, the
-/// bundle record) go to Application.persistentDataPath.
+/// are fetched from RemoteRoot, a base URL that the startup scene (or host) sets. Files the game
+/// writes (Version.txt, the bundle record) go to Application.persistentDataPath.
 /// </summary>
 public static class PathUtil
 {
@@ -23,7 +22,7 @@ public static class PathUtil
     /// </summary>
     public static string GetAssetBundleName(string path)
     {
-        return StripExtension(path.Replace('\\', '/')).ToLowerInvariant();
+        return Path.ChangeExtension(path, null).ToLowerInvariant();
     }
 
     /// <summary>
@@ -32,13 +31,7 @@ public static class PathUtil
     /// </summary>
     public static string GetFileName(string path)
     {
-        string name = path.Replace('\\', '/');
-        int slash = name.LastIndexOf('/');
-        if (slash >= 0)
-        {
-            name = name.Substring(slash + 1);
-        }
-        return StripExtension(name);
+        return Path.GetFileNameWithoutExtension(path);
     }
 
     /// <summary>
@@ -110,15 +103,5 @@ public static class PathUtil
     private static string GetPersistentFile(string fileName)
     {
         return Path.Combine(Application.persistentDataPath, fileName);
-    }
-
-    private static string StripExtension(string path)
-    {
-        int dot = path.LastIndexOf('.');
-        if (dot > path.LastIndexOf('/'))
-        {
-            return path.Substring(0, dot);
-        }
-        return path;
     }
 }

@@ -44,21 +44,11 @@ public class TipsManager : Singleton<TipsManager>
     }
 
     /// <summary>
-    /// The tip layer's transform (UIRoot space), or the UI root when there is no tip row; null
-    /// before the UI exists.
+    /// The tip row's transform (UIRoot space).
     /// </summary>
     public Transform mtran
     {
-        get
-        {
-            TipsItem item = FindTipsItem();
-            if (item != null)
-            {
-                return item.transform;
-            }
-            UIRoot root = Singleton<UIManager>.Instance.NGUIRoot;
-            return root != null ? root.transform : null;
-        }
+        get { return FindTipsItem().transform; }
     }
 
     public UIAtlas GetAtlas(int itemId)
@@ -89,7 +79,7 @@ public class TipsManager : Singleton<TipsManager>
 
     public void ShowTips(string msg, R2Color color)
     {
-        Debug.Log("Tips: " + msg + " (" + color + ")");
+        Debug.Log("Tips: " + msg);
         ShowText(ColorUtil.SetTextColor(msg, color));
     }
 
@@ -100,13 +90,7 @@ public class TipsManager : Singleton<TipsManager>
     public void ShowTips(int itemId, int num)
     {
         R2CfgItem cfg = R2ConfigBase<int, R2CfgItem>.dataMap.Get(itemId);
-        string name = itemId.ToString();
-        if (cfg != null)
-        {
-            string text = LanguageRead.TextById(cfg.lanNameID);
-            name = string.IsNullOrEmpty(text) ? cfg.name : text;
-        }
-        string msg = name + " " + Signed(num);
+        string msg = LanguageRead.TextById(cfg.lanNameID) + " " + Signed(num);
         Debug.Log("Tips: " + msg);
 
         TipsItem item = ShowRow();
@@ -133,12 +117,11 @@ public class TipsManager : Singleton<TipsManager>
     }
 
     /// <summary>
-    /// An item that goes into the bag from the given place (a reward, a mail attachment). The game
-    /// shows no tip for it; it is logged.
+    /// An item that goes into the bag from the given place (a reward, a mail attachment). Its icon
+    /// flying to the pack is art only, so nothing is shown.
     /// </summary>
     public void ShowItemMoveToPack(int itemId, Transform from)
     {
-        Debug.Log("Tips: item " + itemId + " moves to the pack from " + (from != null ? from.name : "nowhere"));
     }
 
     private static string Signed(int num)

@@ -64,9 +64,9 @@ namespace Assets.Scripts.R2Core
                 suffix = "B";
             }
 
-            decimal scale = (decimal)Math.Pow(10, Math.Max(decimals, 0));
+            decimal scale = (decimal)Math.Pow(10, decimals);
             decimal value = Math.Truncate((decimal)num / unit * scale) / scale;
-            return value.ToString("0." + new string('#', Math.Max(decimals, 0))) + suffix;
+            return value.ToString("0." + new string('#', decimals)) + suffix;
         }
 
         /// <summary>
@@ -74,48 +74,34 @@ namespace Assets.Scripts.R2Core
         /// </summary>
         public static string SecondToTime(int seconds)
         {
-            if (seconds < 0)
+            if (seconds >= 3600)
             {
-                seconds = 0;
+                return TimeKit.TimeTransformHHMMSS(seconds);
             }
-            int hours = seconds / 3600;
-            int minutes = seconds % 3600 / 60;
-            int secs = seconds % 60;
-            if (hours > 0)
-            {
-                return string.Format("{0:00}:{1:00}:{2:00}", hours, minutes, secs);
-            }
-            return string.Format("{0:00}:{1:00}", minutes, secs);
+            return string.Format("{0:00}:{1:00}", seconds / 60, seconds % 60);
         }
 
         /// <summary>
-        /// Destroys every child of go (at the end of the frame, as Destroy does).
+        /// Removes every child of go (see U3DUtils.ClearChild).
         /// </summary>
         public static void DestoryChilds(GameObject go)
         {
-            Transform parent = go.transform;
-            for (int i = parent.childCount - 1; i >= 0; i--)
-            {
-                UnityEngine.Object.Destroy(parent.GetChild(i).gameObject);
-            }
+            go.transform.ClearChild();
         }
     }
 
     /// <summary>
     /// A one-shot sprite effect (fireworks of the guide) that reports when it has played:
-    /// m_onFinished is called with the effect object once m_duration seconds have passed since
-    /// it became active.
+    /// m_onFinished is called with the effect object once Duration seconds have passed since it
+    /// became active.
     /// </summary>
     public class SpriteAnimationExpand : MonoBehaviour
     {
+        private const float Duration = 1f;
+
         public delegate void AnimationFinished(GameObject go);
 
         public AnimationFinished m_onFinished;
-
-        /// <summary>
-        /// Length of the animation in seconds.
-        /// </summary>
-        public float m_duration = 1f;
 
         private float m_elapsed;
         private bool m_finished;
@@ -134,7 +120,7 @@ namespace Assets.Scripts.R2Core
             }
 
             m_elapsed += Time.deltaTime;
-            if (m_elapsed >= m_duration)
+            if (m_elapsed >= Duration)
             {
                 m_finished = true;
                 if (m_onFinished != null)

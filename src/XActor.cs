@@ -174,11 +174,8 @@ public class XActor : MonoBehaviour
         {
             m_mercenaryId = value;
             R2CfgMercenary merc = R2ConfigBase<int, R2CfgMercenary>.dataMap.Get(value);
-            if (merc != null)
-            {
-                m_name = LanguageRead.TextById(merc.lanNameID);
-                LoadModel(merc.model);
-            }
+            m_name = LanguageRead.TextById(merc.lanNameID);
+            LoadModel(merc.model);
             ResetState();
         }
     }
@@ -189,12 +186,9 @@ public class XActor : MonoBehaviour
     public void SetPlayer(byte career, byte sex, string name)
     {
         m_mercenaryId = 0;
-        m_name = name ?? string.Empty;
+        m_name = name;
         R2CfgHero hero = R2ConfigBase<int, R2CfgHero>.dataMap.Get(career);
-        if (hero != null && hero.model != null && sex < hero.model.Count)
-        {
-            LoadModel(hero.model[sex]);
-        }
+        LoadModel(hero.model[sex]);
         ResetState();
     }
 
@@ -206,11 +200,8 @@ public class XActor : MonoBehaviour
     {
         m_mercenaryId = 0;
         R2CfgMonster monster = R2ConfigBase<int, R2CfgMonster>.dataMap.Get(monsterId);
-        if (monster != null)
-        {
-            m_name = LanguageRead.TextById(monster.lanNameID);
-            LoadModel(monster.animation);
-        }
+        m_name = LanguageRead.TextById(monster.lanNameID);
+        LoadModel(monster.animation);
         if (reset)
         {
             ResetState();

@@ -27,8 +27,8 @@ namespace LanveTo
         /// </summary>
         public ByteArray(byte[] bytes)
         {
-            m_buffer = bytes != null ? bytes : new byte[0];
-            m_length = m_buffer.Length;
+            m_buffer = bytes;
+            m_length = bytes.Length;
         }
 
         /// <summary>
@@ -45,14 +45,7 @@ namespace LanveTo
         public int Position
         {
             get { return m_position; }
-            set
-            {
-                if (value < 0 || value > m_length)
-                {
-                    throw new ArgumentOutOfRangeException("value");
-                }
-                m_position = value;
-            }
+            set { m_position = value; }
         }
 
         /// <summary>
@@ -96,10 +89,6 @@ namespace LanveTo
         public void WriteString(string value)
         {
             byte[] bytes = value != null ? Encoding.UTF8.GetBytes(value) : new byte[0];
-            if (bytes.Length > ushort.MaxValue)
-            {
-                throw new ArgumentException("string longer than 65535 UTF-8 bytes");
-            }
             Grow(2 + bytes.Length);
             BinaryPrimitives.WriteUInt16LittleEndian(new Span<byte>(m_buffer, m_length, 2), (ushort)bytes.Length);
             Buffer.BlockCopy(bytes, 0, m_buffer, m_length + 2, bytes.Length);

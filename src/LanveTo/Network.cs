@@ -133,7 +133,7 @@ namespace LanveTo
             }
             catch (Exception e)
             {
-                Lost("Network: sending message " + id + " failed: " + e.Message);
+                Drop("Network: sending message " + id + " failed: " + e.Message, "Disconnected from the server");
             }
         }
 
@@ -148,7 +148,7 @@ namespace LanveTo
             }
             catch (Exception e)
             {
-                Post(conn, () => Failed("Network: cannot connect to " + ip + ":" + port + ": " + e.Message));
+                Post(conn, () => Drop("Network: cannot connect to " + ip + ":" + port + ": " + e.Message, "Cannot connect to the server"));
                 return;
             }
             Post(conn, () =>
@@ -186,7 +186,7 @@ namespace LanveTo
             }
             catch (Exception e)
             {
-                Post(conn, () => Lost("Network: connection to " + ip + ":" + port + " lost: " + e.Message));
+                Post(conn, () => Drop("Network: connection to " + ip + ":" + port + " lost: " + e.Message, "Disconnected from the server"));
             }
         }
 
@@ -215,18 +215,14 @@ namespace LanveTo
             }
         }
 
-        private void Failed(string error)
+        /// <summary>
+        /// Closes the connection, logs the error and tells the player.
+        /// </summary>
+        private void Drop(string error, string tip)
         {
             Close();
             Debug.LogError(error);
-            TipsManager.Instance.ShowTips("Cannot connect to the server");
-        }
-
-        private void Lost(string error)
-        {
-            Close();
-            Debug.LogError(error);
-            TipsManager.Instance.ShowTips("Disconnected from the server");
+            TipsManager.Instance.ShowTips(tip);
         }
     }
 
