@@ -223,9 +223,9 @@ public class AttrData
     }
 
     /// <summary>
-    /// Career 1 gets the attack range from AttConvert at indexes 1 and 2 plus the PR bonus at index
-    /// 3. Other careers get only two entries, so index 1 is the PR bonus. Example: value 10 on
-    /// career 1 gives attack 20 and 10, PR 10.
+    /// Career 1 gets the attack range from AttConvert at indexes 0 and 1 plus the PR bonus at index
+    /// 2. Other careers get only one entry, the PR bonus. Example: value 10 on career 1 gives
+    /// attack 20 and 10, PR 10.
     /// </summary>
     public static string GetStrengthDes(int value, int careerID)
     {
@@ -237,8 +237,6 @@ public class AttrData
         // reorder both together.
         if (careerID == 1)
         {
-            // With career 1, index 0 is the base stat itself, so the first argument repeats the
-            // input value.
             sb.Append(LanguageRead.TextById("Basic_223", _attList[0].Value, _attList[1].Value));
             sb.Append(",");
             sb.Append(LanguageRead.TextById("Basic_224", _attList[2].Value));
@@ -278,8 +276,7 @@ public class AttrData
     }
 
     /// <summary>
-    /// Same layout as strength with career 3 and the MR bonus. Unlike the other primary stats, no
-    /// closing parenthesis is added here.
+    /// Same layout as strength with career 3 and the MR bonus.
     /// </summary>
     public static string GetIntelligenceDes(int value,int careerID)
     {
@@ -297,13 +294,13 @@ public class AttrData
         {
             sb.Append(LanguageRead.TextById("Basic_226", _attList[0].Value));
         }
+        sb.Append(")");
 
         return sb.ToString();
     }
 
     /// <summary>
-    /// Stamina has no career branch, so AttConvert always returns base, MAXHP, CRITR. Index 0 is
-    /// the base value, so the first text receives the raw input, not the MAXHP amount.
+    /// Stamina has no career branch, so AttConvert always returns MAXHP, CRITR.
     /// </summary>
     public static string GetStaminaDes(int value, int careerID)
     {
@@ -521,14 +518,13 @@ public class AttrData
     }
 
     /// <summary>
-    /// Expands a primary stat into derived stats. Index 0 is always the input. For the matching
-    /// career (STR 1, AGI 2, INT 3), ATT_MAX (x2) and ATT_MIN (x1) follow, then the secondary stat.
+    /// Expands a primary stat into derived stats. For the matching career (STR 1, AGI 2, INT 3),
+    /// ATT_MAX (x2) and ATT_MIN (x1) come first, then the secondary stat.
     /// Callers index the result by position, so keep this order.
     /// </summary>
     public static List<SingleAtt> AttConvert(int careerID, SingleAtt BaseAtt)
     {
         List<SingleAtt> _results = new List<SingleAtt>();
-        _results.Add(BaseAtt);
 
         switch (BaseAtt.Key)
         {
@@ -572,7 +568,7 @@ public class AttrData
                 _results.Add(new SingleAtt() { Key = AttrEnum.ATTR_CRITR , Value = BaseAtt.Value  * 1 });
             } break;
 
-            // Any other attribute returns a one-element list holding only the input.
+            // Any other attribute returns an empty list.
             default:
                 break;
         }

@@ -17,7 +17,14 @@ public class AudioManager : MonoBase
     private bool isAudioOpen;
     private float musicVolume = 0.8f;
     private int lastMusicId = 0;
-    public enum SOUND_ENUM { KNAPSACK = 6, EQUIP = 2 } // ids of the AudioConfig table
+    /// <summary>
+    /// The ids of the audio/audio_&lt;id&gt;.ogg clips that PlayAudio loads.
+    /// </summary>
+    public enum SOUND_ENUM
+    {
+        KNAPSACK = 6,
+        EQUIP = 2,
+    }
 
     void Awake()
     {

@@ -137,7 +137,7 @@ public class FriendListItem : MonoBehaviour
             this.m_goOffline.SetActive(true);
             // Whole days since logout pick the unit: 400 days shows as years, 45 as months, 3 as
             // days, and anything under a day still shows 1 day.
-            double number = Math.Floor(TimeKit.Equation(data.lastLogout, 0).TotalDays);
+            double number = Math.Floor(TimeKit.Equation(TimeKit.currentTimestamp(), data.lastLogout).TotalDays);
             if (number >= 365)
             {
                 this.m_lblStatusOffline.text = LanguageRead.TextById("friend009", number / 365);

@@ -202,7 +202,6 @@ public class GuideWindow : WindowBase
                 {
                     //强制引导
                     GameObject _TPButton = GameObject.Instantiate(button, Vector3.one, Quaternion.identity) as GameObject;
-                    _TPButton.name = button.name;
                     _TPButton.transform.parent = _Root;
 
                     UIForwardEvents _UIForwardEvents = _TPButton.AddComponent<UIForwardEvents>();

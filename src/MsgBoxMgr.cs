@@ -11,7 +11,16 @@ public enum ConfirmBoxID
     HeroPubExpOverfow,      //酒馆经验溢出
     HeroStages,             //英雄崁位系统
     GemUp,  //宝石升级合成总开关
-    CommonPopUp, DeftNums1, DeftNums2, EquipDetail, Smelt, SoulActiveUp1, SoulActiveUp2, SoulReset, Transform1, Transform2,
+    CommonPopUp,
+    DeftNums1,
+    DeftNums2,
+    EquipDetail,
+    Smelt,
+    SoulActiveUp1,
+    SoulActiveUp2,
+    SoulReset,
+    Transform1,
+    Transform2,
 }
 
 /// <summary>

@@ -43,7 +43,8 @@ public class UIManager : Singleton<UIManager>
         ChatWindow,
         EliteWindow,
         ActivityWindow,
-        WorldShopWindow, AutoBattleWnd
+        WorldShopWindow,
+        AutoBattleWnd
     }
 
     public const int UILAYER = 8;

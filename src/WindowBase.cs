@@ -123,7 +123,10 @@ public class WindowBase : MonoBehaviour
         UIButton[] buttons = GetComponentsInChildren<UIButton>(true);
         for (int i = 0; i < buttons.Length; i++)
         {
-            UIEventListener.Get(buttons[i].gameObject).onClick += OnButtonClick;
+            // The delegate acts for the button it is wired for, wherever it is copied to (the
+            // guide's copy of a forced button runs the real button's action).
+            GameObject button = buttons[i].gameObject;
+            UIEventListener.Get(button).onClick += delegate { OnButtonClick(button); };
         }
     }
 

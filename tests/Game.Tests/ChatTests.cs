@@ -51,7 +51,7 @@ public class ChatTests
     }
 
     [Fact]
-    public void J16_AnEmptyMessageShowsTheTipAndSendsNothing()
+    public void J16_AnEmptyMessageSendsNothingThenEveryMessageShows()
     {
         using (GameRun run = new GameRun())
         {
@@ -62,6 +62,14 @@ public class ChatTests
             run.Send("wait 1");
             Assert.DoesNotContain("[TIME] 4065", run.LogText());
             Assert.False(run.Shows(Chat + "ScrollView/Wrap/0"));
+
+            // The list holds four rows: the fifth message reuses one.
+            for (int i = 1; i <= 5; i++)
+            {
+                run.Type(Chat + "input", "line " + i);
+                run.Click(Chat + "SendBtn");
+                run.WaitFor("ValueLable label=\"[3E3A2D]line " + i + "[-]\"");
+            }
         }
     }
 

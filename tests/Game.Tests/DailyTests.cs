@@ -122,20 +122,20 @@ public class DailyTests
         using (GameRun run = new GameRun("--guide"))
         {
             run.LoginAs("jon", "Jon");
-            run.WaitFor(Guide + "BattleBtn");
+            run.WaitFor(Guide + "BattleBtn(Clone)");
             Assert.True(run.Shows(Guide + "DialogBG/tips label=\"Your hero fights monsters on his own"));
             Assert.True(run.Shows(Guide + "MaskLayer"));
 
-            run.Click(Guide + "BattleBtn");
-            run.WaitFor(Guide + "PackBtn");
+            run.Click(Guide + "BattleBtn(Clone)");
+            run.WaitFor(Guide + "PackBtn(Clone)");
             Assert.True(run.Shows(GameRun.Windows + "BattleWindow"));
             Assert.Equal(101, run.Role.GuideStep);
 
-            run.Click(Guide + "PackBtn");
-            run.WaitFor(Guide + "MainTownBtn");
+            run.Click(Guide + "PackBtn(Clone)");
+            run.WaitFor(Guide + "MainTownBtn(Clone)");
             Assert.True(run.Shows(GameRun.Windows + "PackWindow"));
 
-            run.Click(Guide + "MainTownBtn");
+            run.Click(Guide + "MainTownBtn(Clone)");
             run.WaitFor(GameRun.Town + "Aufgabe");
             Assert.False(run.Shows("GuideWindow"));
             Assert.Equal(1, run.Role.GuideGroup);
@@ -155,9 +155,9 @@ public class DailyTests
                 role.GuideStep = 101;
             });
             run.LoginAs("kim", "Kim");
-            run.WaitFor(Guide + "PackBtn");
+            run.WaitFor(Guide + "PackBtn(Clone)");
             Assert.True(run.Shows(Guide + "DialogBG/tips label=\"Loot goes straight into your bag."));
-            Assert.False(run.Shows(Guide + "BattleBtn"));
+            Assert.False(run.Shows(Guide + "BattleBtn(Clone)"));
         }
     }
 

@@ -49,6 +49,7 @@ public class FriendsMailTests
             run.LoginAs("cid", "Cid");
             run.Click(GameRun.Town + "Mehr");
             run.WaitFor(Friends + "Tab1Container/Item(Clone)#2/Offline/Name label=\"Brena\"");
+            Assert.True(run.Shows(Friends + "Tab1Container/Item(Clone)#2/Offline/Status label=\"Offline 2 days\""));
 
             run.Click(Friends + "Delete");
             Assert.True(run.Shows(Friends + "Tab1Container/Item(Clone)/Select toggle=off"));

@@ -142,4 +142,23 @@ public class MainWindowTests
             Assert.True(run.Shows(rows + "#11/m_oValue1Label label=\"" + run.Role.Attribute(AttrEnum.ATTR_MAXHP) + "\""));
         }
     }
+
+    [Fact]
+    public void J9_TheMercenarysSheetDescribesWhatEachPrimaryAttributeGives()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.LoginAs("mia", "Mia");
+            run.Click(GameRun.Bar + "EquipBtn");
+            run.Click(GameRun.Windows + "EquipWindow/TopWidget/MercenaryIcon1");
+            run.Click(GameRun.Windows + "EquipWindow/Attributes/MoreAttributeBtn");
+            run.Click(GameRun.Windows + "EquipWindow/MercAttDetail(Clone)/MoreBtn");
+            string rows = GameRun.Windows + "EquipWindow/MercAttDetail(Clone)/moreattr/parent/prefab(Clone)";
+            Assert.Equal("Intellect", run.Label(rows + "#3/NameLable"));
+            Assert.Equal("(Magic Resist +" + run.Label(rows + "#3/ValueLable") + ")", run.Label(rows + "#3/desLable"));
+            Assert.Equal("Stamina", run.Label(rows + "#4/NameLable"));
+            int stamina = int.Parse(run.Label(rows + "#4/ValueLable"));
+            Assert.Equal("(Max HP +" + stamina * 10 + ",Crit Resist +" + stamina + ")", run.Label(rows + "#4/desLable"));
+        }
+    }
 }

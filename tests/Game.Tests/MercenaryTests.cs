@@ -31,6 +31,7 @@ public class MercenaryTests
             Assert.True(run.Shows(Merc + "grid/ItemPrefab(Clone)#3/Name label=\"Elwin\""));
 
             run.Click(Item1 + "activeBtn");
+            Assert.Contains("Mercenary state changed", run.Line(GameRun.Tip));
             run.WaitFor(Item1 + "SoltObj/State sprite=merc_fighting");
             Assert.True(run.Shows(Item2 + "SoltObj/State sprite=merc_resting"));
             Assert.Equal(new byte[] { 1, 2, 2 }, run.Role.MercSlotStates);
@@ -59,6 +60,8 @@ public class MercenaryTests
             run.WaitFor(Starup + "AttList/Str/Per/Value label=\"40x(1.5)\"");
             Assert.True(run.Shows(Merc + "medalCount label=\"30\""));
             Assert.True(run.Shows(Detail + "Skills/Skill2/SkillIndex"));
+            Assert.True(run.Shows(Detail + "stars/2 sprite=star"));
+            Assert.False(run.Shows(Detail + "stars/3 sprite=star"));
             Mercenary garron = run.Role.Mercenaries[0];
             Assert.Equal(2, garron.Star);
             Assert.Equal(2, run.Role.ItemCount(10033));

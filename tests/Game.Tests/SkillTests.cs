@@ -53,4 +53,20 @@ public class SkillTests
             Assert.Equal(900, run.Role.SkillExp);
         }
     }
+
+    [Fact]
+    public void J29_NoMoreSkillsThanTheGridHoldsCanBeTicked()
+    {
+        using (GameRun run = GameRun.Open("skillb", GameRun.Bar + "SkillBtn", role => role.Lv = 10))
+        {
+            run.WaitFor(Pve + "Item_2/None");
+            run.Click(Pve + "Item_2/None");
+            run.Click(Picker + "mscroll/grid/Item_2/CheckBox");
+            run.Click(Picker + "mscroll/grid/Item_3/CheckBox");
+            Assert.True(run.Shows(Picker + "CountLable label=\"4/4\""));
+            run.Click(Picker + "mscroll/grid/Item_4/CheckBox");
+            Assert.True(run.Shows(Picker + "CountLable label=\"4/4\""));
+            Assert.True(run.Shows(Picker + "mscroll/grid/Item_4/CheckBox toggle=off"));
+        }
+    }
 }

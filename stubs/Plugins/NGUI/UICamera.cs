@@ -10,7 +10,7 @@ public class UICamera : MonoBehaviour
 {
     /// <summary>
     /// Clicks go: OnPress(true), OnPress(false), then OnClick to every component on it. Nothing
-    /// happens (false) when go is not active or holds a disabled UIButton.
+    /// happens (false) when go is not active or holds a disabled UIButton or collider.
     /// </summary>
     public static bool Click(GameObject go)
     {
@@ -81,7 +81,8 @@ public class UICamera : MonoBehaviour
 
     /// <summary>
     /// The screen as text: each active object under the roots that hold a UIRoot (all roots if
-    /// none does), depth first, one line each: its path, then what it shows. An object whose name
+    /// none does), depth first, one line each: its path, then what it shows (a disabled widget
+    /// shows nothing). An object whose name
     /// an earlier active sibling has is written "name#2", "name#3"... (Find takes the same paths).
     /// </summary>
     public static string Dump()
@@ -120,7 +121,8 @@ public class UICamera : MonoBehaviour
             return false;
         }
         UIButton button = go.GetComponent<UIButton>();
-        return button == null || button.isEnabled;
+        Collider collider = go.GetComponent<Collider>();
+        return (button == null || button.isEnabled) && (collider == null || collider.enabled);
     }
 
     /// <summary>
@@ -160,12 +162,12 @@ public class UICamera : MonoBehaviour
     private static void Describe(GameObject go, StringBuilder sb)
     {
         UILabel label = go.GetComponent<UILabel>();
-        if (label != null)
+        if (label != null && label.enabled)
         {
             sb.Append(" label=\"").Append(OneLine(label.text)).Append('"');
         }
         UISprite sprite = go.GetComponent<UISprite>();
-        if (sprite != null)
+        if (sprite != null && sprite.enabled)
         {
             sb.Append(" sprite=").Append(sprite.spriteName);
         }
