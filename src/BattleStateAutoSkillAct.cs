@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// One auto attack: damage lands on the spine "hit_start" event, then a short wait. If the event
-/// never fires, the damage lands after 2 scaled seconds.
+/// never fires, it ends after 2 scaled seconds.
 /// </summary>
 public class BattleStateAutoSkillAct : IBattleState
 {
@@ -35,18 +35,13 @@ public class BattleStateAutoSkillAct : IBattleState
     {
         if (e.ToString() == "hit_start")
         {
-            Hit();
+            m_hurter.SetAction("hit", loop: false);
+            m_hurter.Hp -= m_damage;
+
+            m_timer = 0;
+            // The timer restarts after the hit, so the act ends 0.5 scaled seconds after impact.
+            m_waitTime = 0.5f;
         }
-    }
-
-    private void Hit()
-    {
-        m_hurter.SetAction("hit", loop: false);
-        m_hurter.Hp -= m_damage;
-
-        m_timer = 0;
-        // The timer restarts after the hit, so the act ends 0.5 scaled seconds after impact.
-        m_waitTime = 0.5f;
     }
 
     public void StateExit()
@@ -63,11 +58,6 @@ public class BattleStateAutoSkillAct : IBattleState
     public void StateExcute()
     {
         m_timer += Time.deltaTime * BattleLogic.BattleSpeed;
-        // The fallback time passed without "hit_start" (the animation has none): the hit lands now.
-        if (m_waitTime == 2 && m_timer > m_waitTime)
-        {
-            Hit();
-        }
     }
 
     public bool bComplete

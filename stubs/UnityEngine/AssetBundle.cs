@@ -13,9 +13,10 @@ namespace UnityEngine
     /// path in lower case (e.g. "assets/ui/loginwindow.prefab"). LoadAsset accepts that name, the
     /// file name, or the file name without its extension (any case). By extension an entry loads
     /// as Resources would: ".prefab" a layout (a GameObject template), ".png"/".jpg"/".tga" a
-    /// blank Texture2D, ".mat" a Material, ".mp3"/".wav"/".ogg" an AudioClip, anything else a
-    /// TextAsset; asked with a type, an entry that is not a layout or text is a blank object of
-    /// that type. The entry named "AssetBundleManifest" (no extension, as in Unity's manifest
+    /// blank Texture2D, ".mat" a Material, ".mp3"/".wav"/".ogg" an AudioClip, ".asset" the object
+    /// its text gives (see Resources.ArtType), anything else a TextAsset; asked with a type, an
+    /// entry that is not a layout or text is a blank object of that type (with an ".asset" one's
+    /// values). The entry named "AssetBundleManifest" (no extension, as in Unity's manifest
     /// bundle) loads as an AssetBundleManifest, written as text, one bundle a line:
     /// <code>
     /// # bundle name, its Hash128 (32 hex digits), then the bundles it depends on
@@ -156,7 +157,7 @@ namespace UnityEngine
                 text.m_isAsset = true;
                 return text;
             }
-            return Resources.CreatePlaceholder(stem, made);
+            return Resources.CreatePlaceholder(stem, made, ext == ".asset" ? data : null);
         }
 
         /// <summary>Frees the bundle; with true, the assets loaded from it are destroyed too.</summary>

@@ -55,10 +55,11 @@ namespace UnityEngine
                 }
                 else if (ArtType(Path.GetExtension(f).ToLowerInvariant(), null) != null)
                 {
-                    Type art = ArtType(Path.GetExtension(f).ToLowerInvariant(), File.ReadAllBytes(f));
+                    byte[] data = File.ReadAllBytes(f);
+                    Type art = ArtType(Path.GetExtension(f).ToLowerInvariant(), data);
                     if (art != null && (type == typeof(Object) || type.IsAssignableFrom(art)))
                     {
-                        return Placeholder(path, art);
+                        return Placeholder(path, art, data);
                     }
                 }
                 else if (text == null || TextRank(f) < TextRank(text))
@@ -91,7 +92,7 @@ namespace UnityEngine
             {
                 return null;
             }
-            return Placeholder(path, type);
+            return Placeholder(path, type, null);
         }
 
         public static ResourceRequest LoadAsync(string path)
@@ -257,7 +258,9 @@ namespace UnityEngine
         /// <summary>
         /// The asset type of an art file, by its extension as Unity's importer would: ".png"/".jpg"/
         /// ".tga" a Texture2D, ".mat" a Material, ".mp3"/".wav"/".ogg" an AudioClip, ".asset" the
-        /// type its text names (a blank placeholder file holds e.g. "SkeletonDataAsset"); null for
+        /// type its text names before any "(field=value, ...)" in the layout syntax, which
+        /// CreatePlaceholder sets (e.g. "SkeletonDataAsset" or
+        /// "SkeletonDataAsset(events=[(animation=attack, name=hit_start, time=0.3)])"); null for
         /// other files.
         /// </summary>
         internal static Type ArtType(string ext, byte[] data)
@@ -267,13 +270,13 @@ namespace UnityEngine
                 case ".png": case ".jpg": case ".tga": return typeof(Texture2D);
                 case ".mat": return typeof(Material);
                 case ".mp3": case ".wav": case ".ogg": return typeof(AudioClip);
-                case ".asset": return data == null ? typeof(ScriptableObject) : Layout.ResolveScriptableType(TextAsset.DecodeText(data).Trim());
+                case ".asset": return data == null ? typeof(ScriptableObject) : Layout.ResolveScriptableType(TextAsset.DecodeText(data).Split('(')[0].Trim());
                 default: return null;
             }
         }
 
-        /// <summary>A blank object of the asked art type, cached by path and type.</summary>
-        private static Object Placeholder(string path, Type type)
+        /// <summary>A blank object of the asked art type (see CreatePlaceholder), cached by path and type.</summary>
+        private static Object Placeholder(string path, Type type, byte[] asset)
         {
             string key = "art:" + path + "|" + type.AssemblyQualifiedName;
             Object cached;
@@ -287,7 +290,7 @@ namespace UnityEngine
             {
                 name = name.Substring(slash + 1);
             }
-            Object obj = CreatePlaceholder(name, type);
+            Object obj = CreatePlaceholder(name, type, asset);
             if (obj != null)
             {
                 s_cache[key] = obj;
@@ -295,7 +298,8 @@ namespace UnityEngine
             return obj;
         }
 
-        internal static Object CreatePlaceholder(string name, Type type)
+        /// <summary>A blank object of the type; a ScriptableObject gets the values its ".asset" file's text (asset, or null) gives.</summary>
+        internal static Object CreatePlaceholder(string name, Type type, byte[] asset)
         {
             if (type == typeof(Texture))
             {
@@ -318,6 +322,12 @@ namespace UnityEngine
             if (typeof(ScriptableObject).IsAssignableFrom(type))
             {
                 obj = ScriptableObject.CreateInstanceQuiet(type);
+                string text = asset == null ? "" : TextAsset.DecodeText(asset).Trim();
+                int open = text.IndexOf('(');
+                if (open > 0)
+                {
+                    Layout.SetFields(obj, text.Substring(open + 1, text.Length - open - 2), null, null, name, 1);
+                }
             }
             else
             {

@@ -46,7 +46,7 @@ public class BattleTests
             Assert.True(run.Shows(Nodes + "#5/NameLable label=\"Troll Bridge\""));
             Assert.True(run.Shows(Nodes + "#2/BGSps_Nor sprite=Node_Open"));
             Assert.True(run.Shows(Nodes + "#3/BGSps_Nor sprite=Node_Locked"));
-            // The stand-in's idle fight brings monsters, and the blank art's attacks still land.
+            // The stand-in's idle fight brings monsters, and the attacks land on the art's hit_start.
             run.WaitFor("UIRoot/BattleLogic(Clone)/ActorLayer/Actor#3");
             run.WaitFor("Hp progress=0.");
 

@@ -1,6 +1,7 @@
 // Stand-in for the Spine runtime plug-in (spine-csharp and spine-unity): AnimationState, Event,
-// SkeletonRenderer, SkeletonAnimation, SkeletonDataAsset. Nothing is drawn or played: the state keeps
-// the animation it is given and raises no animation event. Not Spine's code.
+// SkeletonRenderer, SkeletonAnimation, SkeletonDataAsset. Nothing is drawn: the state keeps the
+// animation it is given and its time, and raises the events the skeleton data names for that
+// animation as its time passes them. Not Spine's code.
 using UnityEngine;
 
 namespace Spine
@@ -9,21 +10,44 @@ namespace Spine
     {
         public delegate void EventDelegate(AnimationState state, int trackIndex, Spine.Event e);
 
-        // Nothing plays, so no animation event is ever raised.
-#pragma warning disable 0067
         public event EventDelegate Event;
-#pragma warning restore 0067
 
         private string mAnimationName;
         private bool mLoop;
+        private float mTime;
 
         /// <summary>
-        /// Records the animation and loop; nothing plays.
+        /// Records the animation and loop and starts its time over.
         /// </summary>
         internal void SetAnimation(int trackIndex, string animationName, bool loop)
         {
             mAnimationName = animationName;
             mLoop = loop;
+            mTime = 0;
+        }
+
+        /// <summary>
+        /// Advances the animation's time by delta seconds and raises Event for each of its events
+        /// in the data whose time is passed. Durations are not known, so the events fire once per
+        /// start, a looping animation's too.
+        /// </summary>
+        internal void Update(float delta, SkeletonDataAsset data)
+        {
+            string name = mAnimationName;
+            float last = mTime;
+            mTime += delta;
+            float now = mTime;
+            if (data == null || data.events == null || Event == null)
+            {
+                return;
+            }
+            foreach (SkeletonDataAsset.EventKey key in data.events)
+            {
+                if (key.animation == name && key.time >= last && key.time < now)
+                {
+                    Event(this, 0, new Spine.Event(key.name));
+                }
+            }
         }
 
         public override string ToString()
@@ -61,10 +85,23 @@ namespace Spine.Unity
 }
 
 /// <summary>
-/// Skeleton data: a blank placeholder asset.
+/// Skeleton data: a placeholder asset that names just its animations' events, e.g.
+/// "SkeletonDataAsset(events=[(animation=attack, name=hit_start, time=0.3)])".
 /// </summary>
 public class SkeletonDataAsset : ScriptableObject
 {
+    /// <summary>
+    /// An event of an animation at its time, in seconds from the animation's start.
+    /// </summary>
+    [System.Serializable]
+    public class EventKey
+    {
+        public string animation;
+        public string name;
+        public float time;
+    }
+
+    public EventKey[] events;
 }
 
 public class SkeletonRenderer : MonoBehaviour
@@ -108,5 +145,13 @@ public class SkeletonAnimation : SkeletonRenderer
             mAnimationName = value;
             mState.SetAnimation(0, value, loop);
         }
+    }
+
+    /// <summary>
+    /// Advances the state by the frame's time with the skeleton data's events.
+    /// </summary>
+    private void Update()
+    {
+        mState.Update(Time.deltaTime, skeletonDataAsset);
     }
 }
