@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): WWW (HTTP GET in the background, file reads). Not Unity's code.
+// Stand-in for the Unity engine (UnityEngine): WWW (HTTP GET in the background, file reads, the bundle cache). Not Unity's code.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -19,6 +19,7 @@ namespace UnityEngine
         private static readonly HttpClient s_client = CreateClient();
 
         private readonly string m_url;
+        private readonly string m_cacheFile;
         private volatile bool m_done;
         private byte[] m_bytes;
         private string m_text;
@@ -33,9 +34,15 @@ namespace UnityEngine
             return client;
         }
 
-        public WWW(string url)
+        public WWW(string url) : this(url, null)
+        {
+        }
+
+        /// <summary>Bytes that arrive without error are also kept in cacheFile, if given.</summary>
+        private WWW(string url, string cacheFile)
         {
             m_url = url ?? "";
+            m_cacheFile = cacheFile;
             if (m_url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || m_url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
             {
                 m_task = Task.Run(() => Download());
@@ -63,6 +70,7 @@ namespace UnityEngine
             try
             {
                 m_bytes = File.ReadAllBytes(path);
+                Keep();
             }
             catch (Exception e)
             {
@@ -86,6 +94,7 @@ namespace UnityEngine
                         m_error = (int)response.StatusCode + " " + response.ReasonPhrase;
                     }
                 }
+                Keep();
             }
             catch (Exception e)
             {
@@ -95,6 +104,15 @@ namespace UnityEngine
             finally
             {
                 m_done = true;
+            }
+        }
+
+        private void Keep()
+        {
+            if (m_cacheFile != null && m_error == null)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(m_cacheFile));
+                File.WriteAllBytes(m_cacheFile, m_bytes);
             }
         }
 
@@ -154,12 +172,23 @@ namespace UnityEngine
 
         public static WWW LoadFromCacheOrDownload(string url, int version)
         {
-            return new WWW(url);
+            return LoadFromCacheOrDownload(url, version.ToString());
         }
 
         public static WWW LoadFromCacheOrDownload(string url, Hash128 hash)
         {
-            return new WWW(url);
+            return LoadFromCacheOrDownload(url, hash.ToString());
+        }
+
+        /// <summary>
+        /// Unity's cache: the copy kept in PersistentData/Cache/&lt;name&gt;/&lt;version or hash&gt; is read if
+        /// there is one, else the url is fetched and kept there. As in Unity, a bundle is known by the
+        /// url's file name only, so the same bundle from another root is served from the cache too.
+        /// </summary>
+        private static WWW LoadFromCacheOrDownload(string url, string key)
+        {
+            string file = Path.Combine(Application.persistentDataPath, "Cache", Path.GetFileName(url), key);
+            return File.Exists(file) ? new WWW(file) : new WWW(url, file);
         }
     }
 }

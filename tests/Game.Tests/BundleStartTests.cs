@@ -37,6 +37,12 @@ public class BundleStartTests : IDisposable
     [Fact]
     public void NewerRemoteVersionFetchesChangedBundlesThenOpensLogin()
     {
+        // A first update (1.0.0.1, from the local bundles: nothing changed) caches its manifest,
+        // which the second one compares against.
+        using (GameRun first = new GameRun("--bundles", "--remote-version", "1.0.0.1"))
+        {
+            first.WaitFor(GameRun.Login + "SelectedSerPanel/BeginBtn");
+        }
         using (GameRun game = Start("1.0.0.2"))
         {
             game.WaitFor(UpdateNote);
