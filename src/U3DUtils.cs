@@ -147,7 +147,8 @@ public static class U3DUtils
 public static class GameObjectTools
 {
     /// <summary>
-    /// A clone of prefab under parent, at the parent's origin with scale one, and active.
+    /// A clone of prefab under parent, at the parent's origin with scale one; it keeps the prefab's
+    /// active state, as Instantiate does.
     /// </summary>
     public static GameObject InstantiateToPoint(GameObject prefab, Transform parent)
     {
@@ -155,7 +156,6 @@ public static class GameObjectTools
         go.transform.parent = parent;
         go.transform.localPosition = Vector3.zero;
         go.transform.localScale = Vector3.one;
-        go.SetActive(true);
         return go;
     }
 }

@@ -91,6 +91,9 @@ public class ArenaTests
             run.Click(List + "CloseBtn");
             run.Click(Overview + "#6/More");
             run.WaitFor(List + "TitleLable label=\"Level\"");
+            int ranked = 0;
+            run.InWorld(() => ranked = run.World.Ladder.Count);
+            Assert.Equal(ranked, run.Screen.Split('\n').Count(l => l.StartsWith(List + "scroll/grid/") && l.IndexOf('/', (List + "scroll/grid/").Length) < 0));
             Assert.Equal("LV.10", run.Label(List + "scroll/grid/prefab(Clone)/LvLabel"));
             Assert.Equal("LV.8", run.Label(List + "scroll/grid/prefab(Clone)#2/LvLabel"));
             run.Click(List + "CloseBtn");
