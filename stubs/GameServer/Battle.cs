@@ -1,10 +1,11 @@
 // Stand-in for the game server: the idle battle and the maps (jobs J10-J15). The role's map and the
 // latest map whose boss it beat; the idle fights the client plays (W2C_IDLE_ONLINE every
-// R2CfgMap.avgTime seconds while the role is in the world); the idle rewards of the time away (the
-// offline report at entry) and of a rush (free charges, then bought for R2CfgCounter diamonds); the
-// story dialogs seen; elite stages with their daily attempts. A battle is simple numbers: the role
-// wins if its battle score reaches the map's R2CfgMap.score; then each hit of its side fells the
-// target, while the other side's hits take their attack off and fell no one.
+// R2CfgMap.avgTime seconds while the role is in the world, each paying the map's gold and exp, as
+// the settings panel counts them an hour, without tips, if World.IdlePays); the idle rewards of the
+// time away (the offline report at entry) and of a rush (free charges, then bought for R2CfgCounter
+// diamonds); the story dialogs seen; elite stages with their daily attempts. A battle is simple
+// numbers: the role wins if its battle score reaches the map's R2CfgMap.score; then each hit of its
+// side fells the target, while the other side's hits take their attack off and fell no one.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -28,6 +29,12 @@ namespace GameServer
         /// <summary>When the role left the world; the next entry reports the idle fights since.</summary>
         public DateTime? IdleLeftAt;
         public System.Threading.Timer IdleTimer;
+    }
+
+    public partial class World
+    {
+        /// <summary>Whether the idle fights while online pay (the job tests' harness turns it off: the gold and exp they count stay put).</summary>
+        public bool IdlePays = true;
     }
 
     public static class Battle
@@ -68,8 +75,8 @@ namespace GameServer
             StartIdle(session);
         }
 
-        /// <summary>Pushes an idle fight every avgTime seconds of the role's map until the session leaves
-        /// the world; a role that logged out is marked away from then.</summary>
+        /// <summary>Pushes an idle fight every avgTime seconds of the role's map, with its gold and exp,
+        /// until the session leaves the world; a role that logged out is marked away from then.</summary>
         static void StartIdle(Session session)
         {
             Role role = session.Role;
@@ -97,6 +104,11 @@ namespace GameServer
                         return;
                     }
                     session.Send(new W2C_IDLE_ONLINE());
+                    if (session.World.IdlePays)
+                    {
+                        role.Give(1, Map(role.CurMapId).gold, 2);
+                        role.Give(7, Map(role.CurMapId).expr, 2);
+                    }
                     timer.Change(FightMs(role), System.Threading.Timeout.Infinite);
                 }
             });

@@ -1,6 +1,8 @@
-// Stand-in for the game server: wearing equipment on the hero and on the mercenaries (J20), and
-// working a piece (J24-J26): strengthening, rerolling its attributes, gem sockets, gems in and out,
-// and composing and decomposing gems.
+// Stand-in for the game server: wearing equipment on the hero and on the mercenaries (J20), whose
+// attributes then gain those of the pieces they wear and are pushed again; and working a piece
+// (J24-J26): strengthening, rerolling its attributes, gem sockets, gems in and out, and composing
+// and decomposing gems.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using LanveTo;
@@ -31,6 +33,24 @@ namespace GameServer
         {
             return R2ConfigBase<int, R2CfgItem>.dataMap[piece.itemId].bodyParts;
         }
+
+        /// <summary>attrs plus the attributes of the pieces the wearer (roleId) wears, as the item detail
+        /// shows them: the main ones at the strengthen level's rate, the rolled ones and the gems'.</summary>
+        public List<INFO_ATTR> WithWorn(IEnumerable<INFO_ATTR> attrs, int roleId)
+        {
+            List<INFO_ATTR> all = attrs.ToList();
+            foreach (INFO_EQUIP piece in Equips.Where(e => e.roleId == roleId))
+            {
+                R2CfgItem cfg = R2ConfigBase<int, R2CfgItem>.dataMap[piece.itemId];
+                float rate = R2ConfigBase<int, R2CfgStrengthen>.dataMap[piece.strenLv].strenRate[cfg.quality - 1];
+                all.Add(new INFO_ATTR { attrId = (byte)cfg.mainAttrID1, attrVal = (int)Math.Floor(cfg.mainAttrVal1 * rate) });
+                all.Add(new INFO_ATTR { attrId = (byte)cfg.mainAttrID2, attrVal = (int)Math.Floor(cfg.mainAttrVal2 * rate) });
+                all.AddRange(piece.rdmAttrs);
+                all.AddRange(piece.gem.Where(g => g != 0).Select(g => R2ConfigBase<int, R2CfgItem>.dataMap[g])
+                    .Select(g => new INFO_ATTR { attrId = (byte)g.mainAttrID1, attrVal = g.mainAttrVal1 }));
+            }
+            return all.Where(a => a.attrId != 0).GroupBy(a => a.attrId).Select(g => new INFO_ATTR { attrId = g.Key, attrVal = g.Sum(a => a.attrVal) }).ToList();
+        }
     }
 
     public static class Equip
@@ -39,6 +59,7 @@ namespace GameServer
         static void WearOne(Session session, C2W_WEAR_EQUIP request)
         {
             Wear(session, request.roleId, request.itemGuid);
+            session.Role.PushAttributes();
         }
 
         [Request]
@@ -48,6 +69,7 @@ namespace GameServer
             {
                 Wear(session, request.roleId, guid);
             }
+            session.Role.PushAttributes();
         }
 
         static void Wear(Session session, int roleId, int guid)
@@ -69,10 +91,18 @@ namespace GameServer
             {
                 piece.roleId = 0;
                 session.Send(new W2C_TAKEOFF_EQUIP { roleId = request.roleId, itemGuid = piece.itemGuid });
+                if (request.roleId == session.Role.Id)
+                {
+                    session.Role.PushAttributes();
+                }
+                else
+                {
+                    Mercenaries.PushAttrs(session.Role, request.roleId);
+                }
             }
         }
 
-        /// <summary>A mercenary's equipment (career = its slot): op 1 wears the piece, 2 takes it off; the changed pieces come back as a bag update.</summary>
+        /// <summary>A mercenary's equipment (career = its slot): op 1 wears the piece, 2 takes it off; the changed pieces come back as a bag update, then its attributes.</summary>
         [Request]
         static void MercenarySlot(Session session, C2W_MERCENARY_SLOT_EQUIP request)
         {
@@ -91,6 +121,7 @@ namespace GameServer
                 piece.roleId = 0;
             }
             session.Send(new W2C_EQUIP_BAG_UPDATE { op = 2, upArray = changed.Where(e => e != null).ToList() });
+            Mercenaries.PushAttrs(session.Role, request.career);
         }
 
         /// <summary>Raises a piece's strengthen level for crystals (item 10001) and gold, at the costs TransformWindow shows.</summary>

@@ -1,8 +1,9 @@
 // Stand-in for the game server: the role's mercenaries (job J28). Each mercenary's stars and skill
 // order; the three slots, one per career (the mercenary in it, fighting or resting, its battle
-// score and attributes: R2CfgMercenary attrs and extraAttrs times the star's multiplier); star-ups
-// paid from the item bag (R2CfgMercenaryUpgrade id*100 + next star); and the medal rush (two
-// hours of the current map's medals).
+// score and attributes: R2CfgMercenary attrs and extraAttrs times the star's multiplier, plus the
+// pieces worn in that slot, pushed again when they change); star-ups paid from the item bag
+// (R2CfgMercenaryUpgrade id*100 + next star); and the medal rush (two hours of the current map's
+// medals).
 using System.Collections.Generic;
 using System.Linq;
 using LanveTo;
@@ -80,17 +81,28 @@ namespace GameServer
                 .Select(s => short.Parse(s.Split(',')[0])).ToList();
         }
 
-        static List<INFO_ATTR> Attrs(Mercenary merc)
+        static List<INFO_ATTR> Attrs(Role role, Mercenary merc)
         {
             float rate = s_starRate[merc.Star];
-            return merc.Config.attrs.Concat(merc.Config.extraAttrs ?? new List<string>()).Select(a => a.Split(','))
-                .Select(a => new INFO_ATTR { attrId = byte.Parse(a[0]), attrVal = (int)(int.Parse(a[1]) * rate) }).ToList();
+            return role.WithWorn(merc.Config.attrs.Concat(merc.Config.extraAttrs ?? new List<string>()).Select(a => a.Split(','))
+                .Select(a => new INFO_ATTR { attrId = byte.Parse(a[0]), attrVal = (int)(int.Parse(a[1]) * rate) }), merc.Config.career);
         }
 
         /// <summary>The battle score: the sum of the attributes.</summary>
-        static int Score(Mercenary merc)
+        static int Score(Role role, Mercenary merc)
         {
-            return Attrs(merc).Sum(a => a.attrVal);
+            return Attrs(role, merc).Sum(a => a.attrVal);
+        }
+
+        /// <summary>Pushes the attributes of the mercenary in the career's slot, then the slots (after its equipment changes).</summary>
+        public static void PushAttrs(Role role, int career)
+        {
+            Mercenary merc = role.Mercenaries.FirstOrDefault(m => m.Id == role.MercSlots[career - 1]);
+            if (merc != null)
+            {
+                role.Push(new W2C_MERCENARY_ATTR { attrs = Attrs(role, merc), btScore = Score(role, merc), career = (byte)career });
+            }
+            SendSlots(role);
         }
 
         static void SendList(Role role)
@@ -110,7 +122,7 @@ namespace GameServer
                 Mercenary merc = role.Mercenaries.FirstOrDefault(m => m.Id == role.MercSlots[i]);
                 slots.Add(merc == null
                     ? new INFO_MERCENARY_SLOT { career = (byte)(i + 1) }
-                    : new INFO_MERCENARY_SLOT { career = (byte)(i + 1), mercenaryId = merc.Id, state = role.MercSlotStates[i], btScore = Score(merc), attrs = Attrs(merc) });
+                    : new INFO_MERCENARY_SLOT { career = (byte)(i + 1), mercenaryId = merc.Id, state = role.MercSlotStates[i], btScore = Score(role, merc), attrs = Attrs(role, merc) });
             }
             role.Push(new W2C_MERCENARY_SLOT_LIST { slots = slots });
         }
@@ -170,7 +182,7 @@ namespace GameServer
             int slot = merc.Config.career - 1;
             if (role.MercSlots[slot] == merc.Id)
             {
-                role.Push(new W2C_MERCENARY_ATTR { attrs = Attrs(merc), btScore = Score(merc), career = (byte)(slot + 1) });
+                role.Push(new W2C_MERCENARY_ATTR { attrs = Attrs(role, merc), btScore = Score(role, merc), career = (byte)(slot + 1) });
             }
             SendList(role);
             SendSlots(role);

@@ -1,6 +1,7 @@
 // Stand-in for the game server: the role's attributes and its currency and experience changes
-// (job J5). Attributes are simple numbers from the role's career and level; every change of gold,
-// diamonds or experience is kept in the role and pushed to its session if it is logged in.
+// (job J5). Attributes are simple numbers from the role's career and level, plus those of the pieces
+// the hero wears; every change of gold, diamonds or experience is kept in the role and pushed to its
+// session if it is logged in, and so are new attributes after a level-up or an equipment change.
 using System.Collections.Generic;
 using System.Linq;
 using LanveTo;
@@ -13,7 +14,7 @@ namespace GameServer
         /// <summary>Primary stats gained a level (strength, agility, intellect, stamina) by career 1-3.</summary>
         static readonly int[][] s_growth = { new[] { 3, 1, 1, 2 }, new[] { 1, 3, 1, 2 }, new[] { 1, 1, 3, 2 } };
 
-        /// <summary>The role's attributes (AttrEnum ids) from its career and level.</summary>
+        /// <summary>The role's attributes (AttrEnum ids) from its career and level, and its hero's pieces.</summary>
         public List<INFO_ATTR> Attributes()
         {
             int[] growth = s_growth[(Career - 1) % 3];
@@ -34,7 +35,7 @@ namespace GameServer
             {
                 list.Add(new INFO_ATTR { attrId = (byte)attrs[i, 0], attrVal = attrs[i, 1] });
             }
-            return list;
+            return WithWorn(list, Id);
         }
 
         public int Attribute(AttrEnum id)
@@ -81,8 +82,14 @@ namespace GameServer
             Push(new W2C_EXPR_UPDATE { expr = Exp, lv = Lv, op = op, val = val });
             if (Lv != oldLv)
             {
-                Push(new W2C_ROLE_ATTR { btScore = BattleScore(), attrs = Attributes() });
+                PushAttributes();
             }
+        }
+
+        /// <summary>Pushes the role's attributes (after they change).</summary>
+        public void PushAttributes()
+        {
+            Push(new W2C_ROLE_ATTR { btScore = BattleScore(), attrs = Attributes() });
         }
 
         /// <summary>Sends msg to the role's session if it is logged in.</summary>

@@ -95,6 +95,11 @@ public class BagTests
             run.WaitFor(Slots + "Equip1/Icon sprite=equip_21501");
             Assert.True(run.Shows(Slots + "Equip4/Icon sprite=equip_21204"));
             Assert.Equal(new short[] { 21501, 21302, 21403, 21204, 21105, 21106, 21107 }, run.Role.Worn[run.Role.Id].Select(e => e.itemId).OrderBy(Part));
+
+            // The hero's attack shown has the legendary sword's [190-285] in it.
+            run.Click(GameRun.Windows + "EquipWindow/Attributes/MoreAttributeBtn");
+            run.WaitFor(GameRun.Windows + "AttrDetailWindow/AttrList/gridObject/AttrDetailItem(Clone)#17/m_oValue1Label label=\"" + run.Role.Attribute(AttrEnum.ATTR_ATT_MIN) + "\"");
+            Assert.True(run.Role.Attribute(AttrEnum.ATTR_ATT_MIN) > 190);
         }
     }
 

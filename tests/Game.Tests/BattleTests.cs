@@ -40,6 +40,7 @@ public class BattleTests
     {
         using (GameRun run = Open("ida"))
         {
+            run.World.IdlePays = true;
             Assert.True(run.Shows(Battle + "SceneName label=\"Forest Edge\""));
             Assert.True(run.Shows("[ffd700]Now fighting on Forest Edge.[-]"));
             Assert.True(run.Shows(Nodes + "/NameLable label=\"Forest Edge\""));
@@ -49,6 +50,9 @@ public class BattleTests
             // The stand-in's idle fight brings monsters, and the blank art's attacks still land.
             run.WaitFor("UIRoot/BattleLogic(Clone)/ActorLayer/Actor#3");
             run.WaitFor("Hp progress=0.");
+            // Each idle fight pays the map's gold and exp.
+            run.WaitFor(Battle + "ExpProgress progress=0.");
+            Assert.True(run.Role.Gold > 100000);
 
             run.Click(Battle + "MapPanel/ShowChapterListBtn");
             string chapters = Battle + "MapPanel/chapterListPanel/scroll/Grid/ChapterListItem(Clone)";

@@ -52,6 +52,8 @@ public sealed class GameRun : IDisposable
         Server = server ?? new StandInServer(0, 0);
         if (m_ownsServer)
         {
+            // Idle fights pay only where a test asks, so the gold and exp the tests count stay put.
+            Server.World.IdlePays = false;
             Server.Start();
         }
         ProcessStartInfo start = new ProcessStartInfo("dotnet")
