@@ -223,9 +223,9 @@ public class AttrData
     }
 
     /// <summary>
-    /// Career 1 gets the attack range from AttConvert at indexes 0 and 1 plus the PR bonus at index
-    /// 2. Other careers get only one entry, the PR bonus. Example: value 10 on career 1 gives
-    /// attack 20 and 10, PR 10.
+    /// Career 1 gets the attack range from AttConvert, low to high (ATT_MIN at index 1, ATT_MAX at
+    /// index 0), plus the PR bonus at index 2. Other careers get only one entry, the PR bonus.
+    /// Example: value 10 on career 1 gives attack 10~20, PR 10.
     /// </summary>
     public static string GetStrengthDes(int value, int careerID)
     {
@@ -237,7 +237,7 @@ public class AttrData
         // reorder both together.
         if (careerID == 1)
         {
-            sb.Append(LanguageRead.TextById("Basic_223", _attList[0].Value, _attList[1].Value));
+            sb.Append(LanguageRead.TextById("Basic_223", _attList[1].Value, _attList[0].Value));
             sb.Append(",");
             sb.Append(LanguageRead.TextById("Basic_224", _attList[2].Value));
         }
@@ -262,7 +262,7 @@ public class AttrData
         List<SingleAtt> _attList = AttConvert(careerID, new SingleAtt() { Key = AttrEnum.ATTR_AGI , Value = value });
         if (careerID == 2)
         {
-            sb.Append(LanguageRead.TextById("Basic_223", _attList[0].Value, _attList[1].Value));
+            sb.Append(LanguageRead.TextById("Basic_223", _attList[1].Value, _attList[0].Value));
             sb.Append(",");
             sb.Append(LanguageRead.TextById("Basic_225", _attList[2].Value));
         }
@@ -286,7 +286,7 @@ public class AttrData
         List<SingleAtt> _attList = AttConvert(careerID, new SingleAtt() { Key = AttrEnum.ATTR_INT , Value = value });
         if (careerID == 3)
         {
-            sb.Append(LanguageRead.TextById("Basic_223", _attList[0].Value, _attList[1].Value));
+            sb.Append(LanguageRead.TextById("Basic_223", _attList[1].Value, _attList[0].Value));
             sb.Append(",");
             sb.Append(LanguageRead.TextById("Basic_226", _attList[2].Value));
         }

@@ -1,7 +1,7 @@
 // Stand-in for the game server: wearing equipment on the hero and on the mercenaries (J20), whose
 // attributes then gain those of the pieces they wear and are pushed again; and working a piece
-// (J24-J26): strengthening, rerolling its attributes, gem sockets, gems in and out, and composing
-// and decomposing gems.
+// (J24-J26): strengthening, rerolling its attributes, gem sockets, gems in and out (a worn piece's
+// wearer gets its attributes pushed again after a change), and composing and decomposing gems.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -124,6 +124,19 @@ namespace GameServer
             Mercenaries.PushAttrs(session.Role, request.career);
         }
 
+        /// <summary>Pushes the new attributes of the hero or the mercenary that wears piece, if one does (after the piece changes).</summary>
+        static void PushWearer(Role role, INFO_EQUIP piece)
+        {
+            if (piece.roleId == role.Id)
+            {
+                role.PushAttributes();
+            }
+            else if (piece.roleId != 0)
+            {
+                Mercenaries.PushAttrs(role, piece.roleId);
+            }
+        }
+
         /// <summary>Raises a piece's strengthen level for crystals (item 10001) and gold, at the costs TransformWindow shows.</summary>
         [Request]
         static void Strengthen(Session session, C2W_STRENGTHEN_EQUIP request)
@@ -144,6 +157,7 @@ namespace GameServer
             role.AddGold(-gold, 2);
             piece.strenLv++;
             session.Send(new W2C_STRENGTHEN_EQUIP { itemGuid = piece.itemGuid, strenLv = piece.strenLv });
+            PushWearer(role, piece);
         }
 
         /// <summary>
@@ -198,6 +212,7 @@ namespace GameServer
                 piece.rdmAttrs = rolled;
             }
             session.Send(new W2C_SAVE_REFRESH_ATTR { equip = piece, isEnd = 1 });
+            PushWearer(role, piece);
         }
 
         /// <summary>Opens the next of 4 sockets: the first for level x 1000 gold, the others for items 10013, 10014, 10015.</summary>
@@ -228,6 +243,7 @@ namespace GameServer
             {
                 piece.gem[socket] = request.itemId;
                 session.Send(new W2C_GEM_ON { equip = piece });
+                PushWearer(session.Role, piece);
             }
         }
 
@@ -241,6 +257,7 @@ namespace GameServer
                 piece.gem.Add(0);
                 session.Role.Give(request.itemId, 1, 2);
                 session.Send(new W2C_GEM_OFF { equip = piece });
+                PushWearer(session.Role, piece);
             }
         }
 

@@ -1,9 +1,9 @@
 // Stand-in for the game server: the role's mercenaries (job J28). Each mercenary's stars and skill
 // order; the three slots, one per career (the mercenary in it, fighting or resting, its battle
 // score and attributes: R2CfgMercenary attrs and extraAttrs times the star's multiplier, plus the
-// pieces worn in that slot, pushed again when they change); star-ups paid from the item bag
-// (R2CfgMercenaryUpgrade id*100 + next star); and the medal rush (two hours of the current map's
-// medals).
+// pieces worn in that slot and what the primaries give, pushed again when they change); star-ups
+// paid from the item bag (R2CfgMercenaryUpgrade id*100 + next star); and the medal rush (two hours
+// of the current map's medals).
 using System.Collections.Generic;
 using System.Linq;
 using LanveTo;
@@ -84,8 +84,8 @@ namespace GameServer
         static List<INFO_ATTR> Attrs(Role role, Mercenary merc)
         {
             float rate = s_starRate[merc.Star];
-            return role.WithWorn(merc.Config.attrs.Concat(merc.Config.extraAttrs ?? new List<string>()).Select(a => a.Split(','))
-                .Select(a => new INFO_ATTR { attrId = byte.Parse(a[0]), attrVal = (int)(int.Parse(a[1]) * rate) }), merc.Config.career);
+            return Role.WithPrimaries(role.WithWorn(merc.Config.attrs.Concat(merc.Config.extraAttrs ?? new List<string>()).Select(a => a.Split(','))
+                .Select(a => new INFO_ATTR { attrId = byte.Parse(a[0]), attrVal = (int)(int.Parse(a[1]) * rate) }), merc.Config.career), merc.Config.career);
         }
 
         /// <summary>The battle score: the sum of the attributes.</summary>

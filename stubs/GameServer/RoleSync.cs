@@ -1,7 +1,8 @@
 // Stand-in for the game server: the role's attributes and its currency and experience changes
 // (job J5). Attributes are simple numbers from the role's career and level, plus those of the pieces
-// the hero wears; every change of gold, diamonds or experience is kept in the role and pushed to its
-// session if it is logged in, and so are new attributes after a level-up or an equipment change.
+// the hero wears and what the primaries give; every change of gold, diamonds or experience is kept
+// in the role and pushed to its session if it is logged in, and so are new attributes after a
+// level-up or an equipment change.
 using System.Collections.Generic;
 using System.Linq;
 using LanveTo;
@@ -14,7 +15,7 @@ namespace GameServer
         /// <summary>Primary stats gained a level (strength, agility, intellect, stamina) by career 1-3.</summary>
         static readonly int[][] s_growth = { new[] { 3, 1, 1, 2 }, new[] { 1, 3, 1, 2 }, new[] { 1, 1, 3, 2 } };
 
-        /// <summary>The role's attributes (AttrEnum ids) from its career and level, and its hero's pieces.</summary>
+        /// <summary>The role's attributes (AttrEnum ids) from its career and level, its hero's pieces and its primaries.</summary>
         public List<INFO_ATTR> Attributes()
         {
             int[] growth = s_growth[(Career - 1) % 3];
@@ -24,7 +25,7 @@ namespace GameServer
             int[,] attrs =
             {
                 { (int)AttrEnum.ATTR_STR, str }, { (int)AttrEnum.ATTR_AGI, agi }, { (int)AttrEnum.ATTR_INT, intel },
-                { (int)AttrEnum.ATTR_STA, sta }, { (int)AttrEnum.ATTR_HP, maxHp }, { (int)AttrEnum.ATTR_MAXHP, maxHp },
+                { (int)AttrEnum.ATTR_STA, sta }, { (int)AttrEnum.ATTR_HP, maxHp }, { (int)AttrEnum.ATTR_MAXHP, 100 },
                 { (int)AttrEnum.ATTR_MP, maxMp }, { (int)AttrEnum.ATTR_MAXMP, maxMp }, { (int)AttrEnum.ATTR_ATT_MIN, main * 2 },
                 { (int)AttrEnum.ATTR_ATT_MAX, main * 3 }, { (int)AttrEnum.ATTR_ARM, 5 * Lv }, { (int)AttrEnum.ATTR_PR, 5 * Lv },
                 { (int)AttrEnum.ATTR_MR, 5 * Lv }, { (int)AttrEnum.ATTR_HIT, 100 + Lv }, { (int)AttrEnum.ATTR_DOD, 10 + Lv },
@@ -35,7 +36,16 @@ namespace GameServer
             {
                 list.Add(new INFO_ATTR { attrId = (byte)attrs[i, 0], attrVal = attrs[i, 1] });
             }
-            return WithWorn(list, Id);
+            return WithPrimaries(WithWorn(list, Id), Career);
+        }
+
+        /// <summary>attrs plus what each primary among them gives the career by the client's rule
+        /// (AttrData.AttConvert: stamina's 10 max HP a point among them), as the attribute sheets describe it.</summary>
+        public static List<INFO_ATTR> WithPrimaries(List<INFO_ATTR> attrs, int career)
+        {
+            IEnumerable<INFO_ATTR> given = attrs.SelectMany(a => AttrData.AttConvert(career, new SingleAtt { Key = (AttrEnum)a.attrId, Value = a.attrVal }))
+                .Select(g => new INFO_ATTR { attrId = (byte)g.Key, attrVal = (int)g.Value });
+            return attrs.Concat(given).GroupBy(a => a.attrId).Select(g => new INFO_ATTR { attrId = g.Key, attrVal = g.Sum(a => a.attrVal) }).ToList();
         }
 
         public int Attribute(AttrEnum id)

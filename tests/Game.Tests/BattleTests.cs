@@ -185,18 +185,18 @@ public class BattleTests
     [Fact]
     public void J15_AnEliteStageIsLostABeatenOneSweptAndAnAttemptAdded()
     {
-        using (GameRun run = Open("oli", role => { role.EliteMaxMapId = 104; role.EliteSweepMapId = 103; role.EliteTimes = 2; }))
+        using (GameRun run = Open("oli", role => { role.EliteMaxMapId = 105; role.EliteSweepMapId = 103; role.EliteTimes = 2; }))
         {
             Fast(run);
             run.Click(Battle + "MapPanel/showEliteBtn");
-            run.WaitFor(Nodes + "#4/BGSps_Elite sprite=EliteNode_Open");
+            run.WaitFor(Nodes + "#5/BGSps_Elite sprite=EliteNode_Open");
             Assert.True(run.Shows(Nodes + "#3/BGSps_Elite sprite=EliteNode_Pass"));
             Assert.True(run.Shows(Battle + "MapPanel/EliteTimes/TimesLable label=\"2\""));
 
             // The open stage is fought; its boss is too strong, and the result shows after the fight.
-            run.Click(Nodes + "#4");
-            run.WaitFor("Boar King[-] (Lv.4) joins the battle");
-            run.WaitFor(GameRun.Windows + "EliteFail/Icon sprite=Boss_1104_Unopened");
+            run.Click(Nodes + "#5");
+            run.WaitFor("Bridge Troll[-] (Lv.5) joins the battle");
+            run.WaitFor(GameRun.Windows + "EliteFail/Icon sprite=Boss_1105_Unopened");
             Assert.True(run.Shows("[ffd700]Defeat. [-]"));
             run.Click(GameRun.Windows + "EliteFail/CloseBtn");
 
@@ -215,7 +215,7 @@ public class BattleTests
             run.Click(GameRun.Confirm);
             run.WaitFor(Battle + "MapPanel/EliteTimes/TimesLable label=\"1\"");
             Assert.Equal(1, run.Role.ItemCount(10021));
-            Assert.Equal(104, run.Role.EliteMaxMapId);
+            Assert.Equal(105, run.Role.EliteMaxMapId);
         }
     }
 }

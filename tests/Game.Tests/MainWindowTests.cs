@@ -140,6 +140,10 @@ public class MainWindowTests
             Assert.True(run.Shows(rows + "#2/m_oValue1Label label=\"" + run.Role.Attribute(AttrEnum.ATTR_STR) + "\""));
             Assert.True(run.Shows(rows + "#11/m_oText1Label label=\"Max HP\""));
             Assert.True(run.Shows(rows + "#11/m_oValue1Label label=\"" + run.Role.Attribute(AttrEnum.ATTR_MAXHP) + "\""));
+            int strength = run.Role.Attribute(AttrEnum.ATTR_STR);
+            Assert.Equal("(Attack +" + strength + "~" + strength * 2 + ",Physical Resist +" + strength + ")", run.Label(rows + "#3/m_oText2Label"));
+            Assert.True(run.Shows(rows + "#27/m_oText1Label label=\"Critical\""));
+            Assert.StartsWith("(At level 1: critical chance +", run.Label(rows + "#28/m_oText2Label"));
         }
     }
 

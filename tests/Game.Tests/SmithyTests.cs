@@ -100,17 +100,22 @@ public class SmithyTests
     [Fact]
     public void J24_TheSmithyStrengthensAPieceForCrystalsAndGold()
     {
-        using (GameRun run = GameRun.Open("smithc", GameRun.Town + "Schmied"))
+        using (GameRun run = GameRun.Open("smithc", GameRun.Town + "Schmied", role => role.Wear(role.Equips.Single(e => e.itemId == 21501), role.Id)))
         {
             run.Click(GameRun.Windows + "CommonPopWindow/Type1/Type1Btn");
-            run.WaitFor(GameRun.Windows + "TransfChsWindow/ScrollView/tab2Object/EquipChooseItem(Clone)/LeftBg/Icon sprite=equip_21501");
-            run.Click(GameRun.Windows + "TransfChsWindow/ScrollView/tab2Object/EquipChooseItem(Clone)/GetBtn");
+            run.WaitFor(GameRun.Windows + "TransfChsWindow/ScrollView/tab1Object/EquipChooseItem(Clone)/LeftBg/Icon sprite=equip_21501");
+            run.Click(GameRun.Windows + "TransfChsWindow/ScrollView/tab1Object/EquipChooseItem(Clone)/GetBtn");
             run.WaitFor(Transform + "BottomObj1/JinbiLabel label=\"[00dd1f]100000[ffffff]/600\"");
             Assert.True(run.Shows(Transform + "BottomObj1/JinhuaLabel label=\"[00dd1f]60[ffffff]/4\""));
 
+            int score = run.Role.BattleScore();
             run.Click(Transform + "BottomObj1/StrenthBtn");
             run.WaitFor(Transform + "Contain1/NameBg/StrengthLv label=\"+1\"");
             Assert.True(run.Shows(Transform + "BottomObj1/JinbiLabel label=\"[00dd1f]99400[ffffff]/3394\""));
+            // The worn sword's wearer gets its new attributes at once: their rises show as tips.
+            run.WaitFor(GameRun.Tip + " label=\"[24d100]Max Attack +");
+            Assert.True(run.Role.BattleScore() > score);
+            Assert.Contains("Tips: Battle Score  +" + (run.Role.BattleScore() - score), run.LogText());
             Assert.Equal(1, Sword(run).strenLv);
             Assert.Equal(56, run.Role.ItemCount(10001));
         }
