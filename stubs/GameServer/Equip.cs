@@ -49,7 +49,13 @@ namespace GameServer
                 all.AddRange(piece.gem.Where(g => g != 0).Select(g => R2ConfigBase<int, R2CfgItem>.dataMap[g])
                     .Select(g => new INFO_ATTR { attrId = (byte)g.mainAttrID1, attrVal = g.mainAttrVal1 }));
             }
-            return all.Where(a => a.attrId != 0).GroupBy(a => a.attrId).Select(g => new INFO_ATTR { attrId = g.Key, attrVal = g.Sum(a => a.attrVal) }).ToList();
+            return Summed(all);
+        }
+
+        /// <summary>One attribute for each id (but 0), the sum of attrs of that id, in the order the ids first come.</summary>
+        static List<INFO_ATTR> Summed(IEnumerable<INFO_ATTR> attrs)
+        {
+            return attrs.Where(a => a.attrId != 0).GroupBy(a => a.attrId).Select(g => new INFO_ATTR { attrId = g.Key, attrVal = g.Sum(a => a.attrVal) }).ToList();
         }
     }
 
@@ -91,14 +97,7 @@ namespace GameServer
             {
                 piece.roleId = 0;
                 session.Send(new W2C_TAKEOFF_EQUIP { roleId = request.roleId, itemGuid = piece.itemGuid });
-                if (request.roleId == session.Role.Id)
-                {
-                    session.Role.PushAttributes();
-                }
-                else
-                {
-                    Mercenaries.PushAttrs(session.Role, request.roleId);
-                }
+                PushWearer(session.Role, request.roleId);
             }
         }
 
@@ -124,16 +123,16 @@ namespace GameServer
             Mercenaries.PushAttrs(session.Role, request.career);
         }
 
-        /// <summary>Pushes the new attributes of the hero or the mercenary that wears piece, if one does (after the piece changes).</summary>
-        static void PushWearer(Role role, INFO_EQUIP piece)
+        /// <summary>Pushes the new attributes of the wearer (roleId: the hero, a mercenary's career, or 0 for none) after its pieces change.</summary>
+        static void PushWearer(Role role, int roleId)
         {
-            if (piece.roleId == role.Id)
+            if (roleId == role.Id)
             {
                 role.PushAttributes();
             }
-            else if (piece.roleId != 0)
+            else if (roleId != 0)
             {
-                Mercenaries.PushAttrs(role, piece.roleId);
+                Mercenaries.PushAttrs(role, roleId);
             }
         }
 
@@ -157,7 +156,7 @@ namespace GameServer
             role.AddGold(-gold, 2);
             piece.strenLv++;
             session.Send(new W2C_STRENGTHEN_EQUIP { itemGuid = piece.itemGuid, strenLv = piece.strenLv });
-            PushWearer(role, piece);
+            PushWearer(role, piece.roleId);
         }
 
         /// <summary>
@@ -212,7 +211,7 @@ namespace GameServer
                 piece.rdmAttrs = rolled;
             }
             session.Send(new W2C_SAVE_REFRESH_ATTR { equip = piece, isEnd = 1 });
-            PushWearer(role, piece);
+            PushWearer(role, piece.roleId);
         }
 
         /// <summary>Opens the next of 4 sockets: the first for level x 1000 gold, the others for items 10013, 10014, 10015.</summary>
@@ -243,7 +242,7 @@ namespace GameServer
             {
                 piece.gem[socket] = request.itemId;
                 session.Send(new W2C_GEM_ON { equip = piece });
-                PushWearer(session.Role, piece);
+                PushWearer(session.Role, piece.roleId);
             }
         }
 
@@ -257,7 +256,7 @@ namespace GameServer
                 piece.gem.Add(0);
                 session.Role.Give(request.itemId, 1, 2);
                 session.Send(new W2C_GEM_OFF { equip = piece });
-                PushWearer(session.Role, piece);
+                PushWearer(session.Role, piece.roleId);
             }
         }
 

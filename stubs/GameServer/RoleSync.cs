@@ -45,7 +45,7 @@ namespace GameServer
         {
             IEnumerable<INFO_ATTR> given = attrs.SelectMany(a => AttrData.AttConvert(career, new SingleAtt { Key = (AttrEnum)a.attrId, Value = a.attrVal }))
                 .Select(g => new INFO_ATTR { attrId = (byte)g.Key, attrVal = (int)g.Value });
-            return attrs.Concat(given).GroupBy(a => a.attrId).Select(g => new INFO_ATTR { attrId = g.Key, attrVal = g.Sum(a => a.attrVal) }).ToList();
+            return Summed(attrs.Concat(given));
         }
 
         public int Attribute(AttrEnum id)
