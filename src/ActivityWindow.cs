@@ -109,8 +109,8 @@ public class ActivityWindow : WindowBase
             return;
         }
 
-        // Existing children are refilled in order and only the shortfall is instantiated. The list
-        // must have at least as many entries as there are existing children.
+        // Existing children are refilled in order and only the shortfall is instantiated. Existing
+        // children beyond the end of the list are hidden.
         int index = topWrapContent.transform.childCount;
 
         #region 已经实例化的
@@ -118,7 +118,8 @@ public class ActivityWindow : WindowBase
         {
             GameObject tmp = topWrapContent.transform.GetChild(i).gameObject;
             ActivityTopItem item = tmp.GetComponent<ActivityTopItem>();
-            item.gameObject.SetActive(true);
+            item.gameObject.SetActive(i < topList.Count);
+            if (i >= topList.Count) continue;
 
             item.ShowUI(topList[i]);
 
@@ -274,7 +275,8 @@ public class ActivityWindow : WindowBase
         {
             GameObject tmp = bottomGrid.transform.GetChild(i).gameObject;
             ActivityBottomItem item = tmp.GetComponent<ActivityBottomItem>();
-            item.gameObject.SetActive(true);
+            item.gameObject.SetActive(i < bottomList.Count);
+            if (i >= bottomList.Count) continue;
 
             item.ShowUI(bottomList[i]);
 
