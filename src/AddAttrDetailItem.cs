@@ -16,7 +16,7 @@ public class AddAttrDetailItem : MonoBehaviour
 		// object, because GetComponent returns null without one and the next line would throw.
 		UIPanel uiRootBg = GetComponent<UIPanel>();
 		float max = uiRootBg.GetViewSize().y;
-		gridObject.transform.position = new Vector3(0f, max * 0.36f, 0f);
+		gridObject.transform.position = uiRootBg.transform.TransformPoint(new Vector3(0f, max * 0.36f, 0f));
 	}
 	
 	void Start () 
