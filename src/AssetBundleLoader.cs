@@ -124,8 +124,8 @@ public class AssetBundleLoader
                 for (int i = 0; i < assetNames.Length; i++)
                 {
                     // Keys are file names without their folders. Two assets in one bundle with the
-                    // same file name make Add throw.
-                    res.Assets.Add(PathUtil.GetFileName(assetNames[i]), ab.LoadAsset(assetNames[i]));
+                    // same file name share one key, and the last one loaded is kept.
+                    res.Assets[PathUtil.GetFileName(assetNames[i])] = ab.LoadAsset(assetNames[i]);
                 }
                 yield return null;
                 m_loadedNum++;
