@@ -157,14 +157,17 @@ public class AssetBundleMgr : MonoBehaviour,IAssetMgr
         m_waittingQueue.Enqueue(() =>
         {
             AssetBundleLoader loader = new AssetBundleLoader(this);
+            Dictionary<string, int> requestCounts = new Dictionary<string, int>();
             for (int i = 0; i < pathlist.Length; i++)
             {
                 string bundleName = PathUtil.GetAssetBundleName(pathlist[i]);
                 string[] dependencies = m_assetBundleManifest.GetAllDependencies(bundleName);
                 for (int j = 0; j < dependencies.Length; j++)
                 {
+                    CountRequest(requestCounts, dependencies[j]);
                     LoadAsset(dependencies[j], loader);
                 }
+                CountRequest(requestCounts, bundleName);
                 LoadAsset(bundleName, loader);
             }
 
@@ -173,7 +176,13 @@ public class AssetBundleMgr : MonoBehaviour,IAssetMgr
                 foreach (KeyValuePair<string, AssetBundleResource> kv in dic)
                 {
                     if (m_assetbundleDic.ContainsKey(kv.Key)) LoggerHelper.Warning(string.Format("重复加载：{0}", kv.Key), false);
-                    else m_assetbundleDic.Add(kv.Key, kv.Value);
+                    else
+                    {
+                        m_assetbundleDic.Add(kv.Key, kv.Value);
+                        // A bundle requested several times in this batch holds one reference per request.
+                        int count;
+                        if (requestCounts.TryGetValue(kv.Key, out count)) kv.Value.ReferenceCount = count;
+                    }
                 }
 
                 if (loaded != null) loaded();
@@ -189,6 +198,13 @@ public class AssetBundleMgr : MonoBehaviour,IAssetMgr
         WaitAndDo();
     }
     
+    static void CountRequest(Dictionary<string, int> counts, string path)
+    {
+        int count;
+        counts.TryGetValue(path, out count);
+        counts[path] = count + 1;
+    }
+
     void WaitAndDo()
     {
         if (!m_isPreloaded) return;
