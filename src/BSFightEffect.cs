@@ -176,8 +176,8 @@ public sealed class BSFightEffect : BattleStateWaitForTime
 			msg += LanguageRead.TextById("battle1016", BSFightRound.CurrentRound, m_targetInfo.Hurter.ColorName, LanguageRead.TextById(buffConfig.lanNameID), m_infoEffect.val);
 			break;
 		case BattleEffect.EFFECT_LSS_HEAL_MP:
-			// Mp goes down while the floating number shows a positive value.
-			m_targetInfo.Hurter.Mp -= m_infoEffect.val;
+			// Mp goes up and the floating number shows the same positive value.
+			m_targetInfo.Hurter.Mp += m_infoEffect.val;
 			Singleton<HurtNumManager>.Instance.ShowHurtNum(m_targetInfo.Hurter, HurtType.MP, m_infoEffect.val);
 			buffConfig = DictionaryExtend.Get<int, R2CfgBuff>(R2ConfigBase<int, R2CfgBuff>.dataMap, (int)m_infoEffect.round);
 			msg += LanguageRead.TextById("battle1019", BSFightRound.CurrentRound, m_targetInfo.Hurter.ColorName, m_infoEffect.val);
