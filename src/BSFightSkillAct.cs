@@ -103,7 +103,7 @@ public sealed class BSFightSkillAct : BattleStateConcurrentContainer
 	
 	public void Event(Spine.AnimationState state, int trackIndex, Spine.Event e)
 	{
-		if(e.ToString() == "hit_start")
+		if(!m_hitStart && e.ToString() == "hit_start")
 		{
 			HurtEffects();
 		}
