@@ -53,10 +53,6 @@ public class BattleLogic : MonoBehaviour
     {
         m_instance = this;
 
-        // Handlers are registered before the scene is built, so a message arriving in the first
-        // frames can reach code that uses m_sceneMgr while it is still null.
-        RegeditMsg();
-
         BattleCamera = transform.FindChild("BattleCamera").gameObject;
         BattleViewCamera = BattleCamera.GetComponent<Camera>();
 
@@ -92,6 +88,10 @@ public class BattleLogic : MonoBehaviour
         // Every new Actor gets its own HP bar and shadow through CreateActor, which runs only when
         // an actor is created, not when a pooled one is reused.
         GameObjectPool.Instance.RegisterTransform(m_actorLayer.FindChild("Actor"), CreateActor);
+
+        // Handlers are registered only after the scene and pools are built, so no message can
+        // reach code that uses m_sceneMgr while it is still null.
+        RegeditMsg();
 
 
         if (PlayerPrefs.HasKey("BattleSpeed"))
@@ -427,7 +427,7 @@ public class BattleLogic : MonoBehaviour
             Singleton<GameData>.Instance.mapdata.LatestMapID = m_lastMapData.LatestMapID;
             // Turns the stored absolute deadline back into a remaining stay. Example: stored
             // deadline 1000 at time 940 gives 60 seconds.
-            Singleton<GameData>.Instance.mapdata.SetMaxStay((int)(TimeKit.currentTimestamp() - m_lastMapData.TimeStamp));
+            Singleton<GameData>.Instance.mapdata.SetMaxStay((int)(m_lastMapData.TimeStamp - TimeKit.currentTimestamp()));
             m_lastMapData = null;
             m_sceneMgr.UpdateMapData();
 
