@@ -65,6 +65,7 @@ public class CustomWrapPanel : MonoBehaviour
     {
         foreach (var item in mChildren)
         {
+            item.gameObject.SetActive(false);
             mChildrenCatch.Enqueue(item);
         }
         mChildren.Clear();
@@ -147,7 +148,7 @@ public class CustomWrapPanel : MonoBehaviour
             Debug.Log("sdddddd");
         }
         // Throws if mChildren is empty, because First is null.
-        while (mChildren.First.Value.realindex > 0 && mChildrenCatch.Count > 0)
+        while (mChildren.First.Value.realindex > minIndex && mChildrenCatch.Count > 0)
         {
             var t = mChildrenCatch.Dequeue();
             t.gameObject.SetActive(true);
@@ -249,19 +250,23 @@ public class CustomWrapPanel : MonoBehaviour
                 var t = mChildren.First;
                 for (int i = 0; i < mChildren.Count; i++)
                 {
+                    var t_n = t.Next;
                     Transform t1 = t.Value.mtransform;
                     float relative = t1.localPosition.x - center.x;
+                    // Items past the left half-extent move to the end with the index after the
+                    // current last one.
                     if (relative < -extents)
                     {
-                        Vector3 po = t1.localPosition;
-                        po.x += viewSize;
-                        relative = po.x - center.x;
-                        // Reads the neighbor's index; throws for the first node, which has no
-                        // Previous.
-                        int last = t.Previous.Value.realindex;
+                        int last = mChildren.Last.Value.realindex + 1;
                         if (minIndex == maxIndex || (minIndex <= last && last <= maxIndex))
                         {
-                            t1.localPosition = po;
+                            t.Value.UpdateItem(last);
+                            setPosition(mChildren.Last.Value, t.Value, false);
+                            t_n = t.Next;
+                            var tempValue = t.Value;
+                            mChildren.AddLast(tempValue);
+                            mChildren.Remove(t);
+                            mCalculatedExtends = false;
                         }
                         else
                         {
@@ -270,20 +275,23 @@ public class CustomWrapPanel : MonoBehaviour
                     }
                     else if (relative > extents)
                     {
-                        Vector3 po = t1.localPosition;
-                        po.x -= viewSize;
-                        relative = po.x - center.x;
-                        int last = t.Next.Value.realindex;
+                        int last = mChildren.First.Value.realindex - 1;
                         if (minIndex == maxIndex || (minIndex <= last && last <= maxIndex))
                         {
-                            t1.localPosition = po;
+                            t.Value.UpdateItem(last);
+                            setPosition(mChildren.First.Value, t.Value, true);
+                            t_n = t.Next;
+                            var tempValue = t.Value;
+                            mChildren.AddFirst(tempValue);
+                            mChildren.Remove(t);
+                            mCalculatedExtends = false;
                         }
                         else
                         {
                             canmove = false;
                         }
                     }
-                    t = t.Next;
+                    t = t_n;
                 }
             }
             else
@@ -374,7 +382,7 @@ public class CustomWrapPanel : MonoBehaviour
     //跟targ对比设置cur的位置，用于循环列表的时候 保持item的位置与真实显示的一致
     public void setPosition(CustomWrapPanelItemBase targ, CustomWrapPanelItemBase cur, bool isfront)
     {
-        // Both branches adjust only y, even for horizontal lists.
+        // Horizontal lists adjust x and vertical lists adjust y.
         Vector3 po = targ.mtransform.localPosition;
         if (isfront)
         {
@@ -383,7 +391,7 @@ public class CustomWrapPanel : MonoBehaviour
             float p2 = GetpivotValue(cur.pivot);
             if (mHorizontal)
             {
-                po.y -= (targ.itemsize * p1 + cur.itemsize * p2);
+                po.x -= (targ.itemsize * p1 + cur.itemsize * p2);
             }
             else
             {
@@ -399,7 +407,7 @@ public class CustomWrapPanel : MonoBehaviour
             float p2 = (1.0f - GetpivotValue(cur.pivot));
             if (mHorizontal)
             {
-                po.y += (targ.itemsize * p1 + cur.itemsize * p2);
+                po.x += (targ.itemsize * p1 + cur.itemsize * p2);
             }
             else
             {
