@@ -168,6 +168,10 @@ public class EquipChooseItem : MonoBehaviour {
                 attrValueCostumeList.Add(equipData.iINTValue);
                 attrValueCostumeList.Add(equipData.iSTAValue);
             }
+            else
+            {
+                m_bExchange = false;
+            }
         }
 
         int value = 0;
