@@ -152,12 +152,14 @@ public class EquipDetailItem : MonoBehaviour
 
         EquipSoulData equipSoulData = null;
         // equipSign picks the data source: 1 is the player's own soul list, 2 is the friend being
-        // viewed. Any other value, such as the chat view's 3, leaves equipSoulData null and the
-        // next line then dereferences it.
+        // viewed. Any other value, such as the chat view's 3, leaves equipSoulData null and no
+        // popup is shown.
         if (Singleton<GameData>.Instance.equipSign == 1)
             equipSoulData = Singleton<GameData>.Instance.equipSoulListData.m_equipSoulListData[m_iBodyType];
         else if (Singleton<GameData>.Instance.equipSign == 2)
             equipSoulData = Singleton<GameData>.Instance.friendData.FindEquipSoulData(m_iBodyType);
+        if (equipSoulData == null)
+            return;
 
         //读取配置表
         int iSoulId = m_iBodyType * 100 + equipSoulData.lv;
