@@ -90,7 +90,8 @@ public class EquipWindow : WindowBase
 
     void UpdateMercEquipUIHandel(params object[] par)
     {
-        ShowMercenaryState();
+        if (m_eRoleType != RoleType.Hero)
+            ShowMercenaryState();
         SetAttrVal(m_eRoleType);
     }
 
