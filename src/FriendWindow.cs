@@ -321,6 +321,10 @@ public class FriendWindow : WindowBase
             FriendListItem item = this.m_tab1List[i].GetComponent<FriendListItem>();
             item.SetData(serverData.list[i]);
         }
+        if (this.BtnDeleteConfirm.activeSelf)
+        {
+            this.ShowFriendDelete();
+        }
 
         scrollView.ResetPosition();
     }
@@ -392,7 +396,11 @@ public class FriendWindow : WindowBase
             case "CleanUp":
                 // The local copy is emptied first so the list redraws empty straight away, then
                 // the server is asked to clear it.
-                GameData.GetMsg<W2C_FRIEND_REQ_LIST>().list.Clear();
+                W2C_FRIEND_REQ_LIST reqList = GameData.GetMsg<W2C_FRIEND_REQ_LIST>();
+                if (reqList != null)
+                {
+                    reqList.list.Clear();
+                }
                 this.UpdateFriendRequests();
                 FriendLogic.Instance.ReqFriendClearReqs();
                 break;
@@ -440,7 +448,7 @@ public class FriendWindow : WindowBase
             return;
         }
         W2C_FRIEND_LIST friendList = GameData.GetMsg<W2C_FRIEND_LIST>();
-        if (CheckPlayerIn(friendList.list, playerID))
+        if (friendList != null && CheckPlayerIn(friendList.list, playerID))
         {
             TipsManager.Instance.ShowTips(LanguageRead.TextById("friend012"), R2Color.Red);
         }
@@ -449,7 +457,7 @@ public class FriendWindow : WindowBase
             W2C_FRIEND_REQ_LIST requestList = GameData.GetMsg<W2C_FRIEND_REQ_LIST>();
             // A player who already sent us a request is accepted directly instead of being sent a
             // new request.
-            if (CheckPlayerIn(requestList.list, playerID))
+            if (requestList != null && CheckPlayerIn(requestList.list, playerID))
             {
                 FriendLogic.Instance.ReqFriendAccept(playerID);
             }
