@@ -69,7 +69,7 @@ public class GameObjectPool : Singleton<GameObjectPool>
                 // must build their content.
                 if (item.Item == null)//for grid or line
                 {
-                    go = new GameObject();
+                    go = new GameObject(name);
                 }
                 else 
                 {
