@@ -267,6 +267,7 @@ public class GuideManager : Singleton<GuideManager>
             R2CfgGuideSteps info = steps[0];   //取组的第一个条件判断是否启动
             if (triggerType == (TriggerType)info.TriggerType && info.Trigger_Conditon == condition && !_curGuideGroup.Contains(key))
             {
+                _curNormalGroups = new List<R2CfgGuideSteps>();
                 for (int i = 0; i < steps.Count; ++i)
                 {
                     R2CfgGuideSteps stepInfo = steps[i];
