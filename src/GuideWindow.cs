@@ -121,6 +121,7 @@ public class GuideWindow : WindowBase
                     U3DUtils.ChangeLabelColor(_Root, "FunctionOpen/Label", new Color(80/255.0f, 32/255.0f, 5/255.0f));
 
                     GameObject _close = _Root.Find("FunctionOpen/Close").gameObject;
+                    UIEventListener.Get(_close).onClick -= OnClickEnd;
                     UIEventListener.Get(_close).onClick += OnClickEnd;
                 }
                 else
@@ -340,9 +341,10 @@ public class GuideWindow : WindowBase
                 GuideManager.Instance.EndCurGuideStep();
                 if (button != null && _StepInfo.GuideType == 0)
                 {
-                    GameObject flashObj = button.transform.Find("FlashEffect").gameObject;
+                    Transform flashTrans = button.transform.Find("FlashEffect");
 
-                    GameObject.DestroyImmediate(flashObj);
+                    if (flashTrans != null)
+                        GameObject.DestroyImmediate(flashTrans.gameObject);
                     UIEventListener.Get(button.gameObject).onClick -= OnClickEnd;
                 }
             });
@@ -389,9 +391,10 @@ public class GuideWindow : WindowBase
         {
             if (button != null && _StepInfo.GuideType == 0)
             {
-                GameObject buttonObj = button.transform.Find("FlashEffect").gameObject;
+                Transform flashTrans = button.transform.Find("FlashEffect");
 
-                GameObject.DestroyImmediate(buttonObj);
+                if (flashTrans != null)
+                    GameObject.DestroyImmediate(flashTrans.gameObject);
 
                 // Unsubscribing matters because the real button outlives this window; otherwise a
                 // later click would end a step again.
