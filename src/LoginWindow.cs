@@ -514,9 +514,14 @@ public class ServerListManager : MonoBehaviour {
 		if (string.IsNullOrEmpty (www.error))
 		{
 			
-			var serList = JsonMapper.ToObject<ServerList>(www.text);
-			
-			Singleton<GameData>.Instance.loginData.serverList = serList;	
+			try {
+				var serList = JsonMapper.ToObject<ServerList>(www.text);
+				
+				Singleton<GameData>.Instance.loginData.serverList = serList;
+			}
+			catch (Exception e) {
+				TipsManager.Instance.ShowTips(e.Message, R2Color.Red);
+			}
 		}
 		else {
 
@@ -606,8 +611,9 @@ public class ServerListPanel : MonoBehaviour {
 	
 	public void Show()
 	{	
-		// Group items are built only once, on the first Show, from the list loaded at that moment.
-		if(!hasInit)
+		// Group items are built only once, on the first Show with a loaded list, from that list.
+		var loadedList = Singleton<GameData>.Instance.loginData.serverList;
+		if(!hasInit && loadedList != null && loadedList.groups != null)
         {
 			hasInit = true;
 			InitGroup();
@@ -700,8 +706,6 @@ public class ServerListPanel : MonoBehaviour {
 	void InitGroup()
 	{
 
-		// This fails if serverList or its groups is null, for example when the download failed and
-		// nothing had been loaded before.
 		for (int i = 0, imax = Singleton<GameData>.Instance.loginData.serverList.groups.Count (); i < imax; i++) {
 
 			var item = GameObjectTools.InstantiateToPoint(GroupPrefab, catchPar).GetComponent<GroupItem>();
