@@ -368,7 +368,7 @@ public class MailWrapPanel : MonoBehaviour
                 mChildren.Remove(item);
                 mChildrenCatch.Enqueue(item);
             }
-            if (FirstNode.List == null) Debug.Log("first");
+            if (FirstNode.List == null) { Debug.Log("first"); FirstNode = null; }
             if (LatestNode.List == null) Debug.Log("Latest");
             mScroll.InvalidateBounds();
             mScroll.RestrictWithinBounds(true, false, true);
