@@ -202,7 +202,7 @@ public class MapPanel : MonoBehaviour
     void loadedPrefab(GameObject obj)
     {
         // The panel may be destroyed before the async load finishes.
-        if (ItemPoint == null)
+        if (ItemPoint == null || EliteMapItemList.Count != 0)
             return;
         for (int i = 0; i < 5; i++)
         {
