@@ -64,8 +64,9 @@ public class MaterialList : MonoBehaviour {
         }
         else
         {
-            // Adds slot 0 again on every call without extras.
-            ItemList.Add(prefab.GetComponent<MaterialItem>());
+            // Adds slot 0 only if no slot exists yet.
+            if (ItemList.Count == 0)
+                ItemList.Add(prefab.GetComponent<MaterialItem>());
            
             ItemList[0].Show(commonmeda, medal);
             ItemList[0].gameObject.SetActive(true);
