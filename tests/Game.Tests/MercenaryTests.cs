@@ -100,4 +100,20 @@ public class MercenaryTests
             Assert.Equal(6, run.Role.ItemCount(10033));
         }
     }
+
+    [Fact]
+    public void J28_StarUpWithExactlyTheMaterialsIsAllowed()
+    {
+        using (GameRun run = OpenMercWindow("mercd", role => role.Take(10087, 30)))
+        {
+            run.Click(Item1 + "MoreBtn");
+            run.Click(Detail + "starUpBtn");
+            Assert.True(run.Shows(Starup + "offset/materialList/prefab/CountLable label=\"[24d100]50[-]/50\""));
+
+            run.Click(Starup + "EnsureBtn");
+            run.WaitFor(Detail + "stars/2 sprite=star");
+            Assert.Equal(2, run.Role.Mercenaries.First().Star);
+            Assert.Equal(0, run.Role.ItemCount(10087));
+        }
+    }
 }
