@@ -203,25 +203,25 @@ public class EquipBagData : PackData, IComparable
         Dictionary<int, AttrData> dicScore = Singleton<GameData>.Instance.attrDictionary;
 
 		//静态数据计算的总战力
-		int basicScore = str * dicScore[1].iAttrPerScore
-			+ agi * dicScore[2].iAttrPerScore
-			+ intell * dicScore[3].iAttrPerScore
-			+ sta * dicScore[4].iAttrPerScore;
+		int basicScore = iSTRValueBase * dicScore[1].iAttrPerScore
+			+ iAGIValueBase * dicScore[2].iAttrPerScore
+			+ iINTValueBase * dicScore[3].iAttrPerScore
+			+ iSTAValueBase * dicScore[4].iAttrPerScore;
 
         int randomScore = 0;
         // When the second main attribute is absent, only the first is scored. If id1 is 0 while
         // id2 is nonzero, randomScore stays 0.
         if (iMainAttrId2 == 0)
         {
-            // Uses the strengthened main values, since dataSet already overwrote them with the
-            // rate applied.
-            randomScore = iMainAttrId1Val * dicScore[iMainAttrId1].iAttrPerScore;
+            // Uses the item's unstrengthened main values; the strengthening rate is applied
+            // below.
+            randomScore = equpVo.mainAttrVal1 * dicScore[iMainAttrId1].iAttrPerScore;
 		}
 		else if(iMainAttrId1 != 0)
         {
             
-			randomScore = iMainAttrId1Val * dicScore[iMainAttrId1].iAttrPerScore
-				+ iMainAttrId2Val * dicScore[iMainAttrId2].iAttrPerScore;
+			randomScore = equpVo.mainAttrVal1 * dicScore[iMainAttrId1].iAttrPerScore
+				+ equpVo.mainAttrVal2 * dicScore[iMainAttrId2].iAttrPerScore;
 		}
 
 		//首次战力

@@ -109,8 +109,11 @@ public class SmithyTests
             Assert.True(run.Shows(Transform + "BottomObj1/JinhuaLabel label=\"[00dd1f]60[ffffff]/4\""));
 
             int score = run.Role.BattleScore();
+            Assert.True(run.Shows(Transform + "Contain1/GradeBg/Value label=\"1800\""));
             run.Click(Transform + "BottomObj1/StrenthBtn");
             run.WaitFor(Transform + "Contain1/NameBg/StrengthLv label=\"+1\"");
+            // The piece's score applies the strengthening rate once.
+            Assert.True(run.Shows(Transform + "Contain1/GradeBg/Value label=\"1942\""));
             Assert.True(run.Shows(Transform + "BottomObj1/JinbiLabel label=\"[00dd1f]99400[ffffff]/3394\""));
             // The worn sword's wearer gets its new attributes at once: their rises show as tips.
             run.WaitFor(GameRun.Tip + " label=\"[24d100]Max Attack +");
