@@ -89,16 +89,20 @@ public class RankingListPanel : WindowBase
 		}
 		else
 		{
-			// Later refreshes reuse the rows, so a list of more than fifty entries would overrun
-			// RankingItemList.
-			for (int i = 0; i < GameData.Instance.rangkingData.RankingDic[mType].list.Count; i++)
+			// Later refreshes reuse the rows; rows beyond the list length are hidden.
+			for (int i = 0; i < RankingItemList.Count; i++)
 			{
+				bool inList = i < GameData.Instance.rangkingData.RankingDic[mType].list.Count;
+				RankingItemList[i].gameObject.SetActive(inList);
+				if (!inList)
+					continue;
 				if (GameData.Instance.rangkingData.RankingDic[mType].list[i].pid == GameData.Instance.playerData.iAccId)
 				{
 					myRank = (i + 1).ToString();
 				}
 				RankingItemList[i].Show(mType, i, GameData.Instance.rangkingData.RankingDic[mType].list[i]);
 			}
+			grid.Reposition();
 		}
 
 		// myRank is cleared only in Show, so a refresh may keep a rank from an earlier result.
