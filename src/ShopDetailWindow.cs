@@ -41,7 +41,7 @@ public class ShopDetailWindow : WindowBase
         _shopItem = shopItem;
         _indexNum = indexNum;
         _shopType = shopType;
-        // itemInfo is checked here but used later without a check in the attribute branch.
+        // itemInfo is checked here and again before the attribute branch.
         if (itemInfo != null)
         {
             // 名字
@@ -86,6 +86,10 @@ public class ShopDetailWindow : WindowBase
         }
         U3DUtils.ChangeSprite(_Root, "TypeIcon", costIcon);
 
+        if (itemInfo == null)
+        {
+            return;
+        }
         // 道具
         if (itemInfo.typeID == 1)
         {
