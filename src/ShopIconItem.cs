@@ -39,6 +39,10 @@ public class ShopIconItem : MonoBehaviour
             // only activates the button and does not re-add it.
             UIEventListener.Get(_btnObj).onClick -= OnBtnClick;
         }
+        if (_itemInfo == null)
+        {
+            return;
+        }
         // Equipment shows its level from the equipment atlas; other items show their count from
         // the package atlas.
         if (_itemInfo.typeID == 1)
