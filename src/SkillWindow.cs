@@ -184,9 +184,9 @@ public class SkillUpgradeDetail : MonoBehaviour
         CurSkillLv.text = "LV." + skill.level;
         CurSkllName.text = LanguageRead.TextById(skill.skillBase.lanNameID);
 
-        // Unlike the list items, the level is used as is, so a level-0 skill needs a row at
-        // skillId * 100.
-        OBRANOR.Config.R2CfgSkillLevel cfgLevel = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgSkillLevel>.dataMap.Get(skill.skillBase.skillId * 100 + skill.level);
+        // As in the list items, level 0 falls back to the level 1 row so the MP and description
+        // still resolve.
+        OBRANOR.Config.R2CfgSkillLevel cfgLevel = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgSkillLevel>.dataMap.Get(skill.skillBase.skillId * 100 + Mathf.Max(1, skill.level));
         CurSkillMP.text = "MP:" + cfgLevel.mp;
         CurSkilldes.text = LanguageRead.TextById(cfgLevel.lanDescID);
         OBRANOR.Config.R2CfgSkillLevel cfg;
