@@ -186,6 +186,10 @@ using System.Linq;
 
 			if(num == 0)
 			{
+				for(int i = 0; i < count; ++i)
+				{
+					_itemObjs[i].SetActive(false);
+				}
 				return;
 			}
 
