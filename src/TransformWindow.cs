@@ -22,6 +22,9 @@ public class TransformWindow : WindowBase
 	//属性选择内容(-1未解锁道具,0,未选择道具,1选择道具,-2禁用道具)
 	int[] m_attrChoose = new int[4]; 
 
+	// 属性勾选框的初始位置
+	List<Vector3> m_checkPositions = new List<Vector3>();
+
 	AttrPreviewData m_attrPreviewData = null;
 	byte m_endRound;
 	byte m_totalRound;
@@ -1084,12 +1087,14 @@ public class TransformWindow : WindowBase
 		toggle4.value = false;
 		toggles.Add (toggle4);
 
-		List<Vector3> vec3s = new List<Vector3>();
-		vec3s.Clear();
-		vec3s.Add(toggle1.transform.localPosition);
-		vec3s.Add(toggle2.transform.localPosition);
-		vec3s.Add(toggle3.transform.localPosition);
-		vec3s.Add(toggle4.transform.localPosition);
+		List<Vector3> vec3s = m_checkPositions;
+		if(vec3s.Count == 0)
+		{
+			vec3s.Add(toggle1.transform.localPosition);
+			vec3s.Add(toggle2.transform.localPosition);
+			vec3s.Add(toggle3.transform.localPosition);
+			vec3s.Add(toggle4.transform.localPosition);
+		}
 
 		List<string> attrName = new List<string>();
 		attrName.Clear();
