@@ -61,11 +61,15 @@ public class UICameraAdjustor : MonoBehaviour {
         // Example: 1080 by 1920 gives about 1.0, so nothing changes; a 1920 by 1080 screen gives
         // about 0.32 of the width.
         float screenRatio = standard_width / standard_height * Screen.height / Screen.width;
-        // Taller screens keep their current rect; it is never reset to full width.
+        // Taller screens use the full width.
         if (screenRatio < 1)
         {
             // The viewport is centered, with equal bars on both sides.
             camera.rect = new Rect(0.5f - screenRatio / 2f, 0f, screenRatio, 1.0f);
+        }
+        else
+        {
+            camera.rect = new Rect(0f, 0f, 1f, 1f);
         }
     }
 }
