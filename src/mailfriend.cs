@@ -82,9 +82,9 @@ public class MailFriendItem : MonoBehaviour
             Name_off.text = data.name;
 
             status.text = LanguageRead.TextById("friend006");
-            // This text is overwritten on the next line with a fixed 1.
-            SetDateTime(data.lastLogout);
+            // A fixed 1 is the default; SetDateTime replaces it with the computed duration.
             status_off.text = LanguageRead.TextById("friend007", 1);
+            SetDateTime(TimeKit.currentTimestamp() - data.lastLogout);
 
             //在线状态
             Name.gameObject.SetActive(data.lastLogout == 0);
@@ -137,23 +137,15 @@ public class MailFriendItem : MonoBehaviour
 
     private void SetDateTime(int second)
     {
-        // Only the largest nonzero unit is shown. For example, 90000 seconds is 1 day 1 hour, so
-        // it shows 1. A value of 0 leaves the text unchanged.
+        // Whole days are shown, and anything under a day shows 1. For example, 90000 seconds is
+        // 1 day 1 hour, so it shows 1. A value of 0 leaves the text unchanged.
         TimeSpan time = TimeSpan.FromSeconds(second);
 
         if (time.Days > 0)
         {
             status_off.text = LanguageRead.TextById("friend007", time.Days);
         }
-        else if (time.Hours > 0)
-        {
-            status_off.text = LanguageRead.TextById("friend007", time.Hours);
-        }
-        else if (time.Minutes > 0)
-        {
-            status_off.text = LanguageRead.TextById("friend007", time.Minutes);
-        }
-        else if (time.Seconds > 0)
+        else if (time.TotalSeconds > 0)
         {
             status_off.text = LanguageRead.TextById("friend007", 1);
         }
@@ -196,8 +188,12 @@ public class MailFriendsListPanel : MonoBehaviour
     {
        WriteMailPanel script = NGUITools.FindInParents<WriteMailPanel>(gameObject);
 
-       // This assumes an item was checked. If ChosedItem is null, mdata throws.
-       script.UpdateReciver(MailFriendItem.ChosedItem.mdata);
+       // The recipient changes only when a shown item is currently checked.
+       MailFriendItem chosed = MailFriendItem.ChosedItem;
+       if (chosed != null && chosed.gameObject.activeInHierarchy && chosed.CheckBox.value)
+       {
+           script.UpdateReciver(chosed.mdata);
+       }
 
        ClosePanel();
     }

@@ -170,6 +170,13 @@ public class FriendsMailTests
             Assert.Contains("Choose a recipient first", run.Line(GameRun.Tip));
             Assert.True(run.Shows(Write + "SendBtn"));
 
+            // Confirming with no friend checked closes the list and leaves the recipient unchosen.
+            run.Click(Write + "ChoseFriend");
+            Assert.True(run.Shows(Write + "FriendPanel/scroll/grid/prefab(Clone)#2/Off/status_off label=\"Offline 2 days\""));
+            run.Click(Write + "FriendPanel/DeterminBtn");
+            Assert.False(run.Shows(Write + "FriendPanel"));
+            Assert.True(run.Shows(Write + "NameLable label=\"Choose a friend\""));
+
             run.Click(Write + "ChoseFriend");
             run.Click(Write + "FriendPanel/scroll/grid/prefab(Clone)#2/CheckBox");
             run.Click(Write + "FriendPanel/DeterminBtn");
