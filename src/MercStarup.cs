@@ -79,7 +79,7 @@ public class MercStarup : MonoBehaviour
 	/// </summary>
 	bool checkMaterialCount()
 	{
-        bool cannot = false;
+        bool enough = false;
         if(m_merc.curstar >= 5)
         {
             return false;
@@ -87,8 +87,8 @@ public class MercStarup : MonoBehaviour
         // Upgrade config key is mercenaryID*100 + the next star, the row MaterialList shows.
         OBRANOR.Config.R2CfgMercenaryUpgrade UpgradeData = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgMercenaryUpgrade>.dataMap.Get(m_merc.mercBase.mercenaryID*100 + m_merc.curstar + 1);
         // The medal check uses item 10087 and requires at least the configured amount.
-        cannot = UpgradeData.medal <= Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID(10087);
-        if(cannot && UpgradeData.otherRes != null)
+        enough = UpgradeData.medal <= Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID(10087);
+        if(enough && UpgradeData.otherRes != null)
         {
             for (int i = 0; i < UpgradeData.otherRes.Count; i++)
             {
@@ -97,14 +97,14 @@ public class MercStarup : MonoBehaviour
                 string[] res = UpgradeData.otherRes[i].Split(',');
                 int id = int.Parse(res[0]);
                 int num = int.Parse(res[1]);
-                cannot = num <= Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID((short)id);
-                if (!cannot)
+                enough = num <= Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID((short)id);
+                if (!enough)
                 {
                     break;
                 }
             }
         }
-        return cannot;   
+        return enough;   
 	}
 
 	MercenaryInfo m_merc;
