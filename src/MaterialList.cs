@@ -17,7 +17,7 @@ public class MaterialList : MonoBehaviour {
         // Config key is mercId * 100 + next level, e.g. merc 12 at level 4 uses 1205.
         R2CfgMercenaryUpgrade mercenary = DictionaryExtend.Get(R2CfgMercenaryUpgrade.dataMap, mercId * 100 + lv + 1);
         int medal = mercenary.medal;
-        int commonmeda = 10087;
+        int medalId = Singleton<GameData>.Instance.medalID;
         foreach (var orgin in ItemList)
         {
             orgin.gameObject.SetActive(false);
@@ -51,7 +51,7 @@ public class MaterialList : MonoBehaviour {
 
                 if (i == 0)
                 {
-                    ItemList[i].Show(commonmeda, medal);
+                    ItemList[i].Show(medalId, medal);
                 }
                 else
                 {
@@ -68,7 +68,7 @@ public class MaterialList : MonoBehaviour {
             if (ItemList.Count == 0)
                 ItemList.Add(prefab.GetComponent<MaterialItem>());
            
-            ItemList[0].Show(commonmeda, medal);
+            ItemList[0].Show(medalId, medal);
             ItemList[0].gameObject.SetActive(true);
         }
     }
