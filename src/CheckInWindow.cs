@@ -214,25 +214,25 @@ public class CheckInWindow : WindowBase
 
         if (!OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.ContainsKey(itemId)) return;
         OBRANOR.Config.R2CfgItem item = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get(itemId);
-        UILabel label1 = tipsGo.transform.FindChild("Label1").GetComponent<UILabel>();
+        UILabel nameLabel = tipsGo.transform.FindChild("Label1").GetComponent<UILabel>();
         // Ids below 20000 show name and count; higher ids show a level-prefixed name and the
         // description instead of a count.
         if (itemId < 20000)
         {
-            label1.text = LanguageRead.TextById(item.lanNameID);
+            nameLabel.text = LanguageRead.TextById(item.lanNameID);
         }
         else
         {
-            label1.text = string.Format(LanguageRead.TextById("sign17"), item.lv) + "  " + LanguageRead.TextById(item.lanNameID);
+            nameLabel.text = string.Format(LanguageRead.TextById("sign17"), item.lv) + "  " + LanguageRead.TextById(item.lanNameID);
         }
-        UILabel label2 = tipsGo.transform.FindChild("Label2").GetComponent<UILabel>();
+        UILabel detailLabel = tipsGo.transform.FindChild("Label2").GetComponent<UILabel>();
         if (itemId < 20000)
         {
-            label2.text = "X" + num;
+            detailLabel.text = "X" + num;
         }
         else
         {
-            label2.text = LanguageRead.TextById(item.lanDescID);
+            detailLabel.text = LanguageRead.TextById(item.lanDescID);
         }
     }
 

@@ -126,16 +126,16 @@ public class DeftNumsWindow : WindowBase
                 goldSprite = "Diamond_s";
 
                 // The diamond cost is a flat 20 per reroll, so 50 rerolls cost 1000.
-                int num1 = 20 * m_defNum;
+                int diamondCost = 20 * m_defNum;
                 long idef1 = Singleton<GameData>.Instance.playerData.iDiamond;
-                if (num1 > idef1)
+                if (diamondCost > idef1)
                 {
-                    goldString = "[dd0000]" + idef1 + "[ffffff]/" + (num1);
+                    goldString = "[dd0000]" + idef1 + "[ffffff]/" + (diamondCost);
                     m_bDiamondSign = false;
                 }
                 else
                 {
-                    goldString = "[00dd1f]" + idef1 + "[ffffff]/" + (num1);
+                    goldString = "[00dd1f]" + idef1 + "[ffffff]/" + (diamondCost);
                     m_bDiamondSign = true;
                 }
                 break;

@@ -111,15 +111,15 @@ public class SmeltItemsWindow : WindowBase
 		// Classification must run before the counts are read, or the labels show the lists as they
 		// were after the last classify.
 		Singleton<PackLogic>.Instance.EquipSmeltClassify();
-		UILabel component = base.transform.FindChild("Other/Frame1/Num1Label").GetComponent<UILabel>();
-		component.text = "X" + Singleton<GameData>.Instance.equipWhiteKeyList.Count;
-		UILabel component2 = base.transform.FindChild("Other/Frame2/Num2Label").GetComponent<UILabel>();
-		component2.text = "X" + Singleton<GameData>.Instance.equipGreenKeyList.Count;
-		UILabel component3 = base.transform.FindChild("Other/Frame3/Num3Label").GetComponent<UILabel>();
-		component3.text = "X" + Singleton<GameData>.Instance.equipBlueKeyList.Count;
-		UILabel component4 = base.transform.FindChild("Other/Frame4/Num4Label").GetComponent<UILabel>();
-		component4.text = "X" + Singleton<GameData>.Instance.equipPurpleKeyList.Count;
-		UILabel component5 = base.transform.FindChild("Other/Frame5/Num5Label").GetComponent<UILabel>();
-		component5.text = "X" + Singleton<GameData>.Instance.equipOrangeKeyList.Count;
+		UILabel whiteNumLabel = base.transform.FindChild("Other/Frame1/Num1Label").GetComponent<UILabel>();
+		whiteNumLabel.text = "X" + Singleton<GameData>.Instance.equipWhiteKeyList.Count;
+		UILabel greenNumLabel = base.transform.FindChild("Other/Frame2/Num2Label").GetComponent<UILabel>();
+		greenNumLabel.text = "X" + Singleton<GameData>.Instance.equipGreenKeyList.Count;
+		UILabel blueNumLabel = base.transform.FindChild("Other/Frame3/Num3Label").GetComponent<UILabel>();
+		blueNumLabel.text = "X" + Singleton<GameData>.Instance.equipBlueKeyList.Count;
+		UILabel purpleNumLabel = base.transform.FindChild("Other/Frame4/Num4Label").GetComponent<UILabel>();
+		purpleNumLabel.text = "X" + Singleton<GameData>.Instance.equipPurpleKeyList.Count;
+		UILabel orangeNumLabel = base.transform.FindChild("Other/Frame5/Num5Label").GetComponent<UILabel>();
+		orangeNumLabel.text = "X" + Singleton<GameData>.Instance.equipOrangeKeyList.Count;
 	}
 }

@@ -46,24 +46,24 @@ public class UIRenderQueueCtrl : MonoBase
         // Walks from the end, so the last renderer gets the lowest queue. Neighbours with equal
         // old queues share a value; each difference adds 1. Old queues [3000, 3000, 3100], with
         // start 3000 and offset 0, become [3002, 3002, 3001].
-        for (int num2 = rendererList.Count - 1; num2 >= 0; num2--)
+        for (int rendererIndex = rendererList.Count - 1; rendererIndex >= 0; rendererIndex--)
         {
-            int num3 = num2 - 1;
-            if (num3 >= 0)
+            int previousIndex = rendererIndex - 1;
+            if (previousIndex >= 0)
             {
-                if (rendererList[num2].material.renderQueue != rendererList[num3].material.renderQueue)
+                if (rendererList[rendererIndex].material.renderQueue != rendererList[previousIndex].material.renderQueue)
                 {
-                    rendererList[num2].material.renderQueue = startQueue + startOffset + num;
+                    rendererList[rendererIndex].material.renderQueue = startQueue + startOffset + num;
                     num++;
                 }
                 else
                 {
-                    rendererList[num2].material.renderQueue = startQueue + startOffset + num;
+                    rendererList[rendererIndex].material.renderQueue = startQueue + startOffset + num;
                 }
             }
             else
             {
-                rendererList[num2].material.renderQueue = startQueue + startOffset + num;
+                rendererList[rendererIndex].material.renderQueue = startQueue + startOffset + num;
             }
         }
     }
