@@ -110,7 +110,7 @@ public class SmeltWindow : WindowBase
 			}
 			if (Singleton<GameData>.Instance.equipSmeltKeyList.Count != 0)
 			{
-				bool flag = false;
+				bool hasTopQuality = false;
 				for (int i = 0; i < Singleton<GameData>.Instance.equipSmeltKeyList.Count; i++)
 				{
 					EquipBagData equipBagData = Singleton<GameData>.Instance.equipBagListData.m_equipBagListData[Singleton<GameData>.Instance.equipSmeltKeyList[i]];
@@ -118,11 +118,11 @@ public class SmeltWindow : WindowBase
 					// to ask for confirmation first.
 					if (equipBagData.iQuality == 5)
 					{
-						flag = true;
+						hasTopQuality = true;
 						break;
 					}
 				}
-				if (flag)
+				if (hasTopQuality)
 				{
 					Singleton<MsgBoxMgr>.Instance.ShowConfirmBox(ConfirmBoxID.Smelt, LanguageRead.TextById("EquipSmelting1005"), LanguageRead.TextById("EquipSmelting1008"), (bool ok) =>
 					{
@@ -149,8 +149,8 @@ public class SmeltWindow : WindowBase
 			if (Singleton<GameData>.Instance.playerData.iDiamond >= m_needDiamondNum)
 			{
 				Singleton<PackLogic>.Instance.SendMakeNormalGet(1);
-				GameObject gameObject = base.transform.FindChild("PopContain").gameObject;
-				gameObject.SetActive(false);
+				GameObject popContain = base.transform.FindChild("PopContain").gameObject;
+				popContain.SetActive(false);
 			}
 			else
 			{
@@ -160,8 +160,8 @@ public class SmeltWindow : WindowBase
 		case "PopCancel":
 		case "PopCloseBtn":
 		{
-			GameObject gameObject2 = base.transform.FindChild("PopContain").gameObject;
-			gameObject2.SetActive(false);
+			GameObject popContain = base.transform.FindChild("PopContain").gameObject;
+			popContain.SetActive(false);
 			break;
 		}
 		case "Contain2RefreshBtn":
@@ -177,8 +177,8 @@ public class SmeltWindow : WindowBase
 			}
 			else
 			{
-				GameObject gameObject4 = base.transform.FindChild("PopContain").gameObject;
-				gameObject4.SetActive(true);
+				GameObject popContain = base.transform.FindChild("PopContain").gameObject;
+				popContain.SetActive(true);
 			}
 			break;
 		case "Contain2MakeBtn":
@@ -194,16 +194,16 @@ public class SmeltWindow : WindowBase
 			{
 				break;
 			}
-			GameObject gameObject3 = base.transform.FindChild("Contain3/ItemsScrollView").gameObject;
+			GameObject itemsScrollView = base.transform.FindChild("Contain3/ItemsScrollView").gameObject;
 			// Works out which item sits centred in the scroll view from the panel offset. Example:
 			// 6 items, view width 200, offset 0 gives 6/2 - 0 - 1 = 2.
-			int num3 = (int)gameObject3.GetComponent<UIPanel>().GetViewSize().x;
-			int num4 = (int)gameObject3.transform.localPosition.x;
-			int count = m_specialItemIDList.Count;
-			float num5 = (float)count / 2f - (float)num4 / (float)num3 - 1f;
+			int viewWidth = (int)itemsScrollView.GetComponent<UIPanel>().GetViewSize().x;
+			int offsetX = (int)itemsScrollView.transform.localPosition.x;
+			int itemCount = m_specialItemIDList.Count;
+			float centerPosition = itemCount / 2f - offsetX / (float)viewWidth - 1f;
 			// Rounds half away from zero, so a panel halfway between two items picks the one
 			// farther from the middle.
-			int index = (int)Math.Round(num5, MidpointRounding.AwayFromZero);
+			int index = (int)Math.Round(centerPosition, MidpointRounding.AwayFromZero);
 			// Needs the list to be filled by ShowMakeSpecial; with an empty list or an offset past
 			// the ends the index is out of range.
 			Singleton<PackLogic>.Instance.SendMakeSpecial(m_specialItemIDList[index]);
@@ -211,53 +211,53 @@ public class SmeltWindow : WindowBase
 		}
 		case "LeftBtn":
 		{
-			GameObject gameObject7 = base.transform.FindChild("Contain3/ItemsScrollView").gameObject;
-			UIPanel component = gameObject7.GetComponent<UIPanel>();
-			float num10 = component.GetViewSize().x;
-			Vector3 localPosition = gameObject7.transform.localPosition;
-			float x = localPosition.x;
-			int count2 = m_specialItemIDList.Count;
+			GameObject itemsScrollView = base.transform.FindChild("Contain3/ItemsScrollView").gameObject;
+			UIPanel panel = itemsScrollView.GetComponent<UIPanel>();
+			float viewWidth = panel.GetViewSize().x;
+			Vector3 localPosition = itemsScrollView.transform.localPosition;
+			float offsetX = localPosition.x;
+			int itemCount = m_specialItemIDList.Count;
 			// Offsets run from -(count/2)*width up to (count/2 - 1)*width. With 6 items and width
 			// 200 the left limit is 400; a step from 300 to 500 is cut back to 400.
-			float num11 = (float)(count2 / 2 - 1) * num10;
-			float num12 = x + num10;
-			if (num12 > num11)
+			float leftLimit = (itemCount / 2 - 1) * viewWidth;
+			float newOffsetX = offsetX + viewWidth;
+			if (newOffsetX > leftLimit)
 			{
-				localPosition.x = num11;
+				localPosition.x = leftLimit;
 			}
 			else
 			{
-				localPosition.x = num12;
+				localPosition.x = newOffsetX;
 			}
 			// The spring moves the panel over time, so the centred item is only settled once
 			// onFinished calls SpringPanelFinished.
-			SpringPanel.Begin(component.cachedGameObject, localPosition, 6f);
-			SpringPanel component2 = component.GetComponent<SpringPanel>();
-			component2.onFinished = SpringPanelFinished;
+			SpringPanel.Begin(panel.cachedGameObject, localPosition, 6f);
+			SpringPanel springPanel = panel.GetComponent<SpringPanel>();
+			springPanel.onFinished = SpringPanelFinished;
 			break;
 		}
 		case "RightBtn":
 		{
-			GameObject gameObject6 = base.transform.FindChild("Contain3/ItemsScrollView").gameObject;
-			UIPanel component3 = gameObject6.GetComponent<UIPanel>();
-			float num6 = component3.GetViewSize().x;
-			Vector3 localPosition2 = gameObject6.transform.localPosition;
-			float x2 = localPosition2.x;
-			int count3 = m_specialItemIDList.Count;
+			GameObject itemsScrollView = base.transform.FindChild("Contain3/ItemsScrollView").gameObject;
+			UIPanel panel = itemsScrollView.GetComponent<UIPanel>();
+			float viewWidth = panel.GetViewSize().x;
+			Vector3 localPosition = itemsScrollView.transform.localPosition;
+			float offsetX = localPosition.x;
+			int itemCount = m_specialItemIDList.Count;
 			// Integer division: with 5 items the limit is -2*width, the same as with 4.
-			float num7 = -(count3 / 2) * num6;
-			float num8 = x2 - num6;
-			if (num8 < num7)
+			float rightLimit = -(itemCount / 2) * viewWidth;
+			float newOffsetX = offsetX - viewWidth;
+			if (newOffsetX < rightLimit)
 			{
-				localPosition2.x = num7;
+				localPosition.x = rightLimit;
 			}
 			else
 			{
-				localPosition2.x = num8;
+				localPosition.x = newOffsetX;
 			}
-			SpringPanel.Begin(component3.cachedGameObject, localPosition2, 6f);
-			SpringPanel component4 = component3.GetComponent<SpringPanel>();
-			component4.onFinished = SpringPanelFinished;
+			SpringPanel.Begin(panel.cachedGameObject, localPosition, 6f);
+			SpringPanel springPanel = panel.GetComponent<SpringPanel>();
+			springPanel.onFinished = SpringPanelFinished;
 			break;
 		}
 		case "Contain4MakeBtn":
@@ -288,8 +288,8 @@ public class SmeltWindow : WindowBase
 		}
 		// Shows the content only when this toggle is the one turned on; NGUI also calls the
 		// handler when a toggle turns off.
-		UIToggle component = base.transform.FindChild("BgContain/BgKuang/Top/Tab1").GetComponent<UIToggle>();
-		if (component.value)
+		UIToggle tabToggle = base.transform.FindChild("BgContain/BgKuang/Top/Tab1").GetComponent<UIToggle>();
+		if (tabToggle.value)
 		{
 			m_contain1.SetActive(true);
 			m_contain2.SetActive(false);
@@ -314,8 +314,8 @@ public class SmeltWindow : WindowBase
 			ShowToggle();
 			return;
 		}
-		UIToggle component = base.transform.FindChild("BgContain/BgKuang/Top/Tab2").GetComponent<UIToggle>();
-		if (component.value)
+		UIToggle tabToggle = base.transform.FindChild("BgContain/BgKuang/Top/Tab2").GetComponent<UIToggle>();
+		if (tabToggle.value)
 		{
 			m_contain1.SetActive(false);
 			m_contain2.SetActive(true);
@@ -339,8 +339,8 @@ public class SmeltWindow : WindowBase
 			ShowToggle();
 			return;
 		}
-		UIToggle component = base.transform.FindChild("BgContain/BgKuang/Top/Tab3").GetComponent<UIToggle>();
-		if (component.value)
+		UIToggle tabToggle = base.transform.FindChild("BgContain/BgKuang/Top/Tab3").GetComponent<UIToggle>();
+		if (tabToggle.value)
 		{
 			m_contain1.SetActive(false);
 			m_contain2.SetActive(false);
@@ -363,8 +363,8 @@ public class SmeltWindow : WindowBase
 			ShowToggle();
 			return;
 		}
-		UIToggle component = base.transform.FindChild("BgContain/BgKuang/Top/Tab4").GetComponent<UIToggle>();
-		if (component.value)
+		UIToggle tabToggle = base.transform.FindChild("BgContain/BgKuang/Top/Tab4").GetComponent<UIToggle>();
+		if (tabToggle.value)
 		{
 			m_contain1.SetActive(false);
 			m_contain2.SetActive(false);
@@ -402,46 +402,46 @@ public class SmeltWindow : WindowBase
 	/// </summary>
 	public void ShowSmeltEquip()
 	{
-		int count = Singleton<GameData>.Instance.equipSmeltKeyList.Count;
+		int selectedCount = Singleton<GameData>.Instance.equipSmeltKeyList.Count;
 		for (int i = 0; i < 6; i++)
 		{
-			int num = i + 1;
-			SmeltChoose component = base.transform.FindChild("Contain1/Center/IconBg" + num).GetComponent<SmeltChoose>();
-			UISprite component2 = base.transform.FindChild("Contain1/Center/IconBg" + num + "/Icon").GetComponent<UISprite>();
-			UISprite component3 = base.transform.FindChild("Contain1/Center/IconBg" + num + "/Kuang").GetComponent<UISprite>();
-			UILabel component4 = base.transform.FindChild("Contain1/Center/IconBg" + num + "/StrenthLv").GetComponent<UILabel>();
-			UILabel component5 = base.transform.FindChild("Contain1/Center/IconBg" + num + "/LvBg/EquipLv").GetComponent<UILabel>();
-			if (i < count)
+			int slotNo = i + 1;
+			SmeltChoose slot = base.transform.FindChild("Contain1/Center/IconBg" + slotNo).GetComponent<SmeltChoose>();
+			UISprite icon = base.transform.FindChild("Contain1/Center/IconBg" + slotNo + "/Icon").GetComponent<UISprite>();
+			UISprite iconFrame = base.transform.FindChild("Contain1/Center/IconBg" + slotNo + "/Kuang").GetComponent<UISprite>();
+			UILabel strengthLv = base.transform.FindChild("Contain1/Center/IconBg" + slotNo + "/StrenthLv").GetComponent<UILabel>();
+			UILabel equipLv = base.transform.FindChild("Contain1/Center/IconBg" + slotNo + "/LvBg/EquipLv").GetComponent<UILabel>();
+			if (i < selectedCount)
 			{
 				EquipBagData equipBagData = Singleton<GameData>.Instance.equipBagListData.m_equipBagListData[Singleton<GameData>.Instance.equipSmeltKeyList[i]];
-				component2.spriteName = equipBagData.strIcon;
+				icon.spriteName = equipBagData.strIcon;
 				// Quality starts at 1 and indexes a zero-based table, so quality 0 or one past the
 				// table throws.
-				component3.spriteName = Singleton<GameData>.Instance.itemQualityPicNames[equipBagData.iQuality - 1];
-				component3.gameObject.SetActive(true);
-				component4.text = "+" + equipBagData.iStrenLv;
-				component4.gameObject.SetActive(true);
-				component5.text = "LV." + equipBagData.iLv;
-				component5.gameObject.SetActive(true);
+				iconFrame.spriteName = Singleton<GameData>.Instance.itemQualityPicNames[equipBagData.iQuality - 1];
+				iconFrame.gameObject.SetActive(true);
+				strengthLv.text = "+" + equipBagData.iStrenLv;
+				strengthLv.gameObject.SetActive(true);
+				equipLv.text = "LV." + equipBagData.iLv;
+				equipLv.gameObject.SetActive(true);
 				// The item id is stored on the slot so SmeltChoose can tell which item the slot
 				// holds; 0 marks an empty slot.
-				component.iEquipmentUId = equipBagData.iUId;
+				slot.iEquipmentUId = equipBagData.iUId;
 			}
 			else
 			{
-				component2.spriteName = "equip_0";
-				component3.gameObject.SetActive(false);
-				component4.gameObject.SetActive(false);
-				component5.gameObject.SetActive(false);
-				component.iEquipmentUId = 0;
+				icon.spriteName = "equip_0";
+				iconFrame.gameObject.SetActive(false);
+				strengthLv.gameObject.SetActive(false);
+				equipLv.gameObject.SetActive(false);
+				slot.iEquipmentUId = 0;
 			}
 		}
 	}
 
 	public void ShowSmeltValue()
 	{
-		UILabel component = base.transform.FindChild("Contain1/Bottom/NumLabel").GetComponent<UILabel>();
-		component.text = Singleton<GameData>.Instance.playerData.iMelt.ToString();
+		UILabel meltNumLabel = base.transform.FindChild("Contain1/Bottom/NumLabel").GetComponent<UILabel>();
+		meltNumLabel.text = Singleton<GameData>.Instance.playerData.iMelt.ToString();
 	}
 
 	public void ShowSmelt()
@@ -455,195 +455,195 @@ public class SmeltWindow : WindowBase
 
 	public void ShowMakeNormalEquip(EquipBagData equipData, int needMeltValue, int freeNum, int diamondNum)
 	{
-		GameObject gameObject = base.transform.FindChild("Contain2/Equip").gameObject;
-		gameObject.SetActive(true);
-		GameObject gameObject2 = base.transform.FindChild("Contain2/Goods").gameObject;
-		gameObject2.SetActive(false);
-		UISprite component = gameObject.transform.FindChild("Top/Icon").GetComponent<UISprite>();
-		if (component != null)
+		GameObject equipRoot = base.transform.FindChild("Contain2/Equip").gameObject;
+		equipRoot.SetActive(true);
+		GameObject goodsRoot = base.transform.FindChild("Contain2/Goods").gameObject;
+		goodsRoot.SetActive(false);
+		UISprite icon = equipRoot.transform.FindChild("Top/Icon").GetComponent<UISprite>();
+		if (icon != null)
 		{
-			component.spriteName = equipData.strIcon;
+			icon.spriteName = equipData.strIcon;
 		}
-		UISprite component2 = gameObject.transform.FindChild("Top/IconKuang").GetComponent<UISprite>();
-		if (component2 != null)
+		UISprite iconFrame = equipRoot.transform.FindChild("Top/IconKuang").GetComponent<UISprite>();
+		if (iconFrame != null)
 		{
-			component2.spriteName = Singleton<GameData>.Instance.itemQualityPicNames[equipData.iQuality - 1];
+			iconFrame.spriteName = Singleton<GameData>.Instance.itemQualityPicNames[equipData.iQuality - 1];
 		}
-		UILabel component3 = gameObject.transform.FindChild("Top/EquipLv").GetComponent<UILabel>();
-		if (component3 != null)
+		UILabel equipLv = equipRoot.transform.FindChild("Top/EquipLv").GetComponent<UILabel>();
+		if (equipLv != null)
 		{
-			component3.text = "LV." + equipData.iLv;
+			equipLv.text = "LV." + equipData.iLv;
 		}
-		UILabel component4 = gameObject.transform.FindChild("Top/NameBg/EquipName").GetComponent<UILabel>();
-		if (component4 != null)
+		UILabel equipName = equipRoot.transform.FindChild("Top/NameBg/EquipName").GetComponent<UILabel>();
+		if (equipName != null)
 		{
 			// The quality colour is a markup prefix in front of the name, not a separate colour
 			// setting.
-			component4.text = Singleton<GameData>.Instance.itemQualityFontColor[equipData.iQuality - 1] + equipData.strName;
+			equipName.text = Singleton<GameData>.Instance.itemQualityFontColor[equipData.iQuality - 1] + equipData.strName;
 		}
-		UILabel component5 = gameObject.transform.FindChild("Top/NameBg/StrengthLv").GetComponent<UILabel>();
-		if (component5 != null)
+		UILabel strengthLv = equipRoot.transform.FindChild("Top/NameBg/StrengthLv").GetComponent<UILabel>();
+		if (strengthLv != null)
 		{
-			component5.text = "+" + equipData.iStrenLv;
+			strengthLv.text = "+" + equipData.iStrenLv;
 		}
-		UISprite component6 = gameObject.transform.FindChild("Top/Profession/Sprite").GetComponent<UISprite>();
+		UISprite professionIcon = equipRoot.transform.FindChild("Top/Profession/Sprite").GetComponent<UISprite>();
 		// Job type 0 hides the profession icon; other values index careerIconName directly.
 		if (equipData.iJobType == 0)
 		{
-			component6.transform.parent.gameObject.SetActive(false);
+			professionIcon.transform.parent.gameObject.SetActive(false);
 		}
 		else
 		{
-			component6.transform.parent.gameObject.SetActive(true);
-			component6.spriteName = PlayerData.careerIconName[equipData.iJobType];
+			professionIcon.transform.parent.gameObject.SetActive(true);
+			professionIcon.spriteName = PlayerData.careerIconName[equipData.iJobType];
 		}
-		UILabel component7 = gameObject.transform.FindChild("Top/PartBg/PartType").GetComponent<UILabel>();
-		if (component7 != null)
+		UILabel partType = equipRoot.transform.FindChild("Top/PartBg/PartType").GetComponent<UILabel>();
+		if (partType != null)
 		{
 			// The label id is worked out from the part type: part 3 reads "Basic_212".
-			component7.text = LanguageRead.TextById("Basic_" + (209 + equipData.iBodyPartType));
+			partType.text = LanguageRead.TextById("Basic_" + (209 + equipData.iBodyPartType));
 		}
-		UILabel component8 = gameObject.transform.FindChild("Top/GradeBg/Name").GetComponent<UILabel>();
-		if (component8 != null)
+		UILabel gradeName = equipRoot.transform.FindChild("Top/GradeBg/Name").GetComponent<UILabel>();
+		if (gradeName != null)
 		{
-			component8.text = LanguageRead.TextById("Basic_201");
+			gradeName.text = LanguageRead.TextById("Basic_201");
 		}
-		UILabel component9 = gameObject.transform.FindChild("Top/GradeBg/Value").GetComponent<UILabel>();
-		if (component9 != null)
+		UILabel gradeValue = equipRoot.transform.FindChild("Top/GradeBg/Value").GetComponent<UILabel>();
+		if (gradeValue != null)
 		{
-			component9.text = equipData.iScore.ToString();
+			gradeValue.text = equipData.iScore.ToString();
 		}
-		string empty = string.Empty;
-		string empty2 = string.Empty;
+		string mainNameText = string.Empty;
+		string mainValueText = string.Empty;
 		// A second main attribute shows as a min-max range with a shared title; otherwise the
 		// first attribute's own name is looked up.
 		if (equipData.iMainAttrId2 > 0)
 		{
-			empty = LanguageRead.TextById("Basic_209");
-			empty2 = "[" + equipData.iMainAttrId1Val + "-" + equipData.iMainAttrId2Val + "]";
+			mainNameText = LanguageRead.TextById("Basic_209");
+			mainValueText = "[" + equipData.iMainAttrId1Val + "-" + equipData.iMainAttrId2Val + "]";
 		}
 		else
 		{
 			Dictionary<int, AttrData> attrDictionary = Singleton<GameData>.Instance.attrDictionary;
-			empty = LanguageRead.TextById(attrDictionary[equipData.iMainAttrId1].strAttrName);
-			empty2 = equipData.iMainAttrId1Val.ToString();
+			mainNameText = LanguageRead.TextById(attrDictionary[equipData.iMainAttrId1].strAttrName);
+			mainValueText = equipData.iMainAttrId1Val.ToString();
 		}
-		UILabel component10 = gameObject.transform.FindChild("Top/MainName").GetComponent<UILabel>();
-		if (component10 != null)
+		UILabel mainName = equipRoot.transform.FindChild("Top/MainName").GetComponent<UILabel>();
+		if (mainName != null)
 		{
-			component10.text = empty;
+			mainName.text = mainNameText;
 		}
-		UILabel component11 = gameObject.transform.FindChild("Top/MainValue").GetComponent<UILabel>();
-		if (component11 != null)
+		UILabel mainValue = equipRoot.transform.FindChild("Top/MainValue").GetComponent<UILabel>();
+		if (mainValue != null)
 		{
-			component11.text = empty2;
+			mainValue.text = mainValueText;
 		}
 		// Only positive stats are listed, packed into the first rows; with two stats set rows 3
 		// and 4 are hidden.
-		List<string> list = new List<string>();
-		list.Clear();
-		List<int> list2 = new List<int>();
-		list2.Clear();
+		List<string> statNames = new List<string>();
+		statNames.Clear();
+		List<int> statValues = new List<int>();
+		statValues.Clear();
 		int iSTRValue = equipData.iSTRValue;
 		if (iSTRValue > 0)
 		{
-			list2.Add(iSTRValue);
-			list.Add(LanguageRead.TextById("Basic_1"));
+			statValues.Add(iSTRValue);
+			statNames.Add(LanguageRead.TextById("Basic_1"));
 		}
 		int iAGIValue = equipData.iAGIValue;
 		if (iAGIValue > 0)
 		{
-			list2.Add(iAGIValue);
-			list.Add(LanguageRead.TextById("Basic_2"));
+			statValues.Add(iAGIValue);
+			statNames.Add(LanguageRead.TextById("Basic_2"));
 		}
 		int iINTValue = equipData.iINTValue;
 		if (iINTValue > 0)
 		{
-			list2.Add(iINTValue);
-			list.Add(LanguageRead.TextById("Basic_3"));
+			statValues.Add(iINTValue);
+			statNames.Add(LanguageRead.TextById("Basic_3"));
 		}
 		int iSTAValue = equipData.iSTAValue;
 		if (iSTAValue > 0)
 		{
-			list2.Add(iSTAValue);
-			list.Add(LanguageRead.TextById("Basic_4"));
+			statValues.Add(iSTAValue);
+			statNames.Add(LanguageRead.TextById("Basic_4"));
 		}
 		for (int i = 1; i < 5; i++)
 		{
-			UILabel component12 = gameObject.transform.FindChild("Center/Text" + i).GetComponent<UILabel>();
-			UILabel component13 = gameObject.transform.FindChild("Center/Value" + i).GetComponent<UILabel>();
-			if (i > list2.Count)
+			UILabel statName = equipRoot.transform.FindChild("Center/Text" + i).GetComponent<UILabel>();
+			UILabel statValue = equipRoot.transform.FindChild("Center/Value" + i).GetComponent<UILabel>();
+			if (i > statValues.Count)
 			{
-				component12.gameObject.SetActive(false);
-				component13.gameObject.SetActive(false);
+				statName.gameObject.SetActive(false);
+				statValue.gameObject.SetActive(false);
 				continue;
 			}
-			component12.gameObject.SetActive(true);
-			component13.gameObject.SetActive(true);
-			component12.text = list[i - 1];
-			component13.text = "+" + list2[i - 1];
+			statName.gameObject.SetActive(true);
+			statValue.gameObject.SetActive(true);
+			statName.text = statNames[i - 1];
+			statValue.text = "+" + statValues[i - 1];
 		}
 		int iMelt = Singleton<GameData>.Instance.playerData.iMelt;
-		string text = string.Empty;
+		string meltNumText = string.Empty;
 		// The current amount shows green when it covers the cost and red when short; the cost
 		// stays white.
-		text = ((needMeltValue <= iMelt) ? ("[00dd1f]" + iMelt + "[ffffff]/" + needMeltValue) : ("[dd0000]" + iMelt + "[ffffff]/" + needMeltValue));
-		UILabel component14 = base.transform.FindChild("Contain2/Bottom/NumLabel").GetComponent<UILabel>();
-		if (component14 != null)
+		meltNumText = ((needMeltValue <= iMelt) ? ("[00dd1f]" + iMelt + "[ffffff]/" + needMeltValue) : ("[dd0000]" + iMelt + "[ffffff]/" + needMeltValue));
+		UILabel meltNumLabel = base.transform.FindChild("Contain2/Bottom/NumLabel").GetComponent<UILabel>();
+		if (meltNumLabel != null)
 		{
-			component14.text = text;
+			meltNumLabel.text = meltNumText;
 		}
 		// Kept here so the refresh and paid pop-up buttons act on the values from the latest
 		// reply.
 		m_freeNum = freeNum;
-		UILabel component15 = base.transform.FindChild("Contain2/Bottom/FreeNum").GetComponent<UILabel>();
-		string text2 = string.Empty;
-		text2 = string.Format(LanguageRead.TextById("EquipFoundry1006"), freeNum);
-		component15.text = text2;
+		UILabel freeNumLabel = base.transform.FindChild("Contain2/Bottom/FreeNum").GetComponent<UILabel>();
+		string freeNumText = string.Empty;
+		freeNumText = string.Format(LanguageRead.TextById("EquipFoundry1006"), freeNum);
+		freeNumLabel.text = freeNumText;
 		m_needDiamondNum = diamondNum;
-		UILabel component16 = base.transform.FindChild("PopContain/Instruction2/Label").GetComponent<UILabel>();
-		component16.text = "X" + m_needDiamondNum;
+		UILabel diamondNumLabel = base.transform.FindChild("PopContain/Instruction2/Label").GetComponent<UILabel>();
+		diamondNumLabel.text = "X" + m_needDiamondNum;
 	}
 
 	public void ShowMakeNormalGoods(int itemID, int needMeltValue, int freeNum, int diamondNum)
 	{
-		GameObject gameObject = base.transform.FindChild("Contain2/Equip").gameObject;
-		gameObject.SetActive(false);
-		GameObject gameObject2 = base.transform.FindChild("Contain2/Goods").gameObject;
-		gameObject2.SetActive(true);
+		GameObject equipRoot = base.transform.FindChild("Contain2/Equip").gameObject;
+		equipRoot.SetActive(false);
+		GameObject goodsRoot = base.transform.FindChild("Contain2/Goods").gameObject;
+		goodsRoot.SetActive(true);
 		// Assumes the id exists in the config; the result is used without a check.
 		R2CfgItem r2CfgItem = R2ConfigBase<int, R2CfgItem>.dataMap.Get(itemID);
-		UISprite component = gameObject2.transform.FindChild("Icon").GetComponent<UISprite>();
-		if (component != null)
+		UISprite icon = goodsRoot.transform.FindChild("Icon").GetComponent<UISprite>();
+		if (icon != null)
 		{
-			component.spriteName = r2CfgItem.icon;
+			icon.spriteName = r2CfgItem.icon;
 		}
-		UILabel component2 = gameObject2.transform.FindChild("NameBg/GoodsName").GetComponent<UILabel>();
-		if (component2 != null)
+		UILabel goodsName = goodsRoot.transform.FindChild("NameBg/GoodsName").GetComponent<UILabel>();
+		if (goodsName != null)
 		{
-			component2.text = LanguageRead.TextById(r2CfgItem.lanNameID);
+			goodsName.text = LanguageRead.TextById(r2CfgItem.lanNameID);
 		}
-		UILabel component3 = gameObject2.transform.FindChild("Text1").GetComponent<UILabel>();
-		if (component3 != null)
+		UILabel goodsDesc = goodsRoot.transform.FindChild("Text1").GetComponent<UILabel>();
+		if (goodsDesc != null)
 		{
-			component3.text = LanguageRead.TextById(r2CfgItem.lanDescID);
+			goodsDesc.text = LanguageRead.TextById(r2CfgItem.lanDescID);
 		}
 		int iMelt = Singleton<GameData>.Instance.playerData.iMelt;
-		string text = string.Empty;
-		text = ((needMeltValue <= iMelt) ? ("[00dd1f]" + iMelt + "[ffffff]/" + needMeltValue) : ("[dd0000]" + iMelt + "[ffffff]/" + needMeltValue));
-		UILabel component4 = base.transform.FindChild("Contain2/Bottom/NumLabel").GetComponent<UILabel>();
-		if (component4 != null)
+		string meltNumText = string.Empty;
+		meltNumText = ((needMeltValue <= iMelt) ? ("[00dd1f]" + iMelt + "[ffffff]/" + needMeltValue) : ("[dd0000]" + iMelt + "[ffffff]/" + needMeltValue));
+		UILabel meltNumLabel = base.transform.FindChild("Contain2/Bottom/NumLabel").GetComponent<UILabel>();
+		if (meltNumLabel != null)
 		{
-			component4.text = text;
+			meltNumLabel.text = meltNumText;
 		}
 		m_freeNum = freeNum;
-		UILabel component5 = base.transform.FindChild("Contain2/Bottom/FreeNum").GetComponent<UILabel>();
-		string text2 = string.Empty;
-		text2 = string.Format(LanguageRead.TextById("EquipFoundry1006"), freeNum);
-		component5.text = text2;
+		UILabel freeNumLabel = base.transform.FindChild("Contain2/Bottom/FreeNum").GetComponent<UILabel>();
+		string freeNumText = string.Empty;
+		freeNumText = string.Format(LanguageRead.TextById("EquipFoundry1006"), freeNum);
+		freeNumLabel.text = freeNumText;
 		m_needDiamondNum = diamondNum;
-		UILabel component6 = base.transform.FindChild("PopContain/Instruction2/Label").GetComponent<UILabel>();
-		component6.text = "X" + m_needDiamondNum;
+		UILabel diamondNumLabel = base.transform.FindChild("PopContain/Instruction2/Label").GetComponent<UILabel>();
+		diamondNumLabel.text = "X" + m_needDiamondNum;
 	}
 
 	public void ShowMakeNormal()
@@ -652,22 +652,22 @@ public class SmeltWindow : WindowBase
 
 	public void ShowMakeSpecialEquipList()
 	{
-		AddMakeEquipItem component = base.transform.FindChild("Contain3/ItemsScrollView").GetComponent<AddMakeEquipItem>();
-		if (component != null)
+		AddMakeEquipItem addMakeEquipItem = base.transform.FindChild("Contain3/ItemsScrollView").GetComponent<AddMakeEquipItem>();
+		if (addMakeEquipItem != null)
 		{
-			component.TabAddMakeEquipItem(m_specialItemIDList);
+			addMakeEquipItem.TabAddMakeEquipItem(m_specialItemIDList);
 		}
 	}
 
 	public void ShowMakeSpecialSmeltNum()
 	{
 		int iMelt = Singleton<GameData>.Instance.playerData.iMelt;
-		string text = string.Empty;
-		text = ((m_needSmeltNum <= iMelt) ? ("[00dd1f]" + iMelt + "[ffffff]/" + m_needSmeltNum) : ("[dd0000]" + iMelt + "[ffffff]/" + m_needSmeltNum));
-		UILabel component = base.transform.FindChild("Contain3/Bottom/NumLabel").GetComponent<UILabel>();
-		if (component != null)
+		string meltNumText = string.Empty;
+		meltNumText = ((m_needSmeltNum <= iMelt) ? ("[00dd1f]" + iMelt + "[ffffff]/" + m_needSmeltNum) : ("[dd0000]" + iMelt + "[ffffff]/" + m_needSmeltNum));
+		UILabel meltNumLabel = base.transform.FindChild("Contain3/Bottom/NumLabel").GetComponent<UILabel>();
+		if (meltNumLabel != null)
 		{
-			component.text = text;
+			meltNumLabel.text = meltNumText;
 		}
 	}
 
@@ -683,42 +683,42 @@ public class SmeltWindow : WindowBase
 
 	public void SpringPanelFinished()
 	{
-		UIScrollView component = base.transform.FindChild("Contain3/ItemsScrollView").GetComponent<UIScrollView>();
+		UIScrollView scrollView = base.transform.FindChild("Contain3/ItemsScrollView").GetComponent<UIScrollView>();
 		// Releases the scroll view once the spring ends, so it settles where the buttons moved it.
-		component.Press(false);
+		scrollView.Press(false);
 	}
 
 	public void ShowMakeSoul(int itemID, int needMeltValue, int surplusNum)
 	{
 		R2CfgItem r2CfgItem = R2ConfigBase<int, R2CfgItem>.dataMap.Get(itemID);
-		UISprite component = base.transform.FindChild("Contain4/Goods/Icon").GetComponent<UISprite>();
-		if (component != null)
+		UISprite icon = base.transform.FindChild("Contain4/Goods/Icon").GetComponent<UISprite>();
+		if (icon != null)
 		{
-			component.spriteName = r2CfgItem.icon;
+			icon.spriteName = r2CfgItem.icon;
 		}
-		UILabel component2 = base.transform.FindChild("Contain4/Goods/NameBg/GoodsName").GetComponent<UILabel>();
-		if (component2 != null)
+		UILabel goodsName = base.transform.FindChild("Contain4/Goods/NameBg/GoodsName").GetComponent<UILabel>();
+		if (goodsName != null)
 		{
-			component2.text = LanguageRead.TextById(r2CfgItem.lanNameID);
+			goodsName.text = LanguageRead.TextById(r2CfgItem.lanNameID);
 		}
-		UILabel component3 = base.transform.FindChild("Contain4/Goods/Text1").GetComponent<UILabel>();
-		if (component3 != null)
+		UILabel goodsDesc = base.transform.FindChild("Contain4/Goods/Text1").GetComponent<UILabel>();
+		if (goodsDesc != null)
 		{
-			component3.text = LanguageRead.TextById(r2CfgItem.lanDescID);
+			goodsDesc.text = LanguageRead.TextById(r2CfgItem.lanDescID);
 		}
 		int iMelt = Singleton<GameData>.Instance.playerData.iMelt;
-		string text = string.Empty;
-		text = ((needMeltValue <= iMelt) ? ("[00dd1f]" + iMelt + "[ffffff]/" + needMeltValue) : ("[dd0000]" + iMelt + "[ffffff]/" + needMeltValue));
-		UILabel component4 = base.transform.FindChild("Contain4/Bottom/NumLabel").GetComponent<UILabel>();
-		if (component4 != null)
+		string meltNumText = string.Empty;
+		meltNumText = ((needMeltValue <= iMelt) ? ("[00dd1f]" + iMelt + "[ffffff]/" + needMeltValue) : ("[dd0000]" + iMelt + "[ffffff]/" + needMeltValue));
+		UILabel meltNumLabel = base.transform.FindChild("Contain4/Bottom/NumLabel").GetComponent<UILabel>();
+		if (meltNumLabel != null)
 		{
-			component4.text = text;
+			meltNumLabel.text = meltNumText;
 		}
 		// Stored for Contain4MakeBtn, which refuses when it is zero.
 		m_surplusNum = surplusNum;
-		UILabel component5 = base.transform.FindChild("Contain4/Bottom/SurplusNum").GetComponent<UILabel>();
-		string text2 = string.Empty;
-		text2 = string.Format(LanguageRead.TextById("EquipFoundry1009"), surplusNum);
-		component5.text = text2;
+		UILabel surplusNumLabel = base.transform.FindChild("Contain4/Bottom/SurplusNum").GetComponent<UILabel>();
+		string surplusNumText = string.Empty;
+		surplusNumText = string.Format(LanguageRead.TextById("EquipFoundry1009"), surplusNum);
+		surplusNumLabel.text = surplusNumText;
 	}
 }
