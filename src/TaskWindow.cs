@@ -292,7 +292,7 @@ using System.Linq;
 			U3DUtils.ChangeLabelTex(_Root, "CurValue", curLiveness.ToString());
 
 			int max = R2ConfigBase<int, R2CfgTaskLiveness>.dataMap.Count;
-			float num1 = 0f;
+			float partialProgress = 0f;
 			float avg = 1f / max;
 			float currVal = 0;
 			
@@ -303,22 +303,22 @@ using System.Linq;
 			{
 				if(R2ConfigBase<int, R2CfgTaskLiveness>.dataMap.ContainsKey(num))
 				{
-					R2CfgTaskLiveness curConfig = R2ConfigBase<int, R2CfgTaskLiveness>.dataMap.Get((int)num);
+					R2CfgTaskLiveness curConfig = R2ConfigBase<int, R2CfgTaskLiveness>.dataMap.Get(num);
 					currVal = curConfig.taskVal;
 				}
 					
-				R2CfgTaskLiveness nextConfig = R2ConfigBase<int, R2CfgTaskLiveness>.dataMap.Get((int)(num+1));
+				R2CfgTaskLiveness nextConfig = R2ConfigBase<int, R2CfgTaskLiveness>.dataMap.Get(num+1);
 
 				if(curLiveness > currVal)
 				{
 					// Partial progress toward the next box, scaled to one box's share. With 5
 					// config entries (avg 0.2), 2 boxes done, thresholds 40 and 60 and liveness
 					// 50: (10 / 20) * 0.2 = 0.1, so the bar shows 0.5.
-					num1 = (((float)curLiveness - (float)currVal) / ((float)nextConfig.taskVal - (float)currVal)) * avg;
+					partialProgress = ((curLiveness - currVal) / (nextConfig.taskVal - currVal)) * avg;
 				}
 			}
 
-			float value = (avg * num) + num1;
+			float value = (avg * num) + partialProgress;
 
 			if(activeProgress != null)
 				activeProgress.value = value;	
