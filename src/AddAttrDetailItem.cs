@@ -226,7 +226,7 @@ public class AddAttrDetailItem : MonoBehaviour
 					// 100% and harder to raise at higher levels. For example, 100 holy at level 1
 					// gives 100/200, which is 50%. A level below 1 makes the power less than 1 and
 					// is not guarded. Zero holy gives 0.
-					float AttrHolyAdd = (float)AttrHoly/((float)AttrHoly+100.0f*((float)System.Math.Pow(1.04, playerData.iLv-1)));
+					float AttrHolyAdd = AttrHoly/(AttrHoly+100.0f*((float)System.Math.Pow(1.04, playerData.iLv-1)));
 					string hoStr = LanguageRead.TextById("Basic_231");
 					// The result is rounded half away from zero to a whole percentage, so 12.5
 					// shows as 13, not banker's 12.
@@ -244,7 +244,7 @@ public class AddAttrDetailItem : MonoBehaviour
 					int AttrHolyDf = attrData.GetAttrValById(20);
 					// This uses the same curve as holy attack with base 100. For example, 50
 					// defence at level 1 gives 50/150, which rounds to 33%.
-					float AttrHolyDfAdd = (float)AttrHolyDf/((float)AttrHolyDf+100.0f*((float)System.Math.Pow(1.04, playerData.iLv-1)));
+					float AttrHolyDfAdd = AttrHolyDf/(AttrHolyDf+100.0f*((float)System.Math.Pow(1.04, playerData.iLv-1)));
 					string hoDfStr = LanguageRead.TextById("Basic_232");
 					hoDfStr = string.Format(hoDfStr, playerData.iLv, ((int)System.Math.Round((double)(AttrHolyDfAdd*100.0f),System.MidpointRounding.AwayFromZero)));
 					string hoDfDesc = "(" + hoDfStr + ")";
@@ -270,7 +270,7 @@ public class AddAttrDetailItem : MonoBehaviour
 					int AttrDefenceIncant = attrData.GetAttrValById(23);
 					// The base here is 200, so the same value gives a smaller percentage than
 					// holy. For example, 200 at level 1 gives 50%.
-					float AttrDefenceIncantAdd = (float)AttrDefenceIncant/((float)AttrDefenceIncant+200.0f*((float)System.Math.Pow(1.04, playerData.iLv-1)));
+					float AttrDefenceIncantAdd = AttrDefenceIncant/(AttrDefenceIncant+200.0f*((float)System.Math.Pow(1.04, playerData.iLv-1)));
 					string ddinStr = LanguageRead.TextById("Basic_233");
 					ddinStr = string.Format(ddinStr, playerData.iLv, ((int)System.Math.Round((double)(AttrDefenceIncantAdd*100.0f),System.MidpointRounding.AwayFromZero)));
 					string ddinDesc = "(" + ddinStr + ")";
@@ -286,7 +286,7 @@ public class AddAttrDetailItem : MonoBehaviour
 				case 27://状态抵抗
 					int AttrDeState = attrData.GetAttrValById(24);
 					// The base is 300. For example, 300 resistance at level 1 gives 50%.
-					float AttrDeStateAdd = (float)AttrDeState/((float)AttrDeState+300.0f*((float)System.Math.Pow(1.04, playerData.iLv-1)));
+					float AttrDeStateAdd = AttrDeState/(AttrDeState+300.0f*((float)System.Math.Pow(1.04, playerData.iLv-1)));
 					string istaStr = LanguageRead.TextById("Basic_234");
 					istaStr = string.Format(istaStr, playerData.iLv, ((int)System.Math.Round((double)(AttrDeStateAdd*100.0f),System.MidpointRounding.AwayFromZero)));
 					string istaDesc = "(" + istaStr + ")";
@@ -302,7 +302,7 @@ public class AddAttrDetailItem : MonoBehaviour
 					int AttrPhysicalPt = attrData.GetAttrValById(25);
 					// The base is 1140. For example, 1140 penetration at level 1 gives 50%, and at
 					// level 11 the base grows by 1.04^10, about 1.48.
-					float AttrPhysicalPtAdd = (float)AttrPhysicalPt/((float)AttrPhysicalPt+1140.0f*((float)System.Math.Pow(1.04, playerData.iLv-1)));
+					float AttrPhysicalPtAdd = AttrPhysicalPt/(AttrPhysicalPt+1140.0f*((float)System.Math.Pow(1.04, playerData.iLv-1)));
 					string ppStr = LanguageRead.TextById("Basic_235");
 					ppStr = string.Format(ppStr, playerData.iLv, ((int)System.Math.Round((double)(AttrPhysicalPtAdd*100.0f),System.MidpointRounding.AwayFromZero)));
 					string ppDesc = "(" + ppStr + ")";
@@ -358,7 +358,7 @@ public class AddAttrDetailItem : MonoBehaviour
 					// Unlike the rows above, this ratio has no level scaling. It is passed to
 					// Format as a raw fraction (50 gives 0.5), so how it displays depends on the
 					// Basic_239 format string. An attribute of exactly -100 would divide by zero.
-					float htAddNum = (float)htAcc/((float)htAcc+100);
+					float htAddNum = htAcc/((float)htAcc+100);
 					string htStr = LanguageRead.TextById("Basic_239");
 					htStr = string.Format(htStr, htAddNum);
 					string htDesc = "(" + htStr +")";
@@ -374,7 +374,7 @@ public class AddAttrDetailItem : MonoBehaviour
 					int dodge = attrData.GetAttrValById(44);
 					// This uses the same level-free ratio as hit. For example, 100 dodge gives
 					// 0.5.
-					float dodgeAdd = (float)dodge/((float)dodge+100);
+					float dodgeAdd = dodge/((float)dodge+100);
 					string doStr = LanguageRead.TextById("Basic_240");
 					doStr = string.Format(doStr, dodgeAdd);
 					string doDesc = "(" + doStr + ")";
@@ -389,7 +389,7 @@ public class AddAttrDetailItem : MonoBehaviour
 				case 41:
 					int parry = attrData.GetAttrValById(45);
 					// This uses the same level-free ratio as hit and dodge.
-					float parryAdd = (float)parry/((float)parry+100);
+					float parryAdd = parry/((float)parry+100);
 					string paStr = LanguageRead.TextById("Basic_241");
 					paStr = string.Format(paStr, parryAdd);
 					string paDesc = "(" + paStr + ")";

@@ -200,7 +200,7 @@ public class AddEquipDetailItem : MonoBehaviour
                             GameObject.Destroy(gameObj);
                             continue;
                         }
-                        OBRANOR.Config.R2CfgItem itemCfg0 = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get((int)m_equipBagData.gems[0]);
+                        OBRANOR.Config.R2CfgItem itemCfg0 = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get(m_equipBagData.gems[0]);
                         string icon0 = string.Empty;
                         // Maps the gem's main attribute id to an icon. Ids 2 and 3 map crosswise,
                         // to B_Gem3 and B_Gem2, and any unknown id falls back to B_Gem1.
@@ -232,7 +232,7 @@ public class AddEquipDetailItem : MonoBehaviour
                             GameObject.Destroy(gameObj);
                             continue;
                         }
-                        OBRANOR.Config.R2CfgItem itemCfg1 = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get((int)m_equipBagData.gems[0]);
+                        OBRANOR.Config.R2CfgItem itemCfg1 = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get(m_equipBagData.gems[0]);
                         Dictionary<int, AttrData> attrDictionary0 = Singleton<GameData>.Instance.attrDictionary;
                         // The gem's attribute id must be a key in attrDictionary, or the indexer
                         // throws.
@@ -246,7 +246,7 @@ public class AddEquipDetailItem : MonoBehaviour
                             GameObject.Destroy(gameObj);
                             continue;
                         }
-                        OBRANOR.Config.R2CfgItem itemCfg2 = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get((int)m_equipBagData.gems[1]);
+                        OBRANOR.Config.R2CfgItem itemCfg2 = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get(m_equipBagData.gems[1]);
                         string icon = string.Empty;
                         switch (itemCfg2.mainAttrID1)
                         {
@@ -276,7 +276,7 @@ public class AddEquipDetailItem : MonoBehaviour
                             GameObject.Destroy(gameObj);
                             continue;
                         }
-                        OBRANOR.Config.R2CfgItem itemCfg3 = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get((int)m_equipBagData.gems[1]);
+                        OBRANOR.Config.R2CfgItem itemCfg3 = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get(m_equipBagData.gems[1]);
                         Dictionary<int, AttrData> attrDictionary1 = Singleton<GameData>.Instance.attrDictionary;
                         string attr1 = LanguageRead.TextById(attrDictionary1[itemCfg3.mainAttrID1].strAttrName);
                         gameObj.GetComponent<EquipDetailItem>().setText3Label(true, attr1);
@@ -288,7 +288,7 @@ public class AddEquipDetailItem : MonoBehaviour
                             GameObject.Destroy(gameObj);
                             continue;
                         }
-                        OBRANOR.Config.R2CfgItem itemCfg4 = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get((int)m_equipBagData.gems[2]);
+                        OBRANOR.Config.R2CfgItem itemCfg4 = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get(m_equipBagData.gems[2]);
                         string icon1 = string.Empty;
                         switch (itemCfg4.mainAttrID1)
                         {
@@ -318,7 +318,7 @@ public class AddEquipDetailItem : MonoBehaviour
                             GameObject.Destroy(gameObj);
                             continue;
                         }
-                        OBRANOR.Config.R2CfgItem itemCfg5 = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get((int)m_equipBagData.gems[2]);
+                        OBRANOR.Config.R2CfgItem itemCfg5 = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get(m_equipBagData.gems[2]);
                         Dictionary<int, AttrData> attrDictionary2 = Singleton<GameData>.Instance.attrDictionary;
                         string attr2 = LanguageRead.TextById(attrDictionary2[itemCfg5.mainAttrID1].strAttrName);
                         gameObj.GetComponent<EquipDetailItem>().setText3Label(true, attr2);
@@ -330,7 +330,7 @@ public class AddEquipDetailItem : MonoBehaviour
                             GameObject.Destroy(gameObj);
                             continue;
                         }
-                        OBRANOR.Config.R2CfgItem itemCfg6 = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get((int)m_equipBagData.gems[3]);
+                        OBRANOR.Config.R2CfgItem itemCfg6 = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get(m_equipBagData.gems[3]);
                         string icon2 = string.Empty;
                         switch (itemCfg6.mainAttrID1)
                         {
@@ -360,7 +360,7 @@ public class AddEquipDetailItem : MonoBehaviour
                             GameObject.Destroy(gameObj);
                             continue;
                         }
-                        OBRANOR.Config.R2CfgItem itemCfg7 = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get((int)m_equipBagData.gems[3]);
+                        OBRANOR.Config.R2CfgItem itemCfg7 = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get(m_equipBagData.gems[3]);
                         Dictionary<int, AttrData> attrDictionary3 = Singleton<GameData>.Instance.attrDictionary;
                         string attr3 = LanguageRead.TextById(attrDictionary3[itemCfg7.mainAttrID1].strAttrName);
                         gameObj.GetComponent<EquipDetailItem>().setText3Label(true, attr3);

@@ -26,7 +26,7 @@ public class AddGemItem : MonoBehaviour
         {
             if (equipBagData.gems[i] != 0)
             {
-                OBRANOR.Config.R2CfgItem itemCfg1 = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get((int)equipBagData.gems[i]);
+                OBRANOR.Config.R2CfgItem itemCfg1 = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get(equipBagData.gems[i]);
                 attrId.Add(itemCfg1.mainAttrID1);
             }
         }

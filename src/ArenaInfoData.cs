@@ -25,7 +25,7 @@ public class ArenaInfoData
 
     public void InitData(INFO_ARENA arenaInfo)
     {
-        rank = (short)arenaInfo.rank;
+        rank = arenaInfo.rank;
         // The award is computed from the rank cast to short, so ranks above 32767 wrap around.
         roleAward = GetAwardByRank(rank);
 

@@ -67,12 +67,12 @@ public class AttrDetailWindow : WindowBase
         {
             // iCareer is used directly as an index into the career tables, so it must lie within
             // their bounds.
-            m_oProfessionIcon.spriteName = PlayerData.careerIconName[(int)playerData.iCareer];
+            m_oProfessionIcon.spriteName = PlayerData.careerIconName[playerData.iCareer];
         }
 
         if (m_oProfessionName != null)
         {
-            m_oProfessionName.text = LanguageRead.TextById(PlayerData.careerName[(int)playerData.iCareer]);
+            m_oProfessionName.text = LanguageRead.TextById(PlayerData.careerName[playerData.iCareer]);
         }
 
         if (m_oGradeName != null)

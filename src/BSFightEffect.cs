@@ -147,7 +147,7 @@ public sealed class BSFightEffect : BattleStateWaitForTime
 			// them.
 			m_targetInfo.Hurter.Hp -= m_infoEffect.val;
 			Singleton<HurtNumManager>.Instance.ShowHurtNum(m_targetInfo.Hurter, HurtType.HP, -m_infoEffect.val);
-			buffConfig = DictionaryExtend.Get<int, R2CfgBuff>(R2ConfigBase<int, R2CfgBuff>.dataMap, (int)m_infoEffect.round);
+			buffConfig = DictionaryExtend.Get<int, R2CfgBuff>(R2ConfigBase<int, R2CfgBuff>.dataMap, m_infoEffect.round);
 			msg += LanguageRead.TextById("battle1013", BSFightRound.CurrentRound, m_targetInfo.Hurter.ColorName, LanguageRead.TextById(buffConfig.lanNameID), m_infoEffect.val);
 			break;
 		case BattleEffect.EFFECT_LSS_HEAL_HP:
@@ -162,7 +162,7 @@ public sealed class BSFightEffect : BattleStateWaitForTime
 		case BattleEffect.EFFECT_BUFF_HEAL_HP:
 			m_targetInfo.Hurter.Hp += m_infoEffect.val;
 			Singleton<HurtNumManager>.Instance.ShowHurtNum(m_targetInfo.Hurter, HurtType.HP, m_infoEffect.val);
-			buffConfig = DictionaryExtend.Get<int, R2CfgBuff>(R2ConfigBase<int, R2CfgBuff>.dataMap, (int)m_infoEffect.round);
+			buffConfig = DictionaryExtend.Get<int, R2CfgBuff>(R2ConfigBase<int, R2CfgBuff>.dataMap, m_infoEffect.round);
 			msg += LanguageRead.TextById("battle1015", m_targetInfo.Hurter.ColorName, LanguageRead.TextById(buffConfig.lanNameID), m_infoEffect.val);
 			break;
 		case BattleEffect.EFFECT_ROUND_HEAL_HP:
@@ -172,20 +172,20 @@ public sealed class BSFightEffect : BattleStateWaitForTime
 		case BattleEffect.EFFECT_BUFF_DAMAGE_MP:
 			m_targetInfo.Hurter.Mp -= m_infoEffect.val;
 			Singleton<HurtNumManager>.Instance.ShowHurtNum(m_targetInfo.Hurter, HurtType.MP, -m_infoEffect.val);
-			buffConfig = DictionaryExtend.Get<int, R2CfgBuff>(R2ConfigBase<int, R2CfgBuff>.dataMap, (int)m_infoEffect.round);
+			buffConfig = DictionaryExtend.Get<int, R2CfgBuff>(R2ConfigBase<int, R2CfgBuff>.dataMap, m_infoEffect.round);
 			msg += LanguageRead.TextById("battle1016", BSFightRound.CurrentRound, m_targetInfo.Hurter.ColorName, LanguageRead.TextById(buffConfig.lanNameID), m_infoEffect.val);
 			break;
 		case BattleEffect.EFFECT_LSS_HEAL_MP:
 			// Mp goes up and the floating number shows the same positive value.
 			m_targetInfo.Hurter.Mp += m_infoEffect.val;
 			Singleton<HurtNumManager>.Instance.ShowHurtNum(m_targetInfo.Hurter, HurtType.MP, m_infoEffect.val);
-			buffConfig = DictionaryExtend.Get<int, R2CfgBuff>(R2ConfigBase<int, R2CfgBuff>.dataMap, (int)m_infoEffect.round);
+			buffConfig = DictionaryExtend.Get<int, R2CfgBuff>(R2ConfigBase<int, R2CfgBuff>.dataMap, m_infoEffect.round);
 			msg += LanguageRead.TextById("battle1019", BSFightRound.CurrentRound, m_targetInfo.Hurter.ColorName, m_infoEffect.val);
 			break;
 		case BattleEffect.EFFECT_BUFF_HEAL_MP:
 			m_targetInfo.Hurter.Mp -= m_infoEffect.val;
 			Singleton<HurtNumManager>.Instance.ShowHurtNum(m_targetInfo.Hurter, HurtType.MP, m_infoEffect.val);
-			buffConfig = DictionaryExtend.Get<int, R2CfgBuff>(R2ConfigBase<int, R2CfgBuff>.dataMap, (int)m_infoEffect.round);
+			buffConfig = DictionaryExtend.Get<int, R2CfgBuff>(R2ConfigBase<int, R2CfgBuff>.dataMap, m_infoEffect.round);
 			msg += LanguageRead.TextById("battle1017", BSFightRound.CurrentRound, m_targetInfo.Hurter.ColorName, LanguageRead.TextById(buffConfig.lanNameID), m_infoEffect.val);
 			break;
 		case BattleEffect.EFFECT_ROUND_HEAL_MP:

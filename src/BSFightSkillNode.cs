@@ -19,7 +19,7 @@ public sealed class BSFightSkillNode : BattleStateSerialContainer
         var skill = R2ConfigBase<int, R2CfgSkill>.dataMap.Get(info_skill.skillId);
         // Level config key is skillId*100+level, e.g. skill 12 at level 3 is 1203.
         var skilllevel = R2ConfigBase<int, R2CfgSkillLevel>.dataMap.Get(info_skill.skillId * 100 + info_skill.skillLv);
-        var skillnodeType = R2ConfigBase<int, R2CfgSkillNodeType>.dataMap.Get((int)info_skill.nodes[index].nodeId);
+        var skillnodeType = R2ConfigBase<int, R2CfgSkillNodeType>.dataMap.Get(info_skill.nodes[index].nodeId);
         var at = new BSFightSkillAct.TargetInfo();
         at.Attacker = actor;
         if (skill != null && skilllevel != null && skillnodeType != null)

@@ -427,7 +427,7 @@ public class BattleLogic : MonoBehaviour
             Singleton<GameData>.Instance.mapdata.LatestMapID = m_lastMapData.LatestMapID;
             // Turns the stored absolute deadline back into a remaining stay. Example: stored
             // deadline 1000 at time 940 gives 60 seconds.
-            Singleton<GameData>.Instance.mapdata.SetMaxStay((int)(m_lastMapData.TimeStamp - TimeKit.currentTimestamp()));
+            Singleton<GameData>.Instance.mapdata.SetMaxStay(m_lastMapData.TimeStamp - TimeKit.currentTimestamp());
             m_lastMapData = null;
             m_sceneMgr.UpdateMapData();
 

@@ -81,7 +81,7 @@ public sealed class BattleStateFight : BattleStateSerialContainer
                 for (int i = 0; i < awardsCount; i++)
                 {
                     var award = m_battleResult.awards[i];
-                    var item = R2ConfigBase<int, R2CfgItem>.dataMap.Get((int)award.resId);
+                    var item = R2ConfigBase<int, R2CfgItem>.dataMap.Get(award.resId);
                     if (item != null)
                         sBattleResult += LanguageRead.TextById(item.lanNameID) + "X" + award.count;
                 }

@@ -185,7 +185,7 @@ public class BattleWindow: WindowBase
         LevelLabel.text = "Lv. " + Singleton<GameData>.Instance.playerData.iLv;
         // Fill is experience over the current level's lvexp, with double division so it doesn't
         // truncate. For example, 250 / 1000 gives 0.25.
-        ExpProgress.value = (float)(Singleton<GameData>.Instance.playerData.iExpr / (double)DictionaryExtend.Get(R2ConfigBase<int, R2CfgRoleExp>.dataMap, (int)Singleton<GameData>.Instance.playerData.iLv).lvexp);
+        ExpProgress.value = (float)(Singleton<GameData>.Instance.playerData.iExpr / (double)DictionaryExtend.Get(R2ConfigBase<int, R2CfgRoleExp>.dataMap, Singleton<GameData>.Instance.playerData.iLv).lvexp);
     }
 
     void OnBattleStateChanged(params object[] par)
@@ -417,7 +417,7 @@ public class BattleWindow: WindowBase
     {
         if (param.Length > 0)
         {
-            var tempCfg = DictionaryExtend.Get(R2ConfigBase<int, R2CfgMap>.dataMap, (int)(short)param[0]);
+            var tempCfg = DictionaryExtend.Get(R2ConfigBase<int, R2CfgMap>.dataMap, (short)param[0]);
             if (tempCfg != null && tempCfg.Dialogs != null )
             {
                 Dialog.SetActive(true);

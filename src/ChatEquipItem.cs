@@ -32,7 +32,7 @@ public class ChatEquipItem : MonoBehaviour {
 	public void Show(INFO_EQUIP equip)
 	{
         mequip = equip;
-        R2CfgItem itemcfg = DictionaryExtend.Get(R2ConfigBase<int, R2CfgItem>.dataMap, (int)equip.itemId);
+        R2CfgItem itemcfg = DictionaryExtend.Get(R2ConfigBase<int, R2CfgItem>.dataMap, equip.itemId);
         // With no item config, the icon, frame, level and gem slots keep whatever they last
         // showed.
         if (itemcfg != null)
@@ -58,7 +58,7 @@ public class ChatEquipItem : MonoBehaviour {
                         UISprite spr = gems[i];
                         if (equip.gem[i] != 0)
                         {
-                            R2CfgItem gemcfg = DictionaryExtend.Get(R2ConfigBase<int, R2CfgItem>.dataMap, (int)equip.gem[i]);
+                            R2CfgItem gemcfg = DictionaryExtend.Get(R2ConfigBase<int, R2CfgItem>.dataMap, equip.gem[i]);
                             spr.spriteName = gemcfg.icon;
                             spr.gameObject.SetActive(true);
                         }

@@ -212,7 +212,7 @@ public class ChatMsgMgr : MonoBehaviour {
     {
         if (Singleton<GameData>.Instance.chatData.SendChatEquip != null)
         {
-            R2CfgItem cfgitem = DictionaryExtend.Get(R2ConfigBase<int, R2CfgItem>.dataMap, (int)Singleton<GameData>.Instance.chatData.SendChatEquip.itemId);
+            R2CfgItem cfgitem = DictionaryExtend.Get(R2ConfigBase<int, R2CfgItem>.dataMap, Singleton<GameData>.Instance.chatData.SendChatEquip.itemId);
             ItemName = "["+LanguageRead.TextById(cfgitem.lanNameID)+"]";
 			EncodedItemName = ColorUtil.SetTextColorByQuality(ItemName, cfgitem.quality);
             input.value = ItemName;

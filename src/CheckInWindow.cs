@@ -165,7 +165,7 @@ public class CheckInWindow : WindowBase
 		for (int i = 0; i < itemCount; i++)
 		{
 			CheckInBottomItem item = srollviewGrid.GetChild (i).GetComponent<CheckInBottomItem>();
-			Reward reward = info.RewardByDay ((int)info.iMonth, i + 1);
+			Reward reward = info.RewardByDay (info.iMonth, i + 1);
 			if (reward == null)
 				continue;
 			bool isOk = false;
@@ -182,7 +182,7 @@ public class CheckInWindow : WindowBase
 		{
 			CheckInBottomItem item = GameObjectTools.InstantiateToPoint (itemPrefab, srollviewGrid.transform).GetComponent<CheckInBottomItem>();
 			item.gameObject.SetActive(true);
-			Reward reward = info.RewardByDay ((int)info.iMonth, i + 1);
+			Reward reward = info.RewardByDay (info.iMonth, i + 1);
 			if (reward == null)
 				continue;
 			bool isOk = false;

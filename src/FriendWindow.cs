@@ -160,7 +160,7 @@ public class FriendListItem : MonoBehaviour
 
         this.m_lblNameOnline.text = data.name;
         this.m_lblNameOffline.text = data.name;
-        R2CfgHero _careerCfg = DictionaryExtend.Get<int, R2CfgHero>(R2ConfigBase<int, R2CfgHero>.dataMap, (int)m_data.career);
+        R2CfgHero _careerCfg = DictionaryExtend.Get<int, R2CfgHero>(R2ConfigBase<int, R2CfgHero>.dataMap, m_data.career);
         if (_careerCfg.icon != null)
         {
             // icon is indexed by sex, so every sex value sent must have an entry in the career's

@@ -55,7 +55,7 @@ public class GemUpWindow : WindowBase
 		}
 
 		//秤配置
-		R2CfgGem R2CfgGemTemp = DictionaryExtend.Get<int, R2CfgGem>(R2ConfigBase<int, R2CfgGem>.dataMap, (int)m_consumeItemBagData.iItemID);
+		R2CfgGem R2CfgGemTemp = DictionaryExtend.Get<int, R2CfgGem>(R2ConfigBase<int, R2CfgGem>.dataMap, m_consumeItemBagData.iItemID);
 		
 		int iGold = R2CfgGemTemp.gold;
 		short m_fromID = (short)R2CfgGemTemp.fromID;
@@ -64,7 +64,7 @@ public class GemUpWindow : WindowBase
 		// A fromID of 0 means no source item is needed, and the requirement label is hidden.
 		if(m_fromID > 0)
 		{
-			R2CfgItem R2CfgItemTemp = DictionaryExtend.Get<int, R2CfgItem>(R2ConfigBase<int, R2CfgItem>.dataMap, (int)m_fromID);
+			R2CfgItem R2CfgItemTemp = DictionaryExtend.Get<int, R2CfgItem>(R2ConfigBase<int, R2CfgItem>.dataMap, m_fromID);
 			m_strSoulName = LanguageRead.TextById(R2CfgItemTemp.lanNameID);
 			m_ownSoulNum = Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID(m_fromID);
 		}
@@ -122,7 +122,7 @@ public class GemUpWindow : WindowBase
 		UIProgressBar progress = this.transform.FindChild("Center/ProgressBar").GetComponent<UIProgressBar>();
 		// Progress is capped at 1 once luck reaches the maximum, e.g. 120/100 shows as full; a
 		// maxLuck of 0 divides by zero and gives infinity or NaN.
-		float f_progress = (float)Singleton<GameData>.Instance.playerData.iGemLuck/(float)m_maxSoulNum;
+		float f_progress = (float)Singleton<GameData>.Instance.playerData.iGemLuck/m_maxSoulNum;
 		if(f_progress > 1)
 		{
 			f_progress = 1.0f;

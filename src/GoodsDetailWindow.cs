@@ -200,7 +200,7 @@ public class GoodsDetailWindow : WindowBase
         UILabel instruction2 = this.transform.FindChild("Center2/Instruction").GetComponent<UILabel>();
         R2CfgGem gem = DictionaryExtend.Get<int, R2CfgGem>(R2ConfigBase<int, R2CfgGem>.dataMap, m_consumeItemBagData.iItemID);
         int toID = gem.toID;
-        int toNum = (int)gem.toNum;
+        int toNum = gem.toNum;
 
         R2CfgItem toItem = DictionaryExtend.Get<int, R2CfgItem>(R2ConfigBase<int, R2CfgItem>.dataMap, toID);
 

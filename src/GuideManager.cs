@@ -253,10 +253,10 @@ public class GuideManager : Singleton<GuideManager>
                 bNeedRemove = RemoveOtherNormalGuide(); 
                 if(bNeedRemove)
                 {
-                    SetCurGroup((int)key);
+                    SetCurGroup(key);
                 }
 
-                _curGuideGroup.Add((int)key);
+                _curGuideGroup.Add(key);
             }
         }
 

@@ -241,7 +241,7 @@ public class GuideWindow : WindowBase
 
                     AssetCacheMgr.Instance.LoadResource<GameObject>("UI/Guide/ClickEffect.prefab", delegate(GameObject thePrefabObject)
                     {
-                        GameObject _effect = GameObject.Instantiate(thePrefabObject as GameObject);
+                        GameObject _effect = GameObject.Instantiate(thePrefabObject);
                         _effect.name = "ClickEffect";
                         _effect.transform.parent = _TPButton.transform;
                         _effect.transform.localPosition = new Vector3(-10, -10, 0);
@@ -256,7 +256,7 @@ public class GuideWindow : WindowBase
                 {
                     AssetCacheMgr.Instance.LoadResource<GameObject>("UI/Guide/FlashEffect.prefab", delegate(GameObject thePrefabObject)
                     {
-                        GameObject _effect = GameObject.Instantiate(thePrefabObject as GameObject);
+                        GameObject _effect = GameObject.Instantiate(thePrefabObject);
                         // OnClickEnd is attached only after the flash effect exists, so the end
                         // handlers can expect a FlashEffect child when they run.
                         UIEventListener.Get(button.gameObject).onClick += OnClickEnd;
@@ -285,7 +285,7 @@ public class GuideWindow : WindowBase
     {
         AssetCacheMgr.Instance.LoadResource<GameObject>("UI/Guide/FireworkEffect.prefab", delegate(GameObject thePrefabObject)
         {
-            GameObject _effect = GameObject.Instantiate(thePrefabObject as GameObject);
+            GameObject _effect = GameObject.Instantiate(thePrefabObject);
             _effect.transform.parent = trs;
             _effect.name = "FireworkEffect";
 

@@ -55,7 +55,7 @@ public class HeroChoose : MonoBehaviour
                 m_OMerWidget.gameObject.SetActive(false);
 
                 string strName = string.Empty;
-                R2CfgHero heroInfo = R2CfgHero.dataMap.Get((int)Singleton<GameData>.Instance.playerData.iCareer);
+                R2CfgHero heroInfo = R2CfgHero.dataMap.Get(Singleton<GameData>.Instance.playerData.iCareer);
                 strName = heroInfo.model[Singleton<GameData>.Instance.playerData.iSex];
                 m_OHeroAnimation.IgnoreBattleSpeed = true;
                 // The model is applied in the load callback; until it fires the old skeleton stays

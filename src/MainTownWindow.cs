@@ -26,7 +26,7 @@ public class MainTownWindow : WindowBase
             lvNumLabel.text = data.iLv.ToString();
             icon.spriteName = data.strIcon;
             // The career value indexes careerIconName directly, so it must lie inside that array.
-            job.spriteName = PlayerData.careerIconName[(int)data.iCareer];
+            job.spriteName = PlayerData.careerIconName[data.iCareer];
             goldNumLabel.text = data.iGold.ToString();
             diamondNumLabel.text = data.iDiamond.ToString();
         }

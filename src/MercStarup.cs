@@ -152,7 +152,7 @@ public class MercStarup : MonoBehaviour
         offset.localPosition = new Vector3(51, 0, 0);
         for (int i = 0; i < m_merc.mercBase.unlockStar.Count; i++)
         {
-            if(m_merc.mercBase.unlockStar[i] == (int)m_merc.curstar+1)
+            if(m_merc.mercBase.unlockStar[i] == m_merc.curstar+1)
             {
                 // unlockStar[i] pairs with skills[i]. Each skills entry is "skillId,...", so the
                 // two lists must be the same length.

@@ -251,7 +251,7 @@ public class EquipBagData : PackData, IComparable
 			}
 
             
-            R2CfgItem cgif = R2ConfigBase<int, R2CfgItem>.dataMap.Get((int)gems[i]);
+            R2CfgItem cgif = R2ConfigBase<int, R2CfgItem>.dataMap.Get(gems[i]);
             int score = cgif.mainAttrVal1 * dicScore[cgif.mainAttrID1].iAttrPerScore;
 			gemScore += score;
 

@@ -143,7 +143,7 @@ public class PackLogic : Singleton<PackLogic> {
             int prevNum = Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID(itemId);
             int valueNum = value - prevNum;
             if (valueNum != 0) {
-                TipsManager.Instance.ShowTips((int)itemId, valueNum);
+                TipsManager.Instance.ShowTips(itemId, valueNum);
             }
         }
         // The equipment key lists and quality lists are rebuilt after the sold items are removed,
@@ -242,7 +242,7 @@ public class PackLogic : Singleton<PackLogic> {
                 int prevNum = Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID(itemId);
                 int valueNum = value - prevNum;
                 if (valueNum != 0) {
-                    TipsManager.Instance.ShowTips((int)itemId, valueNum);
+                    TipsManager.Instance.ShowTips(itemId, valueNum);
                 }
             }
         }
@@ -400,7 +400,7 @@ public class PackLogic : Singleton<PackLogic> {
             int prevNum = Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID(itemId);
             int valueNum = value - prevNum;
             if (valueNum != 0) {
-                TipsManager.Instance.ShowTips((int)itemId, valueNum);
+                TipsManager.Instance.ShowTips(itemId, valueNum);
             }
         }
         for (int i = 0; i < equipList.Count; i++) {

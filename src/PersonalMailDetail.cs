@@ -66,11 +66,11 @@ public class PersonalMailDetail : MonoBehaviour {
         // The "g" format gives a short date with a short time in the current culture.
         Tips.text = string.Format("{0:g}", Singleton<TimeManager>.Instance.StampToDateTime(mail.time));
         
-        var card = R2ConfigBase<int, R2CfgHero>.dataMap.Get((int)mail.career);
+        var card = R2ConfigBase<int, R2CfgHero>.dataMap.Get(mail.career);
         if (card != null)
         {
             // icon is indexed by sex, so the hero's config needs an entry for every sex value.
-            Icon.spriteName = card.icon[(int)mail.sex];
+            Icon.spriteName = card.icon[mail.sex];
         }
         else
         {

@@ -87,10 +87,10 @@ public class PersonalMailItem : MailWrapItemBase {
         Normal.gameObject.SetActive(mail.status == 0);
         ContentLable.text = mail.content;
         SetTextColor(mail.status);
-        var card = R2ConfigBase<int, R2CfgHero>.dataMap.Get((int)mail.career);
+        var card = R2ConfigBase<int, R2CfgHero>.dataMap.Get(mail.career);
         if (card != null)
         {
-            Icon.spriteName = card.icon[(int)mail.sex];
+            Icon.spriteName = card.icon[mail.sex];
         }
         else
         {

@@ -251,7 +251,7 @@ public class PlayerLogic : Singleton<PlayerLogic>
                 AudioManager.Instance.PlayAudio((int)GlobalParameters.SoundType.LevelUp);
             }
             Singleton<GameData>.Instance.playerData.iLv = msg.lv;
-            Singleton<GameData>.Instance.skillData.UpdateSkillGrid((int)msg.lv);
+            Singleton<GameData>.Instance.skillData.UpdateSkillGrid(msg.lv);
         }
         Singleton<GameData>.Instance.playerData.iExpr = msg.expr;
         Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.ExpChange);

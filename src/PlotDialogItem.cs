@@ -72,10 +72,10 @@ public class PlotDialogItem : MonoBehaviour
         // "self" uses the player's own hero icon for their career and sex.
         if (dialog.Avatar == "self")
         {
-            OBRANOR.Config.R2CfgHero hero = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgHero>.dataMap.Get((int)Singleton<GameData>.Instance.playerData.iCareer);
+            OBRANOR.Config.R2CfgHero hero = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgHero>.dataMap.Get(Singleton<GameData>.Instance.playerData.iCareer);
             if (null != hero)
             {
-                SpriteAvatar.spriteName = hero.icon[(int)Singleton<GameData>.Instance.playerData.iSex];
+                SpriteAvatar.spriteName = hero.icon[Singleton<GameData>.Instance.playerData.iSex];
             }
             else
             {

@@ -102,7 +102,7 @@ public class RoleInfoWindow : WindowBase
             icon.spriteName = data.strIcon;
             lvNumLabel.text = "LV." + data.iLv;
             nameLabel.text = data.strRoleName;
-            job.spriteName = PlayerData.careerIconName[(int)data.iCareer];
+            job.spriteName = PlayerData.careerIconName[data.iCareer];
 
             roleUIDLabel.text = data.iAccId.ToString();
             guildUIDLabel.text = data.iGuildId.ToString();

@@ -162,7 +162,7 @@ public class SkillData
     void InitHeroSkill()
     {
         R2CfgHero re;
-        if (R2ConfigBase<int, R2CfgHero>.dataMap.TryGetValue((Int32)Singleton<GameData>.Instance.playerData.iCareer, out re))
+        if (R2ConfigBase<int, R2CfgHero>.dataMap.TryGetValue(Singleton<GameData>.Instance.playerData.iCareer, out re))
         {
             for (int i = 0, imax = re.skillList.Count; i < imax; i++)
             {

@@ -463,7 +463,7 @@ public class SoulActiveUpWindow : WindowBase
 
         // Activation costs come from soul resource row 0, the level-0 row.
         R2CfgSoulRes soulRes = R2CfgSoulRes.dataMap.Get(0);
-        int needNum = (int)soulRes.expr;
+        int needNum = soulRes.expr;
         int myNum = Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID(GameData.soulID);
 
         string numTxt = string.Empty;
@@ -482,7 +482,7 @@ public class SoulActiveUpWindow : WindowBase
 
         m_OEquipSoulNum.text = numTxt;
 
-        long jinbiNeed = 10000 * (int)soulRes.expr;
+        long jinbiNeed = 10000 * soulRes.expr;
         long jinbiHave = Singleton<GameData>.Instance.playerData.iGold;
 
         string jiTxt = string.Empty;
@@ -625,14 +625,14 @@ public class SoulActiveUpWindow : WindowBase
 
         // soulIcon is indexed by the attribute flag (0 or 1) here; the inactive panel uses index
         // 2.
-        m_OIcon_Upgrade.spriteName = soulIcon.soulIcon[(int)data.isDoubleAttr];
+        m_OIcon_Upgrade.spriteName = soulIcon.soulIcon[data.isDoubleAttr];
 
         m_OStarNum_Upgrade.text = "X" + data.lv;
 
         ShowXinxin(m_OStar_Upgrade, data.lv, true);
 
         R2CfgSoulRes soulRes = R2CfgSoulRes.dataMap.Get(data.lv);
-        int needNum = (int)soulRes.expr;
+        int needNum = soulRes.expr;
         int myNum = Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID(GameData.soulID);
 
         string numTxt = string.Empty;
@@ -651,7 +651,7 @@ public class SoulActiveUpWindow : WindowBase
 
         // The gold cost is 10000 per soul item needed. Example: expr 3 costs 3 soul items and
         // 30000 gold.
-        long jinbiNeed = 10000 * (int)soulRes.expr;
+        long jinbiNeed = 10000 * soulRes.expr;
         long jinbiHave = Singleton<GameData>.Instance.playerData.iGold;
 
         string jiTxt = string.Empty;
@@ -727,7 +727,7 @@ public class SoulActiveUpWindow : WindowBase
 
         R2CfgSoulIcon soulIcon = R2CfgSoulIcon.dataMap.Get((int)m_OPartType);
 
-        m_OIcon_Advance.spriteName = soulIcon.soulIcon[(int)data.isDoubleAttr];
+        m_OIcon_Advance.spriteName = soulIcon.soulIcon[data.isDoubleAttr];
         m_OStarNum_Advance.text = "X" + data.lv;
 
         ShowXinxin(m_OStar_Advance, data.lv, false);
@@ -736,12 +736,12 @@ public class SoulActiveUpWindow : WindowBase
 
         // The breakthrough item id is kept, so the button handler can name the missing item in its
         // tip.
-        int itemID = (int)soulRes.resID;
+        int itemID = soulRes.resID;
         m_bItem_ID = itemID;
         R2CfgItem item = R2CfgItem.dataMap.Get(itemID);
         m_OItemIcon_Advance.spriteName = item.icon;
 
-        int needNum = (int)soulRes.resNum;
+        int needNum = soulRes.resNum;
         int myNum = Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID((short)itemID);
 
         string numTxt = string.Empty;
@@ -786,7 +786,7 @@ public class SoulActiveUpWindow : WindowBase
 
         R2CfgSoulIcon soulIcon = R2CfgSoulIcon.dataMap.Get((int)m_OPartType);
 
-        m_OActiveSuccessIcon.spriteName = soulIcon.soulIcon[(int)data.isDoubleAttr];
+        m_OActiveSuccessIcon.spriteName = soulIcon.soulIcon[data.isDoubleAttr];
 
         m_OActiveSuccess_starNum.text = "X" + data.lv;
 
@@ -906,7 +906,7 @@ public class SoulActiveUpWindow : WindowBase
 
         R2CfgSoulIcon soulIcon = R2CfgSoulIcon.dataMap.Get((int)m_OPartType);
 
-        m_OUpgradeSuccessIcon.spriteName = soulIcon.soulIcon[(int)data.isDoubleAttr];
+        m_OUpgradeSuccessIcon.spriteName = soulIcon.soulIcon[data.isDoubleAttr];
 
         // old
         int idOld = (int)m_OPartType * 100 + data.lv - 1;

@@ -27,7 +27,7 @@ public class SoulHorcruxWindow : WindowBase
 		string sSpine = string.Empty;
 		// Model path comes from the hero config for the player's career, indexed by sex, so iSex
 		// must be a valid index into cfg.model.
-		R2CfgHero cfg = R2ConfigBase<int, R2CfgHero>.dataMap.Get((int)Singleton<GameData>.Instance.playerData.iCareer);
+		R2CfgHero cfg = R2ConfigBase<int, R2CfgHero>.dataMap.Get(Singleton<GameData>.Instance.playerData.iCareer);
 		sSpine = cfg.model[Singleton<GameData>.Instance.playerData.iSex];
 		// Loading finishes in a callback, so the model may appear after the count label is already
 		// shown.

@@ -84,7 +84,7 @@ public class SysLogin: Singleton<SysLogin>
 
             //通知服务器，资源已经更新完毕
             C2W_CLIENT_LOADED loadPacket = new C2W_CLIENT_LOADED();
-            loadPacket.ltype = (byte)0;
+            loadPacket.ltype = 0;
             Network.Instance.GetMsgSender().Send<C2W_CLIENT_LOADED>(loadPacket);
         }
         else if (packet.result == 2)

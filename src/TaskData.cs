@@ -37,8 +37,8 @@ public class TaskData
         {
             return -1;
         }
-		R2CfgTaskDaily conf1 = R2ConfigBase<int, R2CfgTaskDaily>.dataMap.Get((int)task1.taskId);
-		R2CfgTaskDaily conf2 = R2ConfigBase<int, R2CfgTaskDaily>.dataMap.Get((int)task2.taskId);
+		R2CfgTaskDaily conf1 = R2ConfigBase<int, R2CfgTaskDaily>.dataMap.Get(task1.taskId);
+		R2CfgTaskDaily conf2 = R2ConfigBase<int, R2CfgTaskDaily>.dataMap.Get(task2.taskId);
 
 		int count1 = conf1.maxCount;
 		int count2 = conf2.maxCount;

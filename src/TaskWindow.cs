@@ -257,7 +257,7 @@ using System.Linq;
 			for(int i = 0; i < task.Count; ++i)
 			{
 				INFO_LIVENESS_TASK info = task[i];
-				R2CfgTaskLiveness conifg = R2ConfigBase<int, R2CfgTaskLiveness>.dataMap.Get((int)info.taskId);
+				R2CfgTaskLiveness conifg = R2ConfigBase<int, R2CfgTaskLiveness>.dataMap.Get(info.taskId);
 				string valuePath = "ActiveValue/ActiveValue" + i;
 				U3DUtils.ChangeLabelTex(_Root, valuePath, conifg.taskVal.ToString());
 				string boxBtnPath = "Boxs/BoxBtn" + i;
@@ -441,7 +441,7 @@ using System.Linq;
 			curBoxIndex = index;
 			List<INFO_LIVENESS_TASK> task = Singleton<GameData>.Instance.taskData.livenessTask;
 			INFO_LIVENESS_TASK info = task[curBoxIndex];
-			R2CfgTaskLiveness conifg = R2ConfigBase<int, R2CfgTaskLiveness>.dataMap.Get((int)info.taskId);
+			R2CfgTaskLiveness conifg = R2ConfigBase<int, R2CfgTaskLiveness>.dataMap.Get(info.taskId);
 			// Base rewards come from the liveness config keyed by the task's id, not by the box
 			// index.
 			rewardList = conifg.reward;

@@ -809,7 +809,7 @@ public class TransformWindow : WindowBase
 						strObj.SetActive(true);
 						gemSprite.spriteName = m_equipBagData.gemIconNames[i-1];
 						string tipStr = string.Empty;
-						R2CfgItem cfg = R2ConfigBase<int, R2CfgItem>.dataMap.Get((int)m_gems[i-1]);
+						R2CfgItem cfg = R2ConfigBase<int, R2CfgItem>.dataMap.Get(m_gems[i-1]);
 						string gemName = LanguageRead.TextById(cfg.lanNameID);
 						int attrID = cfg.mainAttrID1;
 						int attrVal = cfg.mainAttrVal1;

@@ -65,16 +65,16 @@ public class UIManager : Singleton<UIManager>
     {
         new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue),
         new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue),
-        new Color32((byte)36, (byte)209, (byte)0, byte.MaxValue),
-        new Color32((byte)59, (byte)206, byte.MaxValue, byte.MaxValue),
-        new Color32((byte)143, (byte)59, byte.MaxValue, byte.MaxValue),
-        new Color32(byte.MaxValue, (byte)53, (byte)252, byte.MaxValue),
-        new Color32(byte.MaxValue, (byte)155, (byte)0, byte.MaxValue),
-        new Color32((byte)248, (byte)5, (byte)0, byte.MaxValue),
-        new Color32((byte)248, (byte)5, (byte)0, byte.MaxValue),
-        new Color32((byte)166, (byte)5, (byte)0, byte.MaxValue),
-        new Color32((byte)166, (byte)5, (byte)0, byte.MaxValue),
-        new Color32((byte)166, (byte)5, (byte)0, byte.MaxValue)
+        new Color32(36, 209, 0, byte.MaxValue),
+        new Color32(59, 206, byte.MaxValue, byte.MaxValue),
+        new Color32(143, 59, byte.MaxValue, byte.MaxValue),
+        new Color32(byte.MaxValue, 53, 252, byte.MaxValue),
+        new Color32(byte.MaxValue, 155, 0, byte.MaxValue),
+        new Color32(248, 5, 0, byte.MaxValue),
+        new Color32(248, 5, 0, byte.MaxValue),
+        new Color32(166, 5, 0, byte.MaxValue),
+        new Color32(166, 5, 0, byte.MaxValue),
+        new Color32(166, 5, 0, byte.MaxValue)
     };
 
     private static UIManager m_instance;
@@ -561,7 +561,7 @@ public class UIManager : Singleton<UIManager>
 
     public void openWindow<T>() where T : WindowBase
     {
-        openWindow<T>((CallBack<T>)null);
+        openWindow<T>(null);
     }
 
     public void openWindow<T>(CallBack<T> onWindowAwake) where T : WindowBase

@@ -220,7 +220,7 @@ using System;
 				// For example, 300 experience with expr 1000 gives 0.3 and the label "300/1000".
 				// The block is skipped when the config is missing or expr is 0, which keeps the
 				// division defined.
-				float value = (float)Singleton<GameData>.Instance.playerData.iVipExp / (float)config.expr;
+				float value = (float)Singleton<GameData>.Instance.playerData.iVipExp / config.expr;
 				_vipProgress.value = value;
 				U3DUtils.ChangeLabelTex(_Root, "VIPProgressValue", Singleton<GameData>.Instance.playerData.iVipExp+"/"+config.expr);
 

@@ -159,7 +159,7 @@ public class WorldShopWindow : WindowBase {
 					 item.SetActive(true);
 					si = item.GetComponent<CommonShopItem>();
 					
-					si.UpdateInfo(iteminfo,(short)i);
+					si.UpdateInfo(iteminfo,i);
 				}
 
 			}

@@ -100,11 +100,11 @@ public class MailFriendItem : MonoBehaviour
 
             Icon.atlas = heroIconAtlas;
             //show icon
-            var herocfg = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgHero>.dataMap.Get((int)data.career);
+            var herocfg = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgHero>.dataMap.Get(data.career);
             if (herocfg != null)
             {
                 // The sex enum value is used directly as an index into the hero's icon array.
-                Icon.spriteName = herocfg.icon[(int)data.sex];
+                Icon.spriteName = herocfg.icon[data.sex];
             }
             else {
                 Debug.Log("数据错误");
