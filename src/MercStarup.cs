@@ -86,8 +86,8 @@ public class MercStarup : MonoBehaviour
         }
         // Upgrade config key is mercenaryID*100 + the next star, the row MaterialList shows.
         OBRANOR.Config.R2CfgMercenaryUpgrade UpgradeData = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgMercenaryUpgrade>.dataMap.Get(m_merc.mercBase.mercenaryID*100 + m_merc.curstar + 1);
-        // The medal check uses the medal item and requires at least the configured amount.
-        enough = UpgradeData.medal <= Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID((short)Singleton<GameData>.Instance.medalID);
+        // The medals held must reach at least the configured amount.
+        enough = UpgradeData.medal <= Singleton<GameData>.Instance.mercenaryData.getMedalCount();
         if(enough && UpgradeData.otherRes != null)
         {
             for (int i = 0; i < UpgradeData.otherRes.Count; i++)
