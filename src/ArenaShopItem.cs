@@ -8,10 +8,9 @@ public class ArenaShopItem : ShopItem
 {
     public override void UpdateInfo(LanveTo.INFO_SHOP_ITEM shopItem, short index)
     {
+        _shopType = ShopType.Honor;
         base.UpdateInfo(shopItem, index);
         U3DUtils.ChangeSprite(_Root, "CoinTypeIcon", "gold_3");
-        // Set after base.UpdateInfo, so the icon box was filled with the previous shop type.
-        _shopType = ShopType.Honor;
     }
 
     public override void OnBtnClick(GameObject obj) 

@@ -483,13 +483,9 @@ public class AttrData
         return value / (value + 100.0f * (float)System.Math.Pow(1.04, Singleton<GameData>.Instance.playerData.iLv - 1));
     }
 
-    /// <summary>
-    /// Both operands are int, so this is integer division that truncates before conversion to
-    /// float, and it throws when value equals value2.
-    /// </summary>
     public static float calculateHit_Rate(int value, int value2)
     {
-        return value / (value - value2);
+        return (float)value / (value - value2);
     }
 
     /// <summary>

@@ -7,8 +7,8 @@ public class CommonShopItem : ShopItem
 {
     public override void UpdateInfo(LanveTo.INFO_SHOP_ITEM shopItem, short index)
     {
-        base.UpdateInfo(shopItem, index);
         _shopType = ShopType.Common;
+        base.UpdateInfo(shopItem, index);
     }
 
     public override void OnBtnClick(GameObject obj) 

@@ -8,8 +8,8 @@ public class GuildShopItem : ShopItem
 {
     public override void UpdateInfo(LanveTo.INFO_SHOP_ITEM shopItem, short index)
     {
-        base.UpdateInfo(shopItem, index);
         _shopType = ShopType.Guild;
+        base.UpdateInfo(shopItem, index);
     }
 
     public override void OnBtnClick(GameObject obj) 

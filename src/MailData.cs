@@ -115,14 +115,14 @@ public class MailData
     }
 
     /// <summary>
-    /// The server confirmed taking this mail's attachments.
+    /// The server answered a claim of this mail's attachments: taken, or refused and back to read.
     /// </summary>
-    public void UpdateSysMailStatus(int mailId)
+    public void UpdateSysMailStatus(int mailId, byte status)
     {
         INFO_MAIL_SYSTEM mail = FindSysMail(mailId);
         if (mail != null)
         {
-            ChangeSysmailStaue(mail, StatusGeted);
+            ChangeSysmailStaue(mail, status);
         }
     }
 

@@ -57,7 +57,7 @@ public class MailLogic : Singleton<MailLogic>
         // code, e.g. code 5 looks up "err5".
         if (msg.code == 0)
         {
-            Singleton<GameData>.Instance.mailData.UpdateSysMailStatus(msg.mailId);
+            Singleton<GameData>.Instance.mailData.UpdateSysMailStatus(msg.mailId, (byte)E_MailSysStatus.GETED);
 
             Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.UpdateSysMailItem, msg.mailId);
         }
@@ -65,6 +65,8 @@ public class MailLogic : Singleton<MailLogic>
         {
             string tipsID = "err" + msg.code;
             TipsManager.Instance.ShowTips(LanguageRead.TextById(tipsID) + "!", R2Color.red);
+            Singleton<GameData>.Instance.mailData.UpdateSysMailStatus(msg.mailId, (byte)E_MailSysStatus.READED);
+            Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.UpdateSysMailItem, msg.mailId);
         }
 
        
@@ -274,7 +276,7 @@ public class MailLogic : Singleton<MailLogic>
         Network.Instance.GetMsgSender().Send<C2W_MAIL_GETATTACHMENTS>(msg);
 
         // Marked as claimed before the server answers; the OP result handler then updates status
-        // again on success or shows an error tip.
+        // again on success, or shows an error tip and marks the mail read again.
         Singleton<GameData>.Instance.mailData.ChangeSysmailStaue(mail, (byte)E_MailSysStatus.GETED);
         CheckMailFuncTips();
 

@@ -181,9 +181,9 @@ public class MailWrapPanel : MonoBehaviour
 
                 Transform t = curNode.Value.mtransform;
 
-                // The y axis is used even for horizontal movement, which matches setPosition only
-                // moving items along y.
-                float distance = t.localPosition.y - center.y;
+                // Measured so that items past the end of the list (below, or to the right) are
+                // negative.
+                float distance = mHorizontal ? center.x - t.localPosition.x : t.localPosition.y - center.y;
 
                 if (distance < -extents)
                 {
@@ -389,7 +389,7 @@ public class MailWrapPanel : MonoBehaviour
             float curpivot = GetpivotValue(cur.pivot);
             if (mHorizontal)
             {
-                temppos.y -= targ.itemsize * targpivot + cur.itemsize * curpivot;
+                temppos.x -= targ.itemsize * targpivot + cur.itemsize * curpivot;
             }
             else
             {
@@ -402,7 +402,7 @@ public class MailWrapPanel : MonoBehaviour
             float curpivot = 1f - GetpivotValue(cur.pivot);
             if (mHorizontal)
             {
-                temppos.y += targ.itemsize * targpivot + cur.itemsize * curpivot;
+                temppos.x += targ.itemsize * targpivot + cur.itemsize * curpivot;
             }
             else
             {

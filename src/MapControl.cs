@@ -124,7 +124,7 @@ public class MapControl : MonoBehaviour {
 			{
 				if (labels[i].name.Trim() == "Label 0")
 				{
-					labels[i].text = data.lanNameID;
+					labels[i].text = LanguageRead.TextById(data.lanNameID);
 				}
 				else if(labels[i].name.Trim() == "Label 1")
 				{

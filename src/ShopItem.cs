@@ -18,8 +18,7 @@ public class ShopItem : MonoBehaviour
     protected R2CfgItem _itemInfo;
 
     /// <summary>
-    /// Subclasses set this after base.UpdateInfo, so the icon box below gets the type from the
-    /// previous call.
+    /// Subclasses set this before base.UpdateInfo, which hands it to the icon box.
     /// </summary>
     public ShopType _shopType = ShopType.Common;
     protected GameObject _btnObj;

@@ -245,7 +245,7 @@ namespace LanveTo
 		public const short W2C_END = 7000;
 		//Gate -> World
 		public const short G2W_BEGIN = 8801;
-		public const short G2W_WORLD_REGISTER_RESP = 8002;	//GS Register WS corresponding to feedback
+		public const short G2W_WORLD_REGISTER_RESP = 8802;	//GS Register WS corresponding to feedback
 		public const short G2W_PLAYER_LOGIN = 8803;			//GS Send login requests to WS
 		public const short G2W_PLAYER_DISCONNECT = 8804;
 		public const short G2W_HOT_UPDATE = 8805;

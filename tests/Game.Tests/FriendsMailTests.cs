@@ -116,6 +116,26 @@ public class FriendsMailTests
     }
 
     [Fact]
+    public void J38_AClaimTheServerRefusesCanBeTriedAgain()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.LoginAs("eve", "Eve");
+            run.Click(GameRun.Town + "Bulletln");
+            run.WaitFor(SystemList + "Mail0/NameLable label=\"Arena Reward30 days left\"");
+            run.InWorld(() => run.Role.SystemMails.RemoveAt(0));
+
+            run.Click(SystemList + "Mail0");
+            run.Click(Mail + "sysMailDetail/GetBtn");
+            run.WaitFor("This mail has nothing to claim!");
+            run.Click(Mail + "sysMailDetail/CloseBtn");
+            run.Click(SystemList + "Mail0");
+            Assert.True(run.Shows(Mail + "sysMailDetail/GetBtn"));
+            Assert.False(run.Shows(Mail + "sysMailDetail/Atts/Att0/Tag"));
+        }
+    }
+
+    [Fact]
     public void J39_APersonalMailToAFriendIsReadAndDeletedByTheFriend()
     {
         using (GameRun amy = new GameRun())

@@ -121,6 +121,26 @@ public class ShopTests
     }
 
     [Fact]
+    public void J32_AnHonorRowsDetailBuysFromTheHonorShop()
+    {
+        using (GameRun run = GameRun.Open("shope", GameRun.Town + "DieArena"))
+        {
+            run.WaitFor(GameRun.Windows + "ArenaWindow/TabWidget/ShopTab");
+            run.Click(GameRun.Windows + "ArenaWindow/TabWidget/ShopTab");
+            run.WaitFor(Honor + "Container/5/NameLab");
+            run.Click(Honor + "Close");
+            run.Click(GameRun.Windows + "ArenaWindow/TabWidget/ShopTab");
+            run.WaitFor(Honor + "Container/5/NameLab");
+
+            INFO_SHOP_ITEM entry = run.Role.ShopStock[(byte)ShopType.Honor][1];
+            run.Click(Honor + "Container/1/ShopIconItem/IconBtn");
+            run.Click(GameRun.Windows + "ShopDetailWindow/BuyBtn");
+            run.WaitFor(Honor + "ConsumablesNum label=\"" + (1000 - entry.money) + "\"");
+            Assert.Equal(0, entry.buyTimes);
+        }
+    }
+
+    [Fact]
     public void J33_TheVipWindowShowsThePrivilegesAndBuysExperienceWithDiamonds()
     {
         using (GameRun run = GameRun.Open("shope", GameRun.Town + "PlayerInfo/VipBtn"))
